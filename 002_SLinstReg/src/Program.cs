@@ -366,6 +366,10 @@ namespace SLinstReg
                         {
                             return Program.REG_ERROR;
                         }
+                        if (!FileWrite(Regkey_SUBLCD_Setting_temp + "\\" + RegKeyName, HKey, flagCU))
+                        {
+                            return Program.FileWrite_ERROR;
+                        }
                         return Program.RESULT_OK;
                         #endregion
                     }
@@ -402,6 +406,10 @@ namespace SLinstReg
                 if (!SL_SetRegistryKeyApp(new_RegKeyName, appSetting_temp, HKey, true))
                 {
                     return Program.REG_ERROR;
+                }
+                if (!FileWrite(new_RegKeyName, HKey, flagCU))
+                {
+                    return Program.FileWrite_ERROR;
                 }
                 // The count is raised only after the entry key has been written. If writing the
                 // entry fails, the count stays as it was and the same index is reused next time.

@@ -42,6 +42,8 @@ namespace SubLcdUtility
 		public const	string APP_DELETED = "Deleted";
 		///<summary>アプリケーション削除用：非表示ステータス</summary>
 		public const	int APP_DISABLED = 0;
+		///<summary>アプリケーションの有効ステータス</summary>
+		public const	int APP_ENABLE = 1;
 		///<summary>アプリケーション順番：最低値</summary>
 		public const	int DELETED_ORDER = 65535;
 
@@ -76,6 +78,13 @@ namespace SubLcdUtility
 		/// indexing a settings array.
 		/// </summary>
 		public const	int ITEM_NOT_SELECTED = -1;
+
+		///<summary>ライト＋キャラクタのリスト項目数（0 は「なし」）</summary>
+		public const	int LISTITEM_NUM = MAX_CHARANUM;
+		///<summary>CtrlWP の "WP state": 壁紙アプリなし</summary>
+		public const	int WP_STATE_NONE_WP = 0;
+		///<summary>theme_name の固定ラベル（PC の壁紙のまま）の位置</summary>
+		public const	int THEME_WALLPAPER_PC = 5;
 		
 		/// <summary>
 		/// Small stamp image size in pixels; the _L pair is exactly twice this.
@@ -109,6 +118,8 @@ namespace SubLcdUtility
 		public const	string REGKEY_SUBLCD_Installer = @"Software\SHARP\SUBLCD";
 
 		public const string REGKEY_SUBLCD_WP = @"Software\SHARP\SUBLCD\CtrlWP";
+		///<summary>各タブキーの下のアプリケーションキー名の頭（App + 2桁のID）</summary>
+		public const	string Regkey_SUBLCD_Setting_App = "\\App";
 
 		//　　　　アプリケーションのレジストリキー
 
@@ -399,6 +410,23 @@ namespace SubLcdUtility
 			return def;
 		}
 
+		///<summary>壁紙の選択値: 5 はリストの「ファイル指定」, 255 は保存されたユーザー画像</summary>
+		public enum WallpaperType { NoWallPaper = 5, UserImage = 255 }
+		///<summary>ガジェットの選択値（GadgetItems と同じ並び）</summary>
+		public enum ClockGadgetType { Theme = 0, Slide = 1, Thumb = 2, Snapshot = 3 }
+		///<summary>ライト＋キャラクタの選択値（charaItems と同じ並び）</summary>
+		public enum CharaType { Standard = 0, Lights = 1, Cats = 2, Flowers = 3 }
+		///<summary>Windows の WallpaperStyle</summary>
+		public enum DeskopStyle { Stretch = 2 }
+		///<summary>SLMgr_Msg の wParam: 要求の種類（0 は設定の再読込）</summary>
+		public enum MAGType { TouchCalibration = 1 }
+		///<summary>タッチ機能調整の lParam</summary>
+		public enum TouchType { Finger = 0, Pen = 1 }
+		///<summary>SLMgr_Msg_Get で取得する値の種類</summary>
+		public enum MAG_Get_Type { Brightness = SLMgr_BRIGHTNESS }
+		///<summary>CtrlWP の "WP state"</summary>
+		public enum WP_Satete { Remove = WP_STATE_NONE_WP }
+
 		/// <summary>
 		/// Never called; all members are static or const.
 		/// </summary>
@@ -430,5 +458,23 @@ namespace SubLcdUtility
 			return installpath;	
 
 		}
+	}
+
+	///<summary>ガジェットのリスト項目（0 は「なし」）</summary>
+	public enum GadgetItems { Nothing, Watch, Calender, SS, GADGET_NUM }
+	///<summary>タブの ID（Setting.HOME_ID などと同じ値）</summary>
+	public enum TabItems { Home = Setting.HOME_ID, Jishokko = Setting.JISHO_ID, Stamp = Setting.STAMP_ID, Frame = Setting.FRAME_ID, Game = Setting.GAME_ID }
+	///<summary>ライト＋キャラクタのリスト項目（0 は「なし」）</summary>
+	public enum charaItems { Nothing, Light, Cat, Flower }
+
+	///<summary>ガジェット一つ分の情報（プラグインのレジストリから読む）</summary>
+	public struct gadgetSetting
+	{
+		public string item;
+		public string ID;
+		public string path;
+		public string imagePath;
+		public string wcRegRoot;
+		public int dialog;
 	}
 }

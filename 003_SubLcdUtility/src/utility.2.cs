@@ -91,10 +91,10 @@ namespace SubLcdUtility
 					SL_comboBox_chara_itemselect(slsetting.chara_selectedItem);
 					
 					//アイコン
-					SL_themeselect_reflesh(Regkey_SUBLCD_Setting_Home,homeSettingList, listView_Home, Home_imageList, slsetting.theme_selectedItem, (int)TabItems.Home);
+					SL_themeselect_reflesh(Setting.REGKEY_SUBLCD_SETTING_HOME,homeSettingList, listView_Home, Home_imageList, slsetting.theme_selectedItem, (int)TabItems.Home);
 
 					//壁紙反映、キャラクター反映
-					RegistryKey regkey_CU = Registry.CurrentUser.CreateSubKey(Setting.Regkey_SUBLCD_Setting);
+					RegistryKey regkey_CU = Registry.CurrentUser.CreateSubKey(Setting.REGKEY_SUBLCD_SETTING);
 					// Each value is written in its own try, so a failure on one does not stop the
 					// others from being written.
 					try{regkey_CU.SetValue("WallItem", slsetting.wall_selectedItem, RegistryValueKind.DWord);}catch{}
@@ -593,7 +593,7 @@ namespace SubLcdUtility
 				RegistryKey regkey1 = null;
 				// The install folder is used below to turn relative gadget paths into full paths.
 				// If it cannot be read, it stays "".
-				regkey1 = Registry.LocalMachine.OpenSubKey(Setting.Regkey_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}");
+				regkey1 = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}");
 				SLMGR_InstallDir = (string)regkey1.GetValue("InstallPath");
 				regkey1.Close();
 			}
@@ -604,7 +604,7 @@ namespace SubLcdUtility
 			try
 			{
 				RegistryKey regkey_Plugin = null;
-				string Regkey_SUBLCD_SLMGR_Plugin_temp = Setting.Regkey_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}\\Plugin";
+				string Regkey_SUBLCD_SLMGR_Plugin_temp = Setting.REGKEY_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}\\Plugin";
 				regkey_Plugin = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_SLMGR_Plugin_temp);
 				// Plugin IDs are read from values named "1", "2", and so on, up to GADGET_NUM - 1.
 				for(int count = 1; count < (int)GadgetItems.GADGET_NUM; count++)
@@ -623,7 +623,7 @@ namespace SubLcdUtility
 				for(int count = 1; count < (int)GadgetItems.GADGET_NUM; count++)
 				{
 					RegistryKey regkey = null;
-                    string Regkey_SUBLCD_SLMGR_Settings = Setting.Regkey_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}\\Settings\\" + gadget[count].ID;
+                    string Regkey_SUBLCD_SLMGR_Settings = Setting.REGKEY_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}\\Settings\\" + gadget[count].ID;
 					regkey = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_SLMGR_Settings);
 					
 					try
@@ -702,7 +702,7 @@ namespace SubLcdUtility
 			try
 			{
 				RegistryKey regkey1 = null;
-				string Regkey_SUBLCD_Setting_Chara_temp = Setting.Regkey_SUBLCD_Setting + "\\" + "Chara";
+				string Regkey_SUBLCD_Setting_Chara_temp = Setting.REGKEY_SUBLCD_SETTING + "\\" + "Chara";
 				regkey1 = Registry.CurrentUser.OpenSubKey(Regkey_SUBLCD_Setting_Chara_temp);
 
 				for(int count = 1; count < Setting.LISTITEM_NUM; count++)

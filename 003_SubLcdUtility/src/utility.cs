@@ -326,12 +326,12 @@ namespace SubLcdUtility
                     case 7:
                         // The stamp and frame lists are rebuilt from the registry each time their
                         // tab is opened, using the saved category.
-                        SL_comboBox_category_itemselect(stampSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, Setting.TABID_STAMP);
+                        SL_comboBox_category_itemselect(stampSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, Setting.STAMP_ID);
                         button_left_Stamp.Enabled = false;
                         button_right_Stamp.Enabled = false;
                         break;
                     case 8:
-                        SL_comboBox_category_itemselect(frameSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Frame", listView_Frame, Frame_imageList, slsetting.category_frame_selectedItem, Setting.TABID_FRAME); 
+                        SL_comboBox_category_itemselect(frameSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Frame", listView_Frame, Frame_imageList, slsetting.category_frame_selectedItem, Setting.FRAME_ID); 
                         button_left_Frame.Enabled = false;
                         button_right_Frame.Enabled = false;
                         break;
@@ -362,7 +362,7 @@ namespace SubLcdUtility
                 {
                     // On Home, Jisho and Game pages, the list view check box decides whether an
                     // app is enabled. Stamp and frame apps are always enabled.
-                    if(_tabID != Setting.TABID_STAMP && _tabID != Setting.TABID_FRAME)
+                    if(_tabID != Setting.STAMP_ID && _tabID != Setting.FRAME_ID)
                     {
                         // This relies on list view item i matching array entry i. If the list has
                         // fewer items, the index throws and the app is stored as enabled.
@@ -422,11 +422,11 @@ namespace SubLcdUtility
                 slsetting.subLcd_ExMouse_MouseOff = Convert.ToInt32(checkBox_SubLcd_ExMouse_MouseOff.Checked);
                 slsetting.subLcd_IR_HidOff = Convert.ToInt32(checkBox_SubLcd_IR_HidOff.Checked);
                 SL_SetRegistryKey(slsetting);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Home", homeSettingList, listView_Home, Setting.TABID_HOME);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Jisho", jishoSettingList, listView_Jisho, Setting.TABID_JISHO);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Game", gameSettingList, listView_Game, Setting.TABID_GAME);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Stamp", stampSettingList, listView_Stamp, Setting.TABID_STAMP);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Frame", frameSettingList, listView_Frame, Setting.TABID_FRAME);
+                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Home", homeSettingList, listView_Home, Setting.HOME_ID);
+                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Jisho", jishoSettingList, listView_Jisho, Setting.JISHO_ID);
+                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Game", gameSettingList, listView_Game, Setting.GAME_ID);
+                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Stamp", stampSettingList, listView_Stamp, Setting.STAMP_ID);
+                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Frame", frameSettingList, listView_Frame, Setting.FRAME_ID);
                 // Only when the theme was changed, and isn't the one that keeps the PC wallpaper,
                 // does the theme's main wallpaper become the file that cancel restores.
                 if (comboBox_theme.Text != (Setting.theme_name[Setting.THEME_WALLPAPER_PC]) && theme_change_flag == 1)
@@ -500,17 +500,17 @@ namespace SubLcdUtility
                     slsetting.chara_selectedItem = org_charaitem;
                     slsetting.gadget_selectedItem = org_gadgetitem;
                     RegistryKey RegKey = null;
-                    RegKey = Registry.CurrentUser.CreateSubKey(Setting.Regkey_SUBLCD_Setting);
+                    RegKey = Registry.CurrentUser.CreateSubKey(Setting.REGKEY_SUBLCD_SETTING);
                     try
                     {
-                        RegKey.SetValue(Setting.Regkey_WallItem, slsetting.wall_selectedItem, RegistryValueKind.DWord);
+                        RegKey.SetValue(Setting.REG_WallItem, slsetting.wall_selectedItem, RegistryValueKind.DWord);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        RegKey.SetValue(Setting.Regkey_ThemeItem, slsetting.theme_selectedItem, RegistryValueKind.DWord);
+                        RegKey.SetValue(Setting.REG_ThemeItem, slsetting.theme_selectedItem, RegistryValueKind.DWord);
                     }
                     catch
                     {
@@ -521,7 +521,7 @@ namespace SubLcdUtility
                     {
                         try
                         {
-                            RegKey.SetValue(Setting.Regkey_CharaItem, slsetting.chara_selectedItem, RegistryValueKind.DWord);
+                            RegKey.SetValue(Setting.REG_CharaItem, slsetting.chara_selectedItem, RegistryValueKind.DWord);
                         }
                         catch
                         {
@@ -529,7 +529,7 @@ namespace SubLcdUtility
                     }
                     try
                     {
-                        RegKey.SetValue(Setting.Regkey_GadgetItem, slsetting.gadget_selectedItem, RegistryValueKind.DWord);
+                        RegKey.SetValue(Setting.REG_GadgetItem, slsetting.gadget_selectedItem, RegistryValueKind.DWord);
                     }
                     catch
                     {
@@ -583,75 +583,75 @@ namespace SubLcdUtility
                 Microsoft.Win32.RegistryKey rkey = null;
                 try
                 {
-                    rkey = Registry.CurrentUser.OpenSubKey(Setting.Regkey_SUBLCD_Setting);
+                    rkey = Registry.CurrentUser.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
                     // A missing value returns null, and the int cast throws. That throw is what
                     // sends the read on to HKLM.
-                    _slsetting.subLcd_Brightness = (int)rkey.GetValue(Setting.Regkey_SubLcdBrightness);
+                    _slsetting.subLcd_Brightness = (int)rkey.GetValue(Setting.REG_SubLCDBrightness);
                     rkey.Close();
                 }
                 catch
                 {
-                    rkey = Registry.LocalMachine.OpenSubKey(Setting.Regkey_SUBLCD_Setting);
-                    _slsetting.subLcd_Brightness = (int)rkey.GetValue(Setting.Regkey_SubLcdBrightness);
+                    rkey = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
+                    _slsetting.subLcd_Brightness = (int)rkey.GetValue(Setting.REG_SubLCDBrightness);
                     rkey.Close();
                 }
                 try
                 {
-                    rkey = Registry.CurrentUser.OpenSubKey(Setting.Regkey_SUBLCD_Setting);
-                    _slsetting.subLcd_Off_Tap = (int)rkey.GetValue(Setting.Regkey_SubLcdOff_Tap);
+                    rkey = Registry.CurrentUser.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
+                    _slsetting.subLcd_Off_Tap = (int)rkey.GetValue(Setting.REG_SubLCDOFF_TAP);
                     rkey.Close();
                 }
                 catch
                 {
-                    rkey = Registry.LocalMachine.OpenSubKey(Setting.Regkey_SUBLCD_Setting);
-                    _slsetting.subLcd_Off_Tap = (int)rkey.GetValue(Setting.Regkey_SubLcdOff_Tap);
+                    rkey = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
+                    _slsetting.subLcd_Off_Tap = (int)rkey.GetValue(Setting.REG_SubLCDOFF_TAP);
                     rkey.Close();
                 }
                 try
                 {
-                    rkey = Registry.CurrentUser.OpenSubKey(Setting.Regkey_SUBLCD_Setting);
-                    _slsetting.wall_fileName = (string)rkey.GetValue(Setting.Regkey_ImageFilePath);
-                    _slsetting.ss_folderPath = (string)rkey.GetValue(Setting.Regkey_SlideShowPath);
-                    _slsetting.wall_selectedItem = (int)rkey.GetValue(Setting.Regkey_WallItem);
-                    _slsetting.gadget_selectedItem = (int)rkey.GetValue(Setting.Regkey_GadgetItem);
-                    _slsetting.theme_selectedItem = (int)rkey.GetValue(Setting.Regkey_ThemeItem);
+                    rkey = Registry.CurrentUser.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
+                    _slsetting.wall_fileName = (string)rkey.GetValue(Setting.REG_ImageFilePath);
+                    _slsetting.ss_folderPath = (string)rkey.GetValue(Setting.REG_SlideShowPath);
+                    _slsetting.wall_selectedItem = (int)rkey.GetValue(Setting.REG_WallItem);
+                    _slsetting.gadget_selectedItem = (int)rkey.GetValue(Setting.REG_GadgetItem);
+                    _slsetting.theme_selectedItem = (int)rkey.GetValue(Setting.REG_ThemeItem);
                     // The character index is read from a different value depending on GetWP_State.
                     // The HKLM fallback always uses the plain character key.
                     if (GetWP_State() == Setting.WP_STATE_NONE_WP)
                     {
-                        _slsetting.chara_selectedItem = (int)rkey.GetValue(Setting.Regkey_CharaItem);
+                        _slsetting.chara_selectedItem = (int)rkey.GetValue(Setting.REG_CharaItem);
                     }
                     else
                     {
-                        _slsetting.chara_selectedItem = (int)rkey.GetValue(Setting.Regkey_WP_CharaItem);
+                        _slsetting.chara_selectedItem = (int)rkey.GetValue(Setting.REG_WP_CharaItem);
                     }
-                    _slsetting.slideInterval = (int)rkey.GetValue(Setting.Regkey_SlideShowInterval);
-                    _slsetting.subLcd_Sleep = (int)rkey.GetValue(Setting.Regkey_SubLcdSleep);
-                    _slsetting.subLcd_Off_SS = (int)rkey.GetValue(Setting.Regkey_SubLcdOff_SS);
-                    _slsetting.subLcd_MouseSpeed = (int)rkey.GetValue(Setting.Regkey_SubLcdMouseSpeed);
-                    _slsetting.subLcd_MouseAccel = (int)rkey.GetValue(Setting.Regkey_SubLcdMouseAccel);
-                    _slsetting.subLcd_Off_Mouse = (int)rkey.GetValue(Setting.Regkey_SubLcdOff_Mouse);
-                    _slsetting.subLcd_ExMouse_MouseOff = (int)rkey.GetValue(Setting.Regkey_SubLcdExMouse_MouseOff);
-                    _slsetting.subLcd_IR_HidOff = (int)rkey.GetValue(Setting.Regkey_SubLcdIr_HidOff);
+                    _slsetting.slideInterval = (int)rkey.GetValue(Setting.REG_SlideShowInterval);
+                    _slsetting.subLcd_Sleep = (int)rkey.GetValue(Setting.REG_SubLCDSleep);
+                    _slsetting.subLcd_Off_SS = (int)rkey.GetValue(Setting.REG_SubLCDOFF_SS);
+                    _slsetting.subLcd_MouseSpeed = (int)rkey.GetValue(Setting.REG_SubLCDMouseSpeed);
+                    _slsetting.subLcd_MouseAccel = (int)rkey.GetValue(Setting.REG_SubLCDMouseAccel);
+                    _slsetting.subLcd_Off_Mouse = (int)rkey.GetValue(Setting.REG_SubLCDOFF_MOUSE);
+                    _slsetting.subLcd_ExMouse_MouseOff = (int)rkey.GetValue(Setting.REG_SubLCD_ExMouse_MouseOff);
+                    _slsetting.subLcd_IR_HidOff = (int)rkey.GetValue(Setting.REG_SubLCD_IR_HidOff);
                     rkey.Close();
                 } 
                 catch
                 {
-                    rkey = Registry.LocalMachine.OpenSubKey(Setting.Regkey_SUBLCD_Setting);
-                    _slsetting.wall_fileName = (string)rkey.GetValue(Setting.Regkey_ImageFilePath);
-                    _slsetting.ss_folderPath = (string)rkey.GetValue(Setting.Regkey_SlideShowPath);
-                    _slsetting.wall_selectedItem = (int)rkey.GetValue(Setting.Regkey_WallItem);
-                    _slsetting.gadget_selectedItem = (int)rkey.GetValue(Setting.Regkey_GadgetItem);
-                    _slsetting.theme_selectedItem = (int)rkey.GetValue(Setting.Regkey_ThemeItem);
-                    _slsetting.chara_selectedItem = (int)rkey.GetValue(Setting.Regkey_CharaItem);
-                    _slsetting.slideInterval = (int)rkey.GetValue(Setting.Regkey_SlideShowInterval);
-                    _slsetting.subLcd_Sleep = (int)rkey.GetValue(Setting.Regkey_SubLcdSleep);
-                    _slsetting.subLcd_Off_SS = (int)rkey.GetValue(Setting.Regkey_SubLcdOff_SS);
-                    _slsetting.subLcd_MouseSpeed = (int)rkey.GetValue(Setting.Regkey_SubLcdMouseSpeed);
-                    _slsetting.subLcd_MouseAccel = (int)rkey.GetValue(Setting.Regkey_SubLcdMouseAccel);
-                    _slsetting.subLcd_Off_Mouse = (int)rkey.GetValue(Setting.Regkey_SubLcdOff_Mouse);
-                    _slsetting.subLcd_ExMouse_MouseOff = (int)rkey.GetValue(Setting.Regkey_SubLcdExMouse_MouseOff);
-                    _slsetting.subLcd_IR_HidOff = (int)rkey.GetValue(Setting.Regkey_SubLcdIr_HidOff);
+                    rkey = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
+                    _slsetting.wall_fileName = (string)rkey.GetValue(Setting.REG_ImageFilePath);
+                    _slsetting.ss_folderPath = (string)rkey.GetValue(Setting.REG_SlideShowPath);
+                    _slsetting.wall_selectedItem = (int)rkey.GetValue(Setting.REG_WallItem);
+                    _slsetting.gadget_selectedItem = (int)rkey.GetValue(Setting.REG_GadgetItem);
+                    _slsetting.theme_selectedItem = (int)rkey.GetValue(Setting.REG_ThemeItem);
+                    _slsetting.chara_selectedItem = (int)rkey.GetValue(Setting.REG_CharaItem);
+                    _slsetting.slideInterval = (int)rkey.GetValue(Setting.REG_SlideShowInterval);
+                    _slsetting.subLcd_Sleep = (int)rkey.GetValue(Setting.REG_SubLCDSleep);
+                    _slsetting.subLcd_Off_SS = (int)rkey.GetValue(Setting.REG_SubLCDOFF_SS);
+                    _slsetting.subLcd_MouseSpeed = (int)rkey.GetValue(Setting.REG_SubLCDMouseSpeed);
+                    _slsetting.subLcd_MouseAccel = (int)rkey.GetValue(Setting.REG_SubLCDMouseAccel);
+                    _slsetting.subLcd_Off_Mouse = (int)rkey.GetValue(Setting.REG_SubLCDOFF_MOUSE);
+                    _slsetting.subLcd_ExMouse_MouseOff = (int)rkey.GetValue(Setting.REG_SubLCD_ExMouse_MouseOff);
+                    _slsetting.subLcd_IR_HidOff = (int)rkey.GetValue(Setting.REG_SubLCD_IR_HidOff);
                     rkey.Close();
                 }              
             }
@@ -692,38 +692,38 @@ namespace SubLcdUtility
         private void SL_SetRegistryKey(SLSetting _slsetting)
         {
             RegistryKey RegKey = null;
-            RegKey = Registry.CurrentUser.CreateSubKey(Setting.Regkey_SUBLCD_Setting);
+            RegKey = Registry.CurrentUser.CreateSubKey(Setting.REGKEY_SUBLCD_SETTING);
             try
             {
-                RegKey.SetValue(Setting.Regkey_ImageFilePath, _slsetting.wall_fileName, RegistryValueKind.String);
+                RegKey.SetValue(Setting.REG_ImageFilePath, _slsetting.wall_fileName, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SlideShowPath, _slsetting.ss_folderPath, RegistryValueKind.String);
+                RegKey.SetValue(Setting.REG_SlideShowPath, _slsetting.ss_folderPath, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_WallItem, _slsetting.wall_selectedItem, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_WallItem, _slsetting.wall_selectedItem, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_GadgetItem, _slsetting.gadget_selectedItem, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_GadgetItem, _slsetting.gadget_selectedItem, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_ThemeItem, _slsetting.theme_selectedItem, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_ThemeItem, _slsetting.theme_selectedItem, RegistryValueKind.DWord);
             }
             catch
             {
@@ -732,7 +732,7 @@ namespace SubLcdUtility
             {
                 try
                 {
-                    RegKey.SetValue(Setting.Regkey_CharaItem, _slsetting.chara_selectedItem, RegistryValueKind.DWord);
+                    RegKey.SetValue(Setting.REG_CharaItem, _slsetting.chara_selectedItem, RegistryValueKind.DWord);
                 }
                 catch
                 {
@@ -742,105 +742,105 @@ namespace SubLcdUtility
             {
                 // The WP character key is always written, while the plain key above is written
                 // only in the no-WP state.
-                RegKey.SetValue(Setting.Regkey_WP_CharaItem, _slsetting.chara_selectedItem, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_WP_CharaItem, _slsetting.chara_selectedItem, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SlideShowInterval, _slsetting.slideInterval, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SlideShowInterval, _slsetting.slideInterval, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdBrightness, _slsetting.subLcd_Brightness, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCDBrightness, _slsetting.subLcd_Brightness, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdSleep, _slsetting.subLcd_Sleep, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCDSleep, _slsetting.subLcd_Sleep, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdOff_SS, _slsetting.subLcd_Off_SS, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCDOFF_SS, _slsetting.subLcd_Off_SS, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdMouseSpeed, _slsetting.subLcd_MouseSpeed, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCDMouseSpeed, _slsetting.subLcd_MouseSpeed, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdMouseAccel, _slsetting.subLcd_MouseAccel, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCDMouseAccel, _slsetting.subLcd_MouseAccel, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdOff_Mouse, _slsetting.subLcd_Off_Mouse, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCDOFF_MOUSE, _slsetting.subLcd_Off_Mouse, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdExMouse_MouseOff, _slsetting.subLcd_ExMouse_MouseOff, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCD_ExMouse_MouseOff, _slsetting.subLcd_ExMouse_MouseOff, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdIr_HidOff, _slsetting.subLcd_IR_HidOff, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCD_IR_HidOff, _slsetting.subLcd_IR_HidOff, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_SubLcdOff_Tap, _slsetting.subLcd_Off_Tap, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SubLCDOFF_TAP, _slsetting.subLcd_Off_Tap, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_ChrPadPath, Setting.ChrPadPath, RegistryValueKind.String);
+                RegKey.SetValue(Setting.REG_CHRPAD_PATH, Setting.ChrPadPath, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_CalcPath, Setting.CalcPath, RegistryValueKind.String);
+                RegKey.SetValue(Setting.REG_CALC_PATH, Setting.CalcPath, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_IllustPath, Setting.IllustPath, RegistryValueKind.String);
+                RegKey.SetValue(Setting.REG_ILLUST_PATH, Setting.IllustPath, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                RegKey.SetValue(Setting.Regkey_ScrollThreshold, Setting.ScrollThreshold, RegistryValueKind.DWord);
+                RegKey.SetValue(Setting.REG_SCROLL_THRESHOLD, Setting.ScrollThreshold, RegistryValueKind.DWord);
             }
             catch
             {
@@ -849,7 +849,7 @@ namespace SubLcdUtility
             {
                 // The default icon follows the current theme, so it has to be written after
                 // theme_selectedItem is updated.
-                RegKey.SetValue(Setting.Regkey_DefaultIcon, Setting.GetThemeIcon(Setting.DEFAULT_appIconID, slsetting.theme_selectedItem), RegistryValueKind.String);
+                RegKey.SetValue(Setting.REG_DEFAULT_ICON, Setting.GetThemeIcon(Setting.DEFAULT_appIconID, slsetting.theme_selectedItem), RegistryValueKind.String);
             }
             catch
             {
@@ -857,7 +857,7 @@ namespace SubLcdUtility
             RegKey.Close();
 
             RegistryKey RegKey_Wall = null;
-            RegKey_Wall = Registry.CurrentUser.CreateSubKey(Setting.Regkey_SUBLCD_Setting_Wall);
+            RegKey_Wall = Registry.CurrentUser.CreateSubKey(Setting.REGKEY_SUBLCD_SETTING_WALL);
 
             // Every built-in wallpaper path is written under its index as the value name, "0", "1"
             // and so on, in the separate Wall subkey.
