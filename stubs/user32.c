@@ -1,6 +1,6 @@
 /* Stand-in for Windows user32.dll under Mono on Linux (mapped by <dllmap> in each program's
  * App.config, os="!windows"). Only the functions the programs import. There are no windows of
- * other programs here: FindWindow finds none, PostMessage and SystemParametersInfo report what
+ * other programs here: FindWindow finds none, PostMessage, SetForegroundWindow and SystemParametersInfo report what
  * they were asked on stderr, SendInput writes the characters it types to stdout. */
 #include <stdio.h>
 #include <stdlib.h>
@@ -37,4 +37,30 @@ int PostMessage(void *hwnd, int msg, intptr_t wparam, intptr_t lparam)
 {
     fprintf(stderr, "user32: PostMessage(%p, 0x%X, %ld, %ld)\n", hwnd, (unsigned)msg, (long)wparam, (long)lparam);
     return hwnd != NULL;
+}
+
+/* No window of another program exists here: none is minimised, restored or brought forward. */
+int IsIconic(void *hwnd)
+{
+    (void)hwnd;
+    return 0;
+}
+
+int ShowWindowAsync(void *hwnd, int cmd)
+{
+    (void)hwnd;
+    (void)cmd;
+    return 0;
+}
+
+int SetForegroundWindow(void *hwnd)
+{
+    fprintf(stderr, "user32: SetForegroundWindow(%p)\n", hwnd);
+    return hwnd != NULL;
+}
+
+int SystemParametersInfo(int action, int param, const char *pvparam, int winini)
+{
+    fprintf(stderr, "user32: SystemParametersInfo(%d, %d, %s, %d)\n", action, param, pvparam ? pvparam : "NULL", winini);
+    return 1;
 }

@@ -13,7 +13,8 @@ namespace Tests
     /// </summary>
     public class Run : IDisposable
     {
-        public static readonly string Root = FindRoot();
+        static string root;
+        public static string Root => root ?? (root = FindRoot());
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "sltest" + Guid.NewGuid().ToString("N"));
         public string Stdout = "", Stderr = "";
 

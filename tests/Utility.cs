@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs SubLcdUtility's main form in a child process (this assembly as an exe), so that each
+    /// test has its own registry folders. The child loads SubLcdUtility.exe with its own config
+    /// file, from its own folder as the program expects, waits for the form to load, then runs the
+    /// static method named on the command line ("Class.Method") against the form.
+    /// </summary>
+    public class Utility : Run
+    {
+        public static string Bin => Path.GetDirectoryName(Exe("003_SubLcdUtility", "SubLcdUtility.exe"));
+
+        public Utility()
+        {
+            // The installer's InstallPath tells the utility where its images are.
+            Install();
+        }
+
+        void Install()
+        {
+            var psi = new System.Diagnostics.ProcessStartInfo(Path.Combine(Root, "stubs", "sublcd-install"), "\"" + Bin + "\"") { UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Dir, "reg");
+            using (var p = System.Diagnostics.Process.Start(psi)) p.WaitForExit();
+        }
+
+        /// <summary>Runs the scenario method in the child; returns its exit code.</summary>
+        public int Drive(string scenario)
+        {
+            using (var p = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.exe"), scenario, Bin))
+            {
+                if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(scenario); }
+                p.WaitForExit();
+                if (p.ExitCode != 0) throw new Exception(scenario + " failed:\n" + Stdout + Stderr);
+                return p.ExitCode;
+            }
+        }
+
+        // ---- the child side ----
+
+        public static int Main(string[] args)
+        {
+            if (AppDomain.CurrentDomain.FriendlyName != "utility")
+            {
+                var setup = new AppDomainSetup
+                {
+                    ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                    ConfigurationFile = Path.Combine(Environment.CurrentDirectory, "SubLcdUtility.exe.config"),
+                };
+                return AppDomain.CreateDomain("utility", null, setup).ExecuteAssembly(typeof(Utility).Assembly.Location, args);
+            }
+            try
+            {
+                var asm = Assembly.LoadFrom(Path.Combine(Environment.CurrentDirectory, "SubLcdUtility.exe"));
+                Form form = (Form)Activator.CreateInstance(asm.GetType("SubLcdUtility.utility"));
+                form.Show();
+                Pump(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy);
+                string[] name = args[0].Split('.');
+                typeof(Utility).Assembly.GetType("Tests." + name[0]).GetMethod(name[1]).Invoke(null, new object[] { form });
+                Console.Out.Flush();
+                return 0;
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e);
+                return 1;
+            }
+        }
+
+        /// <summary>Lets the form's message loop run until the condition holds (10 s at most).</summary>
+        public static void Pump(Func<bool> done)
+        {
+            var until = DateTime.Now.AddSeconds(10);
+            do { Application.DoEvents(); System.Threading.Thread.Sleep(20); } while (!done() && DateTime.Now < until);
+            Application.DoEvents();
+        }
+
+        public static T Field<T>(object o, string name) =>
+            (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+        public static void Click(Form f, string button) => Field<Button>(f, button).PerformClick();
+
+        /// <summary>
+        /// Answers the next dialog (message box, SubForm…) that the form opens while it waits:
+        /// the action gets the dialog and closes it.
+        /// </summary>
+        public static void OnDialog(Form main, Action<Form> act)
+        {
+            var t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                var d = Application.OpenForms.Cast<Form>().LastOrDefault(x => x != main && x.Visible);
+                if (d == null) return;
+                t.Stop();
+                act(d);
+            };
+            t.Start();
+        }
+
+        public static void Answer(Form main, DialogResult r) => OnDialog(main, d => d.DialogResult = r);
+    }
+}
