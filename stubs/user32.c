@@ -64,3 +64,43 @@ int SystemParametersInfo(int action, int param, const char *pvparam, int winini)
     fprintf(stderr, "user32: SystemParametersInfo(%d, %d, %s, %d)\n", action, param, pvparam ? pvparam : "NULL", winini);
     return 1;
 }
+
+/* The INPUT structure of SendInput, as Windows lays it out. */
+typedef struct {
+    uint32_t type;
+    union {
+        struct { int32_t dx, dy; uint32_t mouseData, dwFlags, time; uintptr_t extra; } mi;
+        struct { uint16_t wVk, wScan; uint32_t dwFlags, time; uintptr_t extra; } ki;
+    } u;
+} INPUT;
+
+#define INPUT_KEYBOARD 1
+#define KEYEVENTF_KEYUP 0x0002
+#define KEYEVENTF_UNICODE 0x0004
+
+/* Writes the characters typed with KEYEVENTF_UNICODE to stdout, as UTF-8: that is the text the
+ * foreground application would receive. */
+unsigned SendInput(unsigned count, const INPUT *inputs, int size)
+{
+    static uint16_t high;
+    unsigned i;
+    for (i = 0; i < count; i++) {
+        const INPUT *in = (const INPUT *)((const char *)inputs + (size_t)i * size);
+        uint32_t c = in->u.ki.wScan;
+        if (in->type != INPUT_KEYBOARD || !(in->u.ki.dwFlags & KEYEVENTF_UNICODE) || (in->u.ki.dwFlags & KEYEVENTF_KEYUP))
+            continue;
+        if (c >= 0xD800 && c < 0xDC00) {
+            high = (uint16_t)c;
+            continue;
+        }
+        if (c >= 0xDC00 && c < 0xE000 && high != 0)
+            c = 0x10000 + ((uint32_t)(high - 0xD800) << 10) + (c - 0xDC00);
+        high = 0;
+        if (c < 0x80) putchar((int)c);
+        else if (c < 0x800) { putchar(0xC0 | c >> 6); putchar(0x80 | (c & 63)); }
+        else if (c < 0x10000) { putchar(0xE0 | c >> 12); putchar(0x80 | ((c >> 6) & 63)); putchar(0x80 | (c & 63)); }
+        else { putchar(0xF0 | c >> 18); putchar(0x80 | ((c >> 12) & 63)); putchar(0x80 | ((c >> 6) & 63)); putchar(0x80 | (c & 63)); }
+    }
+    fflush(stdout);
+    return count;
+}

@@ -92,6 +92,22 @@ namespace SLChrPad
 
         public const uint SPA_EVENT_ComponentNotify = 0x03000005;   // Component
 
+        public enum SPA_EVENT_TYPE : uint
+        {
+            SETYPE_CONNECTED            = SPA_EVENT_CONNECTED,
+            SETYPE_DISCONNECTED         = SPA_EVENT_DISCONNECTED,
+            SETYPE_PRESENTED            = SPA_EVENT_GET_DISPLAY,
+            SETYPE_UNPRESENTED          = SPA_EVENT_LOST_DISPLAY,
+            SETYPE_ERROR                = SPA_EVENT_ERR_UNKNOWN,
+            SETYPE_PROTOCOL_ERROR       = SPA_EVENT_ERR_PROTOCOL,
+            SETYPE_NOT_ENOUGH_MEMORY    = SPA_EVENT_ERR_MEMORY,
+            SETYPE_QUEUE_OVERFLOW       = SPA_EVENT_ERR_QUEUE_OVERFLOW,
+            SETYPE_TOUCH_EVENT          = SPA_EVENT_TouchDown,
+            SETYPE_TOUCH_UP             = SPA_EVENT_TouchUp,
+            SETYPE_TOUCH_MOVE           = SPA_EVENT_TouchMove,
+            SETYPE_COMPONENT_EVENT      = SPA_EVENT_ComponentNotify
+        };
+
         public enum SPA_HANDLE_STATE {
             SHS_INVALID = 0,
             SHS_STOP = 1,
