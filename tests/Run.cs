@@ -17,6 +17,8 @@ namespace Tests
         public static string Root => root ?? (root = FindRoot());
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "sltest" + Guid.NewGuid().ToString("N"));
         public string Stdout = "", Stderr = "";
+        /// <summary>What the program wrote to stdout, without the line end the reader adds.</summary>
+        public string Typed => Stdout.TrimEnd('\n');
 
         public Run() { Directory.CreateDirectory(Dir); }
 
@@ -30,9 +32,9 @@ namespace Tests
         public static string Exe(string folder, string name) =>
             Path.Combine(Root, folder, "bin", "Debug", "net48", name);
 
-        public Process Start(string exe, string args, string workDir = null, IDictionary<string, string> env = null)
+        public Process Start(string exe, string args, string workDir = null, IDictionary<string, string> env = null, string runner = "mono")
         {
-            var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + args)
+            var psi = new ProcessStartInfo(runner, "\"" + exe + "\" " + args)
             {
                 UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
                 WorkingDirectory = workDir ?? Dir,
@@ -49,9 +51,9 @@ namespace Tests
             return p;
         }
 
-        public int Exec(string exe, string args, int timeoutMs = 60000)
+        public int Exec(string exe, string args, int timeoutMs = 60000, string runner = "mono")
         {
-            using (var p = Start(exe, args))
+            using (var p = Start(exe, args, null, null, runner))
             {
                 if (!p.WaitForExit(timeoutMs)) { p.Kill(); throw new TimeoutException(args); }
                 p.WaitForExit();

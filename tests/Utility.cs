@@ -8,37 +8,45 @@ using System.Windows.Forms;
 namespace Tests
 {
     /// <summary>
-    /// Runs SubLcdUtility's main form in a child process (this assembly as an exe), so that each
-    /// test has its own registry folders. The child loads SubLcdUtility.exe with its own config
-    /// file, from its own folder as the program expects, waits for the form to load, then runs the
-    /// static method named on the command line ("Class.Method") against the form.
+    /// Runs SubLcdUtility's main form in a child process; the installer stand-in has told it
+    /// where its images are.
     /// </summary>
-    public class Utility : Run
+    public class Utility : FormDriver
     {
-        public static string Bin => Path.GetDirectoryName(Exe("003_SubLcdUtility", "SubLcdUtility.exe"));
-
-        public Utility()
-        {
-            // The installer's InstallPath tells the utility where its images are.
-            Install();
-        }
-
-        void Install()
+        public Utility() : base("003_SubLcdUtility", "SubLcdUtility.exe", "SubLcdUtility.utility")
         {
             var psi = new System.Diagnostics.ProcessStartInfo(Path.Combine(Root, "stubs", "sublcd-install"), "\"" + Bin + "\"") { UseShellExecute = false };
             psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Dir, "reg");
             using (var p = System.Diagnostics.Process.Start(psi)) p.WaitForExit();
         }
+    }
 
-        /// <summary>Runs the scenario method in the child; returns its exit code.</summary>
-        public int Drive(string scenario)
+    /// <summary>
+    /// Runs a program's main form in a child process (this assembly as an exe), so that each test
+    /// has its own registry folders. The child loads the program with its own config file, from
+    /// its own folder as the program expects, shows the form, waits for it to load, then runs the
+    /// static method named on the command line ("Class.Method") against the form.
+    /// </summary>
+    public class FormDriver : Run
+    {
+        public readonly string Bin, Program, FormType;
+        public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+
+        public FormDriver(string folder, string program, string formType)
         {
-            using (var p = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.exe"), scenario, Bin))
+            Bin = Path.GetDirectoryName(Exe(folder, program));
+            Program = program;
+            FormType = formType;
+        }
+
+        /// <summary>Runs the scenario method in the child; fails with its output if it failed.</summary>
+        public void Drive(string scenario)
+        {
+            using (var p = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.exe"), $"{scenario} {Program} {FormType}", Bin, Env))
             {
                 if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(scenario); }
                 p.WaitForExit();
                 if (p.ExitCode != 0) throw new Exception(scenario + " failed:\n" + Stdout + Stderr);
-                return p.ExitCode;
             }
         }
 
@@ -51,24 +59,28 @@ namespace Tests
                 var setup = new AppDomainSetup
                 {
                     ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-                    ConfigurationFile = Path.Combine(Environment.CurrentDirectory, "SubLcdUtility.exe.config"),
+                    ConfigurationFile = Path.Combine(Environment.CurrentDirectory, args[1] + ".config"),
                 };
                 return AppDomain.CreateDomain("utility", null, setup).ExecuteAssembly(typeof(Utility).Assembly.Location, args);
             }
             try
             {
-                var asm = Assembly.LoadFrom(Path.Combine(Environment.CurrentDirectory, "SubLcdUtility.exe"));
-                Form form = (Form)Activator.CreateInstance(asm.GetType("SubLcdUtility.utility"));
+                var asm = Assembly.LoadFrom(Path.Combine(Environment.CurrentDirectory, args[1]));
+                Form form = (Form)Activator.CreateInstance(asm.GetType(args[2]));
                 form.Show();
-                Pump(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy);
+                // Loaded: the utility's lists are read, the pad has set up the presented device.
+                if (args[1] == "SLChrPad.exe") Pump(() => Field<bool>(form, "SPAValid"));
+                else Pump(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy);
                 string[] name = args[0].Split('.');
                 typeof(Utility).Assembly.GetType("Tests." + name[0]).GetMethod(name[1]).Invoke(null, new object[] { form });
                 Console.Out.Flush();
+                Environment.Exit(0);
                 return 0;
             }
             catch (Exception e)
             {
                 Console.Error.WriteLine(e);
+                Environment.Exit(1);
                 return 1;
             }
         }
