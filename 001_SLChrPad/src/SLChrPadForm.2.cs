@@ -582,9 +582,13 @@ namespace SLChrPad
                 return false;
 
             IntPtr src = SPA_FM_GetHandle(m_hSPA, FrameOfLayer[layer]);
-            // The format Save writes depends on the path's extension.
+            // Written as a bitmap through a file stream, which opens the path as the other log
+            // files are opened.
             System.Drawing.Bitmap src_bmp = System.Drawing.Image.FromHbitmap(src);
-            src_bmp.Save(path);
+            using (FileStream fs = new FileStream(path, FileMode.Create))
+            {
+                src_bmp.Save(fs, System.Drawing.Imaging.ImageFormat.Bmp);
+            }
 
             return true;
         }

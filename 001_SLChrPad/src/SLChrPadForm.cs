@@ -67,7 +67,7 @@ namespace SLChrPad
         /// <summary>
         /// 16-bit colours passed to the panel when clearing or drawing lines.
         /// </summary>
-        private const ushort UnselectedCandidateBack16 = 0xBE1F;
+        private const ushort UnselectedCandidateBack16 = 0xBF1F;
         private const ushort SelectedCandidateBack16   = 0x0000;
         private const ushort FixedCandidateBack16      = 0xFFFF;
 
@@ -1088,6 +1088,10 @@ namespace SLChrPad
 
         private void OnFormLoad(Object sender, EventArgs args)
         {
+            // The window is recreated when the tray menu shows it in the taskbar, and some
+            // runtimes raise Load again then; the engine and the panel are set up only once.
+            this.Load -= new System.EventHandler(this.OnFormLoad);
+
             // 文字認識エンジン初期化
 
             Int16 ret;
