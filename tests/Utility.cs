@@ -98,6 +98,22 @@ namespace Tests
 
         public static void Click(Form f, string button) => Field<Button>(f, button).PerformClick();
 
+        /// <summary>Calls a method the control keeps to itself, as its window would.</summary>
+        public static object Call(object o, string method, params object[] args)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(o.GetType().Name, method);
+        }
+
+        /// <summary>The caption and the strings a dialog holds (a message box keeps its text in a field).</summary>
+        public static string Text(Form d) =>
+            d.Text + "|" + string.Join("|", d.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(d)));
+
         /// <summary>
         /// Answers the next dialog (message box, SubForm…) that the form opens while it waits:
         /// the action gets the dialog and closes it.
@@ -116,5 +132,13 @@ namespace Tests
         }
 
         public static void Answer(Form main, DialogResult r) => OnDialog(main, d => d.DialogResult = r);
+
+        /// <summary>Clicks the button with this text in a dialog (a file dialog reads its choice on its own button).</summary>
+        public static void Press(Control c, string text)
+        {
+            var b = c.Controls.Cast<Control>().FirstOrDefault(x => x is Button && x.Text == text);
+            if (b != null) ((Button)b).PerformClick();
+            else foreach (Control x in c.Controls) Press(x, text);
+        }
     }
 }

@@ -1,20 +1,46 @@
+using System;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using D = Tests.FormDriver;
 
 namespace Tests
 {
     public class UtilityTests
     {
         const string Settings = @"Software\SHARP\SUBLCD\Settings";
+        const string Desktop = @"Control Panel\Desktop";
+        static string Home => Environment.GetEnvironmentVariable("HOME");
+
+        static T F<T>(Form f, string name) => D.Field<T>(f, name);
+        static int Msg(Form f, string name) =>
+            (int)f.GetType().Assembly.GetType("SubLcdUtility.Setting").GetField(name).GetValue(null);
+        static void Post(Form f, int msg, int wParam, int lParam) =>
+            D.Call(f, "WndProc", Message.Create(f.Handle, msg, (IntPtr)wParam, (IntPtr)lParam));
+        static string[] Names(Form f, string list) =>
+            F<ListView>(f, list).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        static void Select(Form f, string list, int i)
+        {
+            F<ListView>(f, list).Items[i].Selected = true;
+            D.Pump(() => true);
+        }
+        static void Drop(Form d, string file) =>
+            D.Call(d, "panel1_DragDrop", d, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        static string Png(string name, Color c, int size = 64)
+        {
+            string path = Path.Combine(Home, name);
+            using (var b = new Bitmap(size, size)) { using (var g = Graphics.FromImage(b)) g.Clear(c); b.Save(path); }
+            return path;
+        }
 
         [Fact]
-        public void Start_LoadsConfigDefaults_WritesThemOnFirstRun_AndFillsTheHomeList()
+        public void Start_LoadsConfigDefaults_WritesThemOnFirstRun_AndFillsEveryTab()
         {
             using (var u = new Utility())
             {
                 u.Drive("UtilityTests.Start_InForm");
-                Assert.Contains("Home: 手書き文字パッド,電卓,お絵かき", u.Stdout);
                 Assert.Equal("100", u.Value(false, Settings, "SubLcdBrightness"));
                 Assert.Equal("10", u.Value(false, Settings, "SlideShowInterval"));
                 Assert.Equal("0", u.Value(false, Settings, "ThemeItem"));
@@ -24,11 +50,215 @@ namespace Tests
 
         public static void Start_InForm(Form f)
         {
-            var home = Utility.Field<ListView>(f, "listView_Home");
-            System.Console.WriteLine("Home: " + string.Join(",", home.Items.Cast<ListViewItem>().Select(i => i.Text)));
-            Assert.Equal(5 + 1, Utility.Field<ComboBox>(f, "comboBox_wall").Items.Count);
-            Assert.Equal(4, Utility.Field<ComboBox>(f, "comboBox_chara").Items.Count);
-            Assert.Equal(8, Utility.Field<TrackBar>(f, "trackBar_Brightness").Value);
+            Assert.Equal(new[] { "手書き文字パッド", "電卓", "お絵かき" }, Names(f, "listView_Home"));
+            Assert.Equal(new[] { "国語辞典" }, Names(f, "listView_Jisho"));
+            Assert.Equal(new[] { "パズル" }, Names(f, "listView_Game"));
+            Assert.Equal(6, F<ComboBox>(f, "comboBox_wall").Items.Count);
+            Assert.Equal(5, F<ComboBox>(f, "comboBox_theme").Items.Count);
+            Assert.Equal(4, F<ComboBox>(f, "comboBox_chara").Items.Count);
+            Assert.Equal(new object[] { "なし", "時計", "カレンダー", "スライドショー" }, F<ComboBox>(f, "comboBox_Gadget").Items.Cast<object>());
+            Assert.Equal(8, F<TrackBar>(f, "trackBar_Brightness").Value);
+            Assert.NotNull(F<PictureBox>(f, "pictureBox_theme").Image);
+            F<TabControl>(f, "tabControl1").SelectedIndex = 7;
+            Assert.Equal(new[] { "スタンプ1" }, Names(f, "listView_Stamp"));   // category 0
+            F<TabControl>(f, "tabControl1").SelectedIndex = 8;
+            Assert.Equal(new[] { "フレーム1" }, Names(f, "listView_Frame"));
+        }
+
+        [Fact]
+        public void Options_ApplyAndOk_WriteTheSettings_AndPostTheReload()
+        {
+            using (var u = new Utility())
+            {
+                u.Drive("UtilityTests.Options_InForm");
+                Assert.Equal("37", u.Value(false, Settings, "SubLcdBrightness"));   // 3 of 8 steps
+                Assert.Equal("1", u.Value(false, Settings, "SubLcdOff_SS"));
+                Assert.Equal("1", u.Value(false, Settings, "SubLcdIr_HidOff"));
+                Assert.Equal("150", u.Value(false, Settings, "SubLcdMouseSpeed"));
+                Assert.Equal(3, u.Stderr.Split(new[] { "PostMessage((nil), 0xC000, 0, 0)" }, StringSplitOptions.None).Length);
+            }
+        }
+
+        public static void Options_InForm(Form f)
+        {
+            var adopt = F<Button>(f, "button_adopt");
+            Assert.False(adopt.Enabled);
+            F<TrackBar>(f, "trackBar_Brightness").Value = 3;
+            D.Call(F<TrackBar>(f, "trackBar_Brightness"), "OnScroll", EventArgs.Empty);
+            Assert.True(adopt.Enabled);
+            F<CheckBox>(f, "checkBox_SubLcdOff_SS").Checked = true;
+            F<CheckBox>(f, "checkBox_SubLcd_IR_HidOff").Checked = true;
+            adopt.PerformClick();
+            Assert.False(adopt.Enabled);
+            F<TrackBar>(f, "trackBar_MouseSpeed").Value = 150;
+            D.Call(F<TrackBar>(f, "trackBar_MouseSpeed"), "OnScroll", EventArgs.Empty);
+            D.Click(f, "ok");
+            D.Pump(() => f.IsDisposed);
+            Assert.True(f.IsDisposed);
+        }
+
+        [Fact]
+        public void Calibration_PostsItsRequest_AndTheManagersRepliesAreHandled()
+        {
+            using (var u = new Utility())
+            {
+                u.Drive("UtilityTests.Calibration_InForm");
+                Assert.Contains("PostMessage((nil), 0xC000, 0, 1)", u.Stderr);   // brightness asked at start
+                Assert.Contains("PostMessage((nil), 0xC000, 1, 0)", u.Stderr);   // finger
+                Assert.Contains("PostMessage((nil), 0xC000, 1, 1)", u.Stderr);   // pen
+            }
+        }
+
+        public static void Calibration_InForm(Form f)
+        {
+            D.Answer(f, DialogResult.OK);
+            D.Click(f, "button_TouchCalibration");
+            D.Answer(f, DialogResult.OK);
+            D.Click(f, "button_PenCalibration");
+            string error = null;
+            D.OnDialog(f, d => { error = D.Text(d); d.DialogResult = DialogResult.OK; });
+            Post(f, Msg(f, "SLMgr_Msg"), 1, 2);                  // the pad is not in mouse mode
+            Assert.Contains("タッチ機能調整が実行できません。", error);
+            Post(f, Msg(f, "SLMgr_Msg_Get"), 1, 49);             // brightness 49 of 100
+            Assert.Equal(4, F<TrackBar>(f, "trackBar_Brightness").Value);
+        }
+
+        [Fact]
+        public void Theme_SetsWallpaperCharacterAndHomeIcons_AndWritesThem()
+        {
+            using (var u = new Utility())
+            {
+                u.SetValue(false, Desktop, "WallPaper", Path.Combine(u.Bin, "img", "wall4.png"));
+                u.Drive("UtilityTests.Theme_InForm");
+                Assert.Equal("2", u.Value(false, Settings, "ThemeItem"));
+                Assert.Equal("2", u.Value(false, Settings, "WallItem"));
+                Assert.Equal("3", u.Value(false, Settings, "CharaItem"));
+                Assert.Equal("img/wall2.png", u.Value(false, Desktop, "WallPaper"));
+                Assert.Contains("SystemParametersInfo(20, 0, NULL, 3)", u.Stderr);
+            }
+        }
+
+        public static void Theme_InForm(Form f)
+        {
+            string question = null;
+            D.OnDialog(f, d => { question = D.Text(d); d.DialogResult = DialogResult.Yes; });
+            F<ComboBox>(f, "comboBox_theme").SelectedIndex = 2;
+            Assert.Contains("テーマを変更しますか", question);
+            Assert.Equal(2, F<ComboBox>(f, "comboBox_wall").SelectedIndex);
+            Assert.Equal(3, F<ComboBox>(f, "comboBox_chara").SelectedIndex);
+            var home = F<Array>(f, "homeSettingList");
+            Assert.EndsWith("home0-t2.png", D.Field<string>(home.GetValue(0), "appIcon"));
+        }
+
+        [Theory]
+        [InlineData("cancel")]
+        [InlineData("close")]
+        public void CancelOrTheWindowsX_AfterAThemeChange_RestoreTheThemeChoices(string how)
+        {
+            using (var u = new Utility())
+            {
+                string wallpaper = Path.Combine(u.Bin, "img", "wall4.png");
+                u.SetValue(false, Desktop, "WallPaper", wallpaper);
+                u.Drive("UtilityTests.ThemeThen" + how + "_InForm");
+                Assert.Equal("0", u.Value(false, Settings, "ThemeItem"));
+                Assert.Equal("0", u.Value(false, Settings, "WallItem"));
+                Assert.Equal("0", u.Value(false, Settings, "CharaItem"));
+                Assert.Equal("0", u.Value(false, Settings, "GadgetItem"));
+                Assert.Equal(wallpaper, u.Value(false, Desktop, "WallPaper"));
+            }
+        }
+
+        static void ThemeThen(Form f, Action close)
+        {
+            D.Answer(f, DialogResult.Yes);
+            F<ComboBox>(f, "comboBox_theme").SelectedIndex = 1;
+            F<ComboBox>(f, "comboBox_Gadget").SelectedIndex = 2;
+            close();
+            D.Pump(() => f.IsDisposed || !f.Visible);
+        }
+        public static void ThemeThencancel_InForm(Form f) => ThemeThen(f, () => D.Click(f, "cancel"));
+        public static void ThemeThenclose_InForm(Form f) => ThemeThen(f, f.Close);
+
+        [Fact]
+        public void Wallpaper_PresetPreview_AndOwnImage_SavedOnApply()
+        {
+            using (var u = new Utility())
+            {
+                u.Drive("UtilityTests.Wallpaper_InForm");
+                Assert.Equal(Path.Combine(u.Dir, "own.png"), u.Value(false, Settings, "ImageFilePath"));
+                Assert.Equal("255", u.Value(false, Settings, "WallItem"));
+            }
+        }
+
+        public static void Wallpaper_InForm(Form f)
+        {
+            F<TabControl>(f, "tabControl1").SelectedIndex = 2;
+            var preview = F<PictureBox>(f, "pictureBox_wall");
+            F<ComboBox>(f, "comboBox_wall").SelectedIndex = 3;
+            Assert.Equal(Color.FromArgb(0xa0, 0x30, 0xa0).ToArgb(), ((Bitmap)preview.Image).GetPixel(preview.Image.Width / 2, preview.Image.Height / 2).ToArgb());
+            string own = Png("own.png", Color.Lime, 160);
+            F<ComboBox>(f, "comboBox_wall").SelectedIndex = 5;
+            F<OpenFileDialog>(f, "openFileDialog1").FileName = own;
+            D.OnDialog(f, d => D.Press(d, "Open"));
+            D.Click(f, "image_button");
+            Assert.Equal(Color.Lime.ToArgb(), ((Bitmap)preview.Image).GetPixel(preview.Image.Width / 2, preview.Image.Height / 2).ToArgb());
+            D.Click(f, "button_adopt");
+        }
+
+        [Fact]
+        public void MouseMode_Character_Gadget_Slideshow_AndThePluginsSettingsDialog()
+        {
+            using (var u = new Utility())
+            {
+                Directory.CreateDirectory(Path.Combine(u.Dir, "photos"));
+                foreach (var n in new[] { "a.jpg", "b.jpg" })
+                    using (var b = new Bitmap(80, 60)) b.Save(Path.Combine(u.Dir, "photos", n), System.Drawing.Imaging.ImageFormat.Jpeg);
+                u.Drive("UtilityTests.MouseMode_InForm");
+                Assert.Contains(@"gadget: WP_OpenSettingDialog(Software\SHARP\SUBLCD\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}\Settings\Watch)", u.Stderr);
+                Assert.Equal(Path.Combine(u.Dir, "photos"), u.Value(false, Settings, "SlideShowPath"));
+                Assert.Equal("7", u.Value(false, Settings, "SlideShowInterval"));
+                Assert.Equal("3", u.Value(false, Settings, "GadgetItem"));
+                Assert.Equal("2", u.Value(false, Settings, "CharaItem"));
+            }
+        }
+
+        public static void MouseMode_InForm(Form f)
+        {
+            F<TabControl>(f, "tabControl1").SelectedIndex = 3;
+            F<ComboBox>(f, "comboBox_chara").SelectedIndex = 2;
+            Assert.True(F<Timer>(f, "timer2").Enabled);
+            var first = F<PictureBox>(f, "pictureBox_chara").Image;
+            D.Pump(() => F<PictureBox>(f, "pictureBox_chara").Image != first);   // the character moves
+            Assert.NotSame(first, F<PictureBox>(f, "pictureBox_chara").Image);
+
+            F<ComboBox>(f, "comboBox_Gadget").SelectedIndex = 1;
+            Assert.True(F<Button>(f, "button_dialog").Enabled);
+            D.Click(f, "button_dialog");
+
+            string error = null;
+            D.OnDialog(f, d => { error = D.Text(d); d.DialogResult = DialogResult.OK; });
+            F<ComboBox>(f, "comboBox_Gadget").SelectedIndex = 3;               // no folder chosen yet
+            Assert.Contains("画像を表示できません。", error);
+            D.OnDialog(f, d => { F<FolderBrowserDialog>(f, "folderBrowserDialog1").SelectedPath = Path.Combine(Home, "photos"); d.DialogResult = DialogResult.OK; });
+            D.Click(f, "folder_button");
+            Assert.True(F<Timer>(f, "timer1").Enabled);
+            F<NumericUpDown>(f, "numericUpDown_SS").Value = 7;
+            D.Click(f, "button_adopt");
+        }
+
+        [Fact]
+        public void VersionMenu_ShowsTheVersionsFromTheRegistry()
+        {
+            using (var u = new Utility())
+                u.Drive("UtilityTests.Version_InForm");
+        }
+
+        public static void Version_InForm(Form f)
+        {
+            string text = null;
+            D.OnDialog(f, d => { text = D.Text(d); d.DialogResult = DialogResult.OK; });
+            F<ToolStripMenuItem>(f, "VersionMenuItem").PerformClick();
+            Assert.Contains("システム バージョン：1.0.0.1\n　　　　　　　　　　(1.0.0.1-2010-04-01)\nアプリケーション バージョン：1.0.0", text);
         }
     }
 }
