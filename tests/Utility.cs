@@ -44,7 +44,7 @@ namespace Tests
         {
             using (var p = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.exe"), $"{scenario} {Program} {FormType}", Bin, Env))
             {
-                if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(scenario); }
+                if (!p.WaitForExit(60000)) { p.Kill(); throw new TimeoutException(scenario + Stderr); }
                 p.WaitForExit();
                 if (p.ExitCode != 0) throw new Exception(scenario + " failed:\n" + Stdout + Stderr);
             }

@@ -62,7 +62,7 @@ namespace Tests
             F<TabControl>(f, "tabControl1").SelectedIndex = 7;
             Assert.Equal(new[] { "スタンプ1" }, Names(f, "listView_Stamp"));   // category 0
             F<TabControl>(f, "tabControl1").SelectedIndex = 8;
-            Assert.Equal(new[] { "フレーム1" }, Names(f, "listView_Frame"));
+            Assert.Equal(new[] { "フレーム1", "フレーム2" }, Names(f, "listView_Frame"));
         }
 
         [Fact]
@@ -199,7 +199,11 @@ namespace Tests
             string own = Png("own.png", Color.Lime, 160);
             F<ComboBox>(f, "comboBox_wall").SelectedIndex = 5;
             F<OpenFileDialog>(f, "openFileDialog1").FileName = own;
-            D.OnDialog(f, d => D.Press(d, "Open"));
+            D.OnDialog(f, d =>
+            {
+                foreach (var name in d.Controls.OfType<ComboBox>().Where(c => c.Text == "own.png")) name.Text = own;
+                D.Press(d, "Open");
+            });
             D.Click(f, "image_button");
             Assert.Equal(Color.Lime.ToArgb(), ((Bitmap)preview.Image).GetPixel(preview.Image.Width / 2, preview.Image.Height / 2).ToArgb());
             D.Click(f, "button_adopt");
@@ -259,6 +263,220 @@ namespace Tests
             D.OnDialog(f, d => { text = D.Text(d); d.DialogResult = DialogResult.OK; });
             F<ToolStripMenuItem>(f, "VersionMenuItem").PerformClick();
             Assert.Contains("システム バージョン：1.0.0.1\n　　　　　　　　　　(1.0.0.1-2010-04-01)\nアプリケーション バージョン：1.0.0", text);
+        }
+
+        [Fact]
+        public void HomeList_ReorderAndEditInSubForm_ApplyWritesTheOrderOfEveryEntry()
+        {
+            using (var u = new Utility())
+            {
+                u.Drive("UtilityTests.HomeList_InForm");
+                string home = Settings + @"\Home";
+                Assert.Equal("計算機", u.Value(false, home + @"\App01", "AppName"));
+                Assert.Equal(Path.Combine(u.Dir, "calc.png"), u.Value(false, home + @"\App01", "AppIcon"));
+                Assert.Equal("0", u.Value(false, home + @"\App01", "AppOrder"));
+                Assert.Equal("1", u.Value(false, home + @"\App00", "AppOrder"));
+                Assert.Equal("2", u.Value(false, home + @"\App02", "AppOrder"));
+            }
+        }
+
+        public static void HomeList_InForm(Form f)
+        {
+            F<TabControl>(f, "tabControl1").SelectedIndex = 4;
+            Select(f, "listView_Home", 1);
+            D.Click(f, "button_left_Home");
+            Assert.Equal(new[] { "電卓", "手書き文字パッド", "お絵かき" }, Names(f, "listView_Home"));
+            string icon = Png("calc.png", Color.Red);
+            Select(f, "listView_Home", 0);
+            D.OnDialog(f, d => { F<TextBox>(d, "textBox_name").Text = "計算機"; Drop(d, icon); D.Click(d, "ok"); });
+            D.Click(f, "button_setting_Home");
+            Assert.Equal(new[] { "計算機", "手書き文字パッド", "お絵かき" }, Names(f, "listView_Home"));
+            D.Click(f, "button_adopt");
+        }
+
+        [Fact]
+        public void JishoList_AddChecksThePath_AddsAnInstalledApp_DeletesByMarking_AndNeverReusesAnId()
+        {
+            using (var u = new Utility())
+            {
+                File.WriteAllText(Path.Combine(u.Dir, "memo.exe"), "");
+                u.Drive("UtilityTests.JishoList_InForm");
+                string jisho = Settings + @"\Jisho";
+                Assert.Equal("4", u.Value(false, jisho, "AppListID_Count"));
+                Assert.Equal("Deleted", u.Value(false, jisho + @"\App01", "AppName"));
+                Assert.Equal("65535", u.Value(false, jisho + @"\App01", "AppOrder"));
+                Assert.Equal("0", u.Value(false, jisho + @"\App01", "AppEnabled"));
+                Assert.Equal("\"" + u.Bin + "/SLJisho.exe\"", u.Value(false, jisho + @"\App02", "AppPath"));
+                Assert.Equal("\"" + Path.Combine(u.Dir, "memo.exe") + "\"", u.Value(false, jisho + @"\App03", "AppPath"));
+            }
+        }
+
+        static void AddJisho(Form f, string name, string path, Action<Form> more = null)
+        {
+            D.OnDialog(f, d =>
+            {
+                F<TextBox>(d, "textBox_name").Text = name;
+                F<TextBox>(d, "textBox_path").Text = path;
+                more?.Invoke(d);
+                D.Click(d, "ok");
+            });
+            D.Click(f, "button_add_Jisho");
+        }
+
+        public static void JishoList_InForm(Form f)
+        {
+            F<TabControl>(f, "tabControl1").SelectedIndex = 5;
+            string memo = Path.Combine(Home, "memo.exe"), error = null;
+            AddJisho(f, "メモ", "/nowhere/memo.exe", d => D.OnDialog(f, m => { error = D.Text(m); m.DialogResult = DialogResult.OK; }));
+            Assert.Contains("指定されたファイルは存在しません。", error);
+            Assert.Equal(new[] { "国語辞典" }, Names(f, "listView_Jisho"));
+            AddJisho(f, "メモ", memo);
+            // An installed app, chosen in SubFormAdd, fills the name, path and icon.
+            AddJisho(f, "", "", d =>
+            {
+                D.OnDialog(f, a => { F<ListBox>(a, "listBox_app").SelectedIndex = 0; D.Click(a, "ok"); });
+                D.Click(d, "add_button");
+                Assert.Equal("国語辞典", F<TextBox>(d, "textBox_name").Text);
+            });
+            Assert.Equal(new[] { "国語辞典", "メモ", "国語辞典" }, Names(f, "listView_Jisho"));
+            Select(f, "listView_Jisho", 1);
+            D.OnDialog(f, d => { D.Answer(f, DialogResult.OK); D.Click(d, "del_button"); });
+            D.Click(f, "button_setting_Jisho");
+            Assert.Equal(new[] { "国語辞典", "国語辞典" }, Names(f, "listView_Jisho"));
+            AddJisho(f, "メモ", memo);
+            Assert.Equal(new[] { "国語辞典", "国語辞典", "メモ" }, Names(f, "listView_Jisho"));
+        }
+
+        [Fact]
+        public void GameList_AddSelectsTheNewLastEntry_WhichCannotMoveRight()
+        {
+            using (var u = new Utility())
+            {
+                File.WriteAllText(Path.Combine(u.Dir, "chess.exe"), "");
+                u.Drive("UtilityTests.GameList_InForm");
+            }
+        }
+
+        public static void GameList_InForm(Form f)
+        {
+            F<TabControl>(f, "tabControl1").SelectedIndex = 6;
+            string chess = Path.Combine(Home, "chess.exe");
+            for (int i = 0; i < 2; i++)
+            {
+                D.OnDialog(f, d => { F<TextBox>(d, "textBox_name").Text = "チェス"; F<TextBox>(d, "textBox_path").Text = chess; D.Click(d, "ok"); });
+                D.Click(f, "button_add_game");
+                Select(f, "listView_Game", 0);
+                Assert.True(F<Button>(f, "button_right_game").Enabled);
+            }
+            D.OnDialog(f, d => { F<TextBox>(d, "textBox_name").Text = "囲碁"; F<TextBox>(d, "textBox_path").Text = chess; D.Click(d, "ok"); });
+            D.Click(f, "button_add_game");
+            Assert.Equal("囲碁", F<ListView>(f, "listView_Game").SelectedItems[0].Text);
+            Assert.False(F<Button>(f, "button_right_game").Enabled);
+        }
+
+        [Fact]
+        public void StampList_CategoryFilter_AddAPng_Reorder_AndDelete()
+        {
+            using (var u = new Utility())
+            {
+                u.Drive("UtilityTests.StampList_InForm");
+                string stamp = Settings + @"\Stamp";
+                Assert.Equal("4", u.Value(false, stamp, "AppListID_Count"));
+                Assert.Equal("Deleted", u.Value(false, stamp + @"\App03", "AppName"));
+                Assert.Equal("1", u.Value(false, stamp + @"\App03", "AppCategory"));
+                Assert.EndsWith("star.png", u.Value(false, stamp + @"\App03", "AppIcon"));
+                Assert.EndsWith("L_star.png", u.Value(false, stamp + @"\App03", "AppIcon_L"));
+                Assert.Equal("3", u.Value(false, stamp + @"\App01", "AppOrder"));
+            }
+        }
+
+        public static void StampList_InForm(Form f)
+        {
+            string folder = Path.Combine(Home, ".config", "SHARP", "SubLCD", "img", "stamp");
+            F<TabControl>(f, "tabControl1").SelectedIndex = 7;
+            var category = F<ComboBox>(f, "comboBox_Category_Stamp");
+            category.SelectedIndex = 3;
+            Assert.Equal(new[] { "スタンプ1", "スタンプ2", "スタンプ3" }, Names(f, "listView_Stamp"));
+            category.SelectedIndex = 1;
+            Assert.Equal(new[] { "スタンプ2" }, Names(f, "listView_Stamp"));
+            string png = Png("star.png", Color.Gold, 200);
+            D.OnDialog(f, d => { Drop(d, png); D.Click(d, "ok"); });
+            D.Click(f, "button_add_Stamp");
+            Assert.Equal(new[] { "スタンプ2", "star" }, Names(f, "listView_Stamp"));
+            using (var small = new Bitmap(Path.Combine(folder, "star.png")))
+            using (var large = new Bitmap(Path.Combine(folder, "L_star.png")))
+                Assert.Equal(new[] { 48, 96 }, new[] { small.Width, large.Width });
+            Select(f, "listView_Stamp", 1);
+            D.Click(f, "button_left_Stamp");
+            Assert.Equal(new[] { "star", "スタンプ2" }, Names(f, "listView_Stamp"));
+            D.Click(f, "button_adopt");
+            Select(f, "listView_Stamp", 0);
+            D.Answer(f, DialogResult.OK);
+            D.Click(f, "button_setting_Stamp");
+            Assert.Equal(new[] { "スタンプ2" }, Names(f, "listView_Stamp"));
+            Assert.False(File.Exists(Path.Combine(folder, "star.png")) || File.Exists(Path.Combine(folder, "L_star.png")));
+        }
+
+        [Fact]
+        public void FrameList_CategoryFilter_AndReorder()
+        {
+            using (var u = new Utility())
+            {
+                u.Drive("UtilityTests.FrameList_InForm");
+                Assert.Equal("0", u.Value(false, Settings + @"\Frame\App01", "AppOrder"));
+                Assert.Equal("1", u.Value(false, Settings + @"\Frame\App00", "AppOrder"));
+            }
+        }
+
+        public static void FrameList_InForm(Form f)
+        {
+            F<TabControl>(f, "tabControl1").SelectedIndex = 8;
+            F<ComboBox>(f, "comboBox_Category_Frame").SelectedIndex = 1;
+            Assert.Equal(new[] { "フレーム3" }, Names(f, "listView_Frame"));
+            F<ComboBox>(f, "comboBox_Category_Frame").SelectedIndex = 0;
+            Select(f, "listView_Frame", 1);
+            D.Click(f, "button_left_Frame");
+            Assert.Equal(new[] { "フレーム2", "フレーム1" }, Names(f, "listView_Frame"));
+            D.Click(f, "button_adopt");
+        }
+
+        [Fact]
+        public void Default_DeletesTheUserSettings_RewritesTheDefaults_AndRestarts()
+        {
+            using (var u = new Utility())
+            {
+                File.WriteAllText(Path.Combine(u.Dir, "memo.exe"), "");
+                u.Drive("UtilityTests.Default_InForm");
+                // The restarted utility reports what it shows.
+                string shown = Path.Combine(u.Dir, "restarted.txt");
+                var until = DateTime.Now.AddSeconds(60);
+                while (!File.Exists(shown) && DateTime.Now < until) System.Threading.Thread.Sleep(200);
+                System.Threading.Thread.Sleep(1000);
+                Assert.Equal("国語辞典", File.ReadAllText(shown));
+                Assert.Equal("1", u.Value(false, Settings + @"\Jisho", "AppListID_Count"));
+                Assert.False(u.KeyExists(false, Settings + @"\Jisho\App01"));
+                Assert.Equal("0", u.Value(false, Settings, "ThemeItem"));
+                Assert.Equal("100", u.Value(false, Settings, "SubLcdBrightness"));
+            }
+        }
+
+        public static void Default_InForm(Form f)
+        {
+            string restarted = Path.Combine(Home, "restarted");
+            if (File.Exists(restarted))
+            {
+                File.WriteAllText(restarted + ".txt", string.Join(",", Names(f, "listView_Jisho")));
+                return;
+            }
+            File.WriteAllText(restarted, "");
+            F<TabControl>(f, "tabControl1").SelectedIndex = 5;
+            AddJisho(f, "メモ", Path.Combine(Home, "memo.exe"));
+            D.Answer(f, DialogResult.Yes);
+            F<ComboBox>(f, "comboBox_theme").SelectedIndex = 1;
+            F<TrackBar>(f, "trackBar_Brightness").Value = 2;
+            D.Click(f, "button_adopt");
+            D.Answer(f, DialogResult.Yes);
+            D.Click(f, "button_default");
         }
     }
 }

@@ -361,7 +361,11 @@ namespace SubLcdUtility
                             {
                                 Directory.CreateDirectory(Setting.SUBLCD_UTILITY_STAMP_PATH);
                             }
-                            smallIcon.Save(file_newpath);
+                            // Saved through a file stream, which opens the path as File.Exists reads it.
+                            using (FileStream saved = new FileStream(file_newpath, FileMode.Create))
+                            {
+                                smallIcon.Save(saved, System.Drawing.Imaging.ImageFormat.Png);
+                            }
                             appSetting_subform.appIcon = file_newpath;
                             smallIcon.Dispose();
                             oIcon.Dispose();
@@ -387,7 +391,10 @@ namespace SubLcdUtility
                             {
                                 Directory.CreateDirectory(Setting.SUBLCD_UTILITY_STAMP_PATH);
                             }
-                            largeIcon.Save(file_newpath);
+                            using (FileStream saved = new FileStream(file_newpath, FileMode.Create))
+                            {
+                                largeIcon.Save(saved, System.Drawing.Imaging.ImageFormat.Png);
+                            }
                             appSetting_subform.appIconL = file_newpath;
                             largeIcon.Dispose();
                             oIcon.Dispose();

@@ -25,7 +25,9 @@ namespace SubLcdUtility
 				appList[id] = new appSetting();
 				appList[id].appID = id;
 				appList[id].appName = Setting.GetDefaultValue(_tabID, id, Setting.REG_APPNAME);
-				appList[id].appPath = Setting.GetDefaultValue(_tabID, id, Setting.REG_APPPATH);
+				// Installed apps are kept with a quoted path, as the installer helper writes them;
+				// SubForm takes a quoted path as it is.
+				appList[id].appPath = "\"" + Setting.GetDefaultValue(_tabID, id, Setting.REG_APPPATH) + "\"";
 				// The Home icons follow the theme, as in the Home list itself.
 				if (_tabID == Setting.HOME_ID)
 				{

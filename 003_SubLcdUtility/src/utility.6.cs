@@ -282,7 +282,7 @@ namespace SubLcdUtility
 		private void button_add_game_Click(object sender, System.EventArgs e)
 		{
 			SL_button_add_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList ,4);
-			this.button_right_Jisho.Enabled = (Boolean)false;
+			this.button_right_game.Enabled = (Boolean)false;
 		}
     }
 }
