@@ -42,15 +42,12 @@ namespace SLChrPad
     {
         public enum HWR_RET : short
         {
-            HWR_FAILED  = 0,
             HWR_SUCCESS = 1
         };
 
         public enum HWR_FUNC_RET : short
         {
-            SUCCESS             = 0x0000,
-            TOO_MANY_STROKES    = 0x0031,
-            TOO_MANY_POINTS     = 0x0032
+            SUCCESS = 0x0000
         };
 
         public enum CharTypes

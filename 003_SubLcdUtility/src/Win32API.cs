@@ -32,8 +32,8 @@ namespace SubLcdUtility
 	/// </summary>
 	internal static class UnsafeNativeMethods
 	{
-		[DllImport("shell32.dll", CharSet = CharSet.Unicode, PreserveSig = false)]
-		public static extern void SHCreateItemFromParsingName(
+		[DllImport("shell32.dll", CharSet = CharSet.Unicode)]
+		public static extern int SHCreateItemFromParsingName(
 			[In, MarshalAs(UnmanagedType.LPWStr)] string pszPath,
 			[In] IntPtr pbc,
 			[In, MarshalAs(UnmanagedType.LPStruct)] Guid riid,
