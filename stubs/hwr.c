@@ -10,12 +10,7 @@
 #define HWR_SUCCESS 1
 #define STATUS_SUCCESS 0x0000
 #define STATUS_NOT_RECOGNIZED 0x0021
-#define STATUS_TOO_MANY_STROKES 0x0031
-#define STATUS_TOO_MANY_POINTS 0x0032
 #define STATUS_NOT_INITIALIZED 0x0041
-
-#define MAX_STROKES 64
-#define MAX_POINTS 4096
 
 enum { CHAR_AUTO, CHAR_ALPHABET, CHAR_NUMERIC, CHAR_SYMBOL };
 enum { LANG_JAPANESE = 0x0411, LANG_KOREAN = 0x0412, LANG_CHINESE = 0x0804 };
@@ -61,18 +56,11 @@ short HWR_Recognize(const int16_t *xy, const int32_t *lengths, int32_t strokes, 
 {
     uint32_t feature = (uint32_t)strokes;
     double ink = 0;
-    int s, i, p = 0, size, start, total = 0;
+    int s, i, p = 0, size, start;
 
     *status = STATUS_SUCCESS;
-    for (s = 0; s < strokes; s++)
-        total += lengths[s];
-    if (!initialized)
+    if (!initialized) {
         *status = STATUS_NOT_INITIALIZED;
-    else if (strokes > MAX_STROKES)
-        *status = STATUS_TOO_MANY_STROKES;
-    else if (total > MAX_POINTS)
-        *status = STATUS_TOO_MANY_POINTS;
-    if (*status != STATUS_SUCCESS) {
         *count = 0;
         return HWR_SUCCESS;
     }
