@@ -198,10 +198,12 @@ namespace Tests
             Assert.Equal(Color.FromArgb(0xa0, 0x30, 0xa0).ToArgb(), ((Bitmap)preview.Image).GetPixel(preview.Image.Width / 2, preview.Image.Height / 2).ToArgb());
             string own = Png("own.png", Color.Lime, 160);
             F<ComboBox>(f, "comboBox_wall").SelectedIndex = 5;
-            F<OpenFileDialog>(f, "openFileDialog1").FileName = own;
+            // The file name is typed into the dialog, which shows the utility's folder: Mono's
+            // dialog makes thumbnails of the pictures it lists on a thread that can deadlock with
+            // its Open button.
             D.OnDialog(f, d =>
             {
-                foreach (var name in d.Controls.OfType<ComboBox>().Where(c => c.Text == "own.png")) name.Text = own;
+                d.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = own;
                 D.Press(d, "Open");
             });
             D.Click(f, "image_button");
@@ -311,7 +313,11 @@ namespace Tests
             }
         }
 
-        static void AddJisho(Form f, string name, string path, Action<Form> more = null)
+        static void AddJisho(Form f, string name, string path, Action<Form> more = null) =>
+            Add(f, "button_add_Jisho", name, path, more);
+
+        /// <summary>Adds an entry with the list's add button, filling SubForm's name and path.</summary>
+        static void Add(Form f, string button, string name, string path, Action<Form> more = null)
         {
             D.OnDialog(f, d =>
             {
@@ -320,7 +326,7 @@ namespace Tests
                 more?.Invoke(d);
                 D.Click(d, "ok");
             });
-            D.Click(f, "button_add_Jisho");
+            D.Click(f, button);
         }
 
         public static void JishoList_InForm(Form f)
@@ -363,13 +369,11 @@ namespace Tests
             string chess = Path.Combine(Home, "chess.exe");
             for (int i = 0; i < 2; i++)
             {
-                D.OnDialog(f, d => { F<TextBox>(d, "textBox_name").Text = "チェス"; F<TextBox>(d, "textBox_path").Text = chess; D.Click(d, "ok"); });
-                D.Click(f, "button_add_game");
+                Add(f, "button_add_game", "チェス", chess);
                 Select(f, "listView_Game", 0);
                 Assert.True(F<Button>(f, "button_right_game").Enabled);
             }
-            D.OnDialog(f, d => { F<TextBox>(d, "textBox_name").Text = "囲碁"; F<TextBox>(d, "textBox_path").Text = chess; D.Click(d, "ok"); });
-            D.Click(f, "button_add_game");
+            Add(f, "button_add_game", "囲碁", chess);
             Assert.Equal("囲碁", F<ListView>(f, "listView_Game").SelectedItems[0].Text);
             Assert.False(F<Button>(f, "button_right_game").Enabled);
         }
