@@ -209,14 +209,15 @@ namespace Tests
             var pad = new FormDriver("001_SLChrPad", "SLChrPad.exe", "SLChrPad.SLChrPadForm");
             using (pad)
             {
-                File.WriteAllText(Path.Combine(pad.Dir, "touch.txt"), "wait 1500\n" + H0 + Cand1 + Paste + Paste);
+                File.WriteAllText(Path.Combine(pad.Dir, "touch.txt"), "wait 1500\n" + H0 + Cand1 + Space + H0 + Cand1 + Paste + Paste);
                 pad.Env["SPA_SCRIPT"] = Path.Combine(pad.Dir, "touch.txt");
                 pad.Drive("PadTests.DebugWindow_InForm");
-                Assert.Equal("む", pad.Typed);
+                Assert.Equal("む\u3000む", pad.Typed);
                 Assert.Contains("user32: SetForegroundWindow(0x1a2b)", pad.Stderr);
                 string dir = Path.Combine(pad.Dir, ".config", "ExampleVendor", "SLChrPad");
                 var log = System.Xml.Linq.XDocument.Load(Directory.GetFiles(dir, "SL*.xml")[0]);
                 Assert.Contains(log.Descendants("Record"), e => (string)e.Attribute("Type") == "ButtonEvent" && e.Value == "Candidate1");
+                Assert.Contains(log.Descendants("Record"), e => (string)e.Attribute("Type") == "SPACall");
                 Assert.DoesNotContain(log.Descendants("Record"), e => (string)e.Attribute("Type") == "SPATouchEvent");
                 string debug = File.ReadAllText(Directory.GetFiles(dir, "SL*.txt")[0]);
                 Assert.Contains("Candidate=0 Result=む", debug);
@@ -228,14 +229,16 @@ namespace Tests
 
         public static void DebugWindow_InForm(System.Windows.Forms.Form f)
         {
+            FormDriver.Field<System.Windows.Forms.ToolStripMenuItem>(f, "ToolStripMenuShowForm").PerformClick();
             FormDriver.Field<System.Windows.Forms.CheckBox>(f, "checkSaveLog").Checked = true;
             FormDriver.Field<System.Windows.Forms.CheckBox>(f, "checkRecogDebug").Checked = true;
             FormDriver.Field<System.Windows.Forms.CheckBox>(f, "checkButtonEvent").Checked = true;
+            FormDriver.Field<System.Windows.Forms.CheckBox>(f, "checkSPACall").Checked = true;   // Space logs device calls
             FormDriver.Field<System.Windows.Forms.TextBox>(f, "textHwnd").Text = "1a2b";
             var list = FormDriver.Field<System.Windows.Forms.ListBox>(f, "SLLogList");
             Func<string> text = () => string.Join("\n", list.Items.Cast<object>());
             FormDriver.Pump(() => text().Contains("SendKey"));
-            Assert.Contains("[Generic]SendInput \"む\"", text());
+            Assert.Contains("[Generic]SendInput \"む\u3000む\"", text());
             Assert.Contains("[Generic]SendKey \"{ENTER}\"", text());   // Enter with an empty sentence
             Assert.Contains("[Button]Candidate1", text());
             Assert.DoesNotContain("[SPATouch]", text());

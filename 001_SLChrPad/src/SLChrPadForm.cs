@@ -135,6 +135,7 @@ namespace SLChrPad
         private delegate bool ShowOverlayMsg(int MsgId);
         private delegate bool ClrOverlayMsg();
         private delegate bool SetupSP();
+        private delegate bool InsTextbox();
 
         private enum ButtonState
         {
@@ -275,6 +276,7 @@ namespace SLChrPad
 
         private AddList        addList;
         private SetupSP        setupSP;
+        private InsTextbox     insTextbox;
         private EnblCanvas     enblCanvas;
         private SelBtnType     selBtnType;
         private DrawBtn        drawBtn;
@@ -525,6 +527,7 @@ namespace SLChrPad
 
             addList        = new AddList       (Log);
             setupSP        = new SetupSP       (SetupSubPanel);
+            insTextbox     = new InsTextbox    (InsertToTextbox);
             enblCanvas     = new EnblCanvas    (EnableCanvas);
             selBtnType     = new SelBtnType    (SelectButtonType);
             drawBtn        = new DrawBtn       (DrawButton);
@@ -1625,7 +1628,7 @@ namespace SLChrPad
 
                             // Opens a slot at the cursor, the same step DrawCandidates takes on a
                             // first stroke, so FixRecognition can write at CursorPosition-1.
-                            InsertToTextbox();
+                            this.Invoke(insTextbox);
 
                             // 認識結果にスペースを追加する 
 
