@@ -15,9 +15,7 @@ namespace Tests
     {
         public Utility() : base("003_SubLcdUtility", "SubLcdUtility.exe", "SubLcdUtility.utility")
         {
-            var psi = new System.Diagnostics.ProcessStartInfo(Path.Combine(Root, "stubs", "sublcd-install"), "\"" + Bin + "\"") { UseShellExecute = false };
-            psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Dir, "reg");
-            using (var p = System.Diagnostics.Process.Start(psi)) p.WaitForExit();
+            Exec(Path.Combine(Root, "stubs", "sublcd-install"), "\"" + Bin + "\"", 60000, "sh");
         }
     }
 

@@ -128,7 +128,6 @@ namespace Tests
         {
             using (var u = new Utility())
             {
-                u.SetValue(false, Desktop, "WallPaper", Path.Combine(u.Bin, "img", "wall4.png"));
                 u.Drive("UtilityTests.Theme_InForm");
                 Assert.Equal("2", u.Value(false, Settings, "ThemeItem"));
                 Assert.Equal("2", u.Value(false, Settings, "WallItem"));
