@@ -862,9 +862,9 @@ namespace SLinstReg
 
         public static string GetInstallPath()
         {
-            // This directory is returned as-is only when the registry lookup fails before the
+            // This path is returned as-is only when the registry lookup fails before the
             // assignment.
-            string InstallPath = @"C:\Program Files\SHARP\SubLCD";           // SUBLCD Installer InstallPath
+            string InstallPath = @"C:\Program Files\SHARP\SubLCD\SubLcdUtility.exe";           // SUBLCD Installer InstallPath
 
             RegistryKey regKey = null;
             try
