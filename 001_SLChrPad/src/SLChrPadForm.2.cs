@@ -451,6 +451,7 @@ namespace SLChrPad
             // GetHbitmap makes a separate GDI bitmap that must be freed with DeleteObject, which
             // happens after both DCs are deleted.
             IntPtr src = bmp.GetHbitmap();
+            bmp.Dispose();
             IntPtr srcMemDc = CreateCompatibleDC(IntPtr.Zero);
             SelectObject(srcMemDc, src);
 
@@ -525,7 +526,7 @@ namespace SLChrPad
                 return false;
 
             // Update
-            RECT r = new RECT((int)sx, (int)sy, (int)(ex + width) - 1, (int)(ey + width) - 1);
+            RECT r = new RECT((int)Math.Min(sx, ex), (int)Math.Min(sy, ey), (int)(Math.Max(sx, ex) + width) - 1, (int)(Math.Max(sy, ey) + width) - 1);
             SPA_FM_InvalidateRect(m_hSPA, FrameOfLayer[layer], ref r);
 
             return true;
@@ -584,7 +585,7 @@ namespace SLChrPad
             IntPtr src = SPA_FM_GetHandle(m_hSPA, FrameOfLayer[layer]);
             // Written as a bitmap through a file stream, which opens the path as the other log
             // files are opened.
-            System.Drawing.Bitmap src_bmp = System.Drawing.Image.FromHbitmap(src);
+            using (System.Drawing.Bitmap src_bmp = System.Drawing.Image.FromHbitmap(src))
             using (FileStream fs = new FileStream(path, FileMode.Create))
             {
                 src_bmp.Save(fs, System.Drawing.Imaging.ImageFormat.Bmp);

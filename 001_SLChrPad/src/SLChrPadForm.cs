@@ -1523,7 +1523,7 @@ namespace SLChrPad
                         case SLButtons.Paste:
                         {
                             // The hex handle typed in the debug window, if any, is parsed here;
-                            // ToInt32Hex throws on a non-hex character.
+                            // ToInt32Hex gives 0 (no handle) for a non-hex character.
                             int HandleTextForm = textHwnd.Text.Length>0
                                                 ? ToInt32Hex(textHwnd.Text)
                                                 : 0;
@@ -2204,10 +2204,11 @@ namespace SLChrPad
             }
 
             try{
-                Graphics g;
-                g = SLCanvas.CreateGraphics();
-                g.DrawLines(new Pen(new SolidBrush(Color.Black),3), linePoints);
-                g.Dispose();
+                using(Graphics g = SLCanvas.CreateGraphics())
+                using(Pen pen = new Pen(Color.Black,3))
+                {
+                    g.DrawLines(pen, linePoints);
+                }
             }
             catch(Exception e)
             {
@@ -3080,7 +3081,8 @@ namespace SLChrPad
                     }
 
                     m_tmrOverlayMsg.Interval = 2000;
-                    // A handler is added on every call, so the Tick list grows with each alert.
+                    // The handler is attached once, however many alerts are shown.
+                    m_tmrOverlayMsg.Tick -= new EventHandler(tmrOverlayMsg_Tick);
                     m_tmrOverlayMsg.Tick += new EventHandler(tmrOverlayMsg_Tick);
                     m_tmrOverlayMsg.Start();
 
@@ -3113,7 +3115,7 @@ namespace SLChrPad
             int retval = 0;
             int length = value.Length;
 
-            // Empty or longer than 8 hex digits returns 0, which callers treat as no handle.
+            // Empty, longer than 8 hex digits or not hex returns 0, which callers treat as no handle.
             if(length > 8 || length == 0)
             {
                 Trace.WriteLine("不正なパラメータ");
@@ -3138,8 +3140,9 @@ namespace SLChrPad
                 }
                 else
                 {
-                    // Any non-hex character throws; the Enter/Paste handler does not catch it.
-                    throw new Exception("不正なパラメータ");
+                    // Any non-hex character gives 0 as well.
+                    Trace.WriteLine("不正なパラメータ");
+                    return 0;
                 }
             }
 
@@ -3243,9 +3246,8 @@ namespace SLChrPad
 
                 string logFilePath;
 
-                // The file name uses a 12-hour clock, so times half a day apart share a name.
                 logFilePath=logDirPath+"\\SL"
-                                +DateTime.Now.ToString("yyyyMMdd-hhmmss")+".xml";
+                                +DateTime.Now.ToString("yyyyMMdd-HHmmss")+".xml";
 
                 XmlWriterSettings writerSettings = new XmlWriterSettings();
                 writerSettings.Indent = true;
@@ -3309,7 +3311,7 @@ namespace SLChrPad
                 string logFilePath;
 
                 logFilePath=logDirPath+"\\SL"
-                                +DateTime.Now.ToString("yyyyMMdd-hhmmss")+".txt";
+                                +DateTime.Now.ToString("yyyyMMdd-HHmmss")+".txt";
                 try
                 {
                     // A failed open leaves DebWriter null while the box stays checked.
