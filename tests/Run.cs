@@ -79,7 +79,7 @@ namespace Tests
             return v?.Value;
         }
 
-        /// <summary>Writes one value into a hive before a run, in Mono's own file format.</summary>
+        /// <summary>Writes one value into a hive before a run, in Mono's own file format; null removes it.</summary>
         public void SetValue(bool localMachine, string key, string name, object value)
         {
             string dir = KeyDir(localMachine, key);
@@ -87,7 +87,8 @@ namespace Tests
             string file = Path.Combine(dir, "values.xml");
             var doc = File.Exists(file) ? XDocument.Load(file) : new XDocument(new XElement("values"));
             doc.Root.Elements("value").Where(e => (string)e.Attribute("name") == name).Remove();
-            doc.Root.Add(new XElement("value", new XAttribute("name", name), new XAttribute("type", value is int ? "int" : "string"), value.ToString()));
+            if (value != null)
+                doc.Root.Add(new XElement("value", new XAttribute("name", name), new XAttribute("type", value is int ? "int" : "string"), value.ToString()));
             doc.Save(file);
         }
 

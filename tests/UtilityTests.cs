@@ -28,6 +28,12 @@ namespace Tests
         }
         static void Drop(Form d, string file) =>
             D.Call(d, "panel1_DragDrop", d, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        /// <summary>Whether the program still holds the file open (Mono keeps share modes within a process).</summary>
+        static bool Locked(string file)
+        {
+            try { File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose(); return false; }
+            catch (IOException) { return true; }
+        }
         static string Png(string name, Color c, int size = 64)
         {
             string path = Path.Combine(Home, name);
@@ -63,6 +69,17 @@ namespace Tests
             Assert.Equal(new[] { "スタンプ1" }, Names(f, "listView_Stamp"));   // category 0
             F<TabControl>(f, "tabControl1").SelectedIndex = 8;
             Assert.Equal(new[] { "フレーム1", "フレーム2" }, Names(f, "listView_Frame"));
+        }
+
+        [Fact]
+        public void Start_WithoutTheInstallPathValue_KeepsTheDefaultInstallFolder()
+        {
+            using (var u = new Utility())
+            {
+                u.SetValue(true, @"Software\SHARP\SUBLCD", "InstallPath", null);
+                u.Drive("UtilityTests.Version_InForm");
+                Assert.Equal(@"C:\Program Files\SHARP\SubLCD/SLChrPad.exe", u.Value(false, Settings + @"\Home\App00", "AppPath"));
+            }
         }
 
         [Fact]
@@ -247,6 +264,10 @@ namespace Tests
             D.OnDialog(f, d => { F<FolderBrowserDialog>(f, "folderBrowserDialog1").SelectedPath = Path.Combine(Home, "photos"); d.DialogResult = DialogResult.OK; });
             D.Click(f, "folder_button");
             Assert.True(F<Timer>(f, "timer1").Enabled);
+            // The slideshow and the character redraw their preview on each tick; no picture stays open.
+            foreach (var tick in new[] { "timer1_Tick", "timer2_Tick", "timer1_Tick", "timer2_Tick" })
+                D.Call(f, tick, f, EventArgs.Empty);
+            Assert.False(Locked(Path.Combine(Home, "photos", "a.jpg")) || Locked(Path.Combine(Home, "photos", "b.jpg")));
             F<NumericUpDown>(f, "numericUpDown_SS").Value = 7;
             D.Click(f, "button_adopt");
         }
@@ -421,7 +442,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FrameList_CategoryFilter_AndReorder()
+        public void FrameList_CategoryFilter_AndReorder_ApplySavesItAfterAnAppWasInstalledMeanwhile()
         {
             using (var u = new Utility())
             {
@@ -440,6 +461,9 @@ namespace Tests
             Select(f, "listView_Frame", 1);
             D.Click(f, "button_left_Frame");
             Assert.Equal(new[] { "フレーム2", "フレーム1" }, Names(f, "listView_Frame"));
+            // An installer adds a dictionary app meanwhile: Apply still saves every list.
+            var install = new System.Diagnostics.ProcessStartInfo("mono", "\"" + Run.Exe("002_SLinstReg", "SLinstReg.exe") + "\" /install \"" + Home + "\" 1 Memo /opt/memo.exe /opt/memo.png") { UseShellExecute = false };
+            using (var p = System.Diagnostics.Process.Start(install)) p.WaitForExit();
             D.Click(f, "button_adopt");
         }
 

@@ -52,12 +52,17 @@ namespace SubLcdUtility
 			Process target = null;
 			foreach(Process proc in processes)
 			{
-				// The path check skips unrelated processes that share the process name.
-				if(proc.Id != current.Id && proc.MainModule.FileName == current.MainModule.FileName)
+				// The path check skips unrelated processes that share the process name; one whose
+				// module can't be read (another user's) is skipped too.
+				try
 				{
-					target = proc;
-					break;
+					if(proc.Id != current.Id && proc.MainModule.FileName == current.MainModule.FileName)
+					{
+						target = proc;
+						break;
+					}
 				}
+				catch {}
 			}
 			if(target != null)
 			{
@@ -65,6 +70,7 @@ namespace SubLcdUtility
 				{
 					ret = true;
 					target.Kill();
+					return ret;
 				}
 				if(Win32API.IsIconic(target.MainWindowHandle))
 					Win32API.ShowWindowAsync(target.MainWindowHandle, Win32API.ShowWindowEnum.SW_RESTORE);

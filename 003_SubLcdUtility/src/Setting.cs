@@ -445,15 +445,17 @@ namespace SubLcdUtility
 			try
 			{
 				Install_subky = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD);
-				installpath = (string)Install_subky.GetValue(Setting.REG_SubLCDappPath);
+				string value = (string)Install_subky.GetValue(Setting.REG_SubLCDappPath);
 				// Removes the last character of the stored InstallPath, expected to be a trailing
 				// backslash, so callers can append paths that start with one. A null or empty
 				// value throws, and the default is kept.
-				installpath = installpath.Substring(0, installpath.Length-1);
-				// Skipped on exception, so the key is left open in that case.
+				installpath = value.Substring(0, value.Length-1);
 				Install_subky.Close();
 			}
-			catch {}
+			catch
+			{
+				if (Install_subky != null) Install_subky.Close();
+			}
 
 			return installpath;	
 

@@ -213,7 +213,10 @@ namespace SubLcdUtility
             catch
             {
             }
-            openFileDialog1.Filter = "イメージファイル(*.bmp;*.jpg;*.png;*.gif)|*.bmp;*.jpg;*.png;*.gif";
+            if (tabID != 2)//スタンプは PNG のみ
+            {
+                openFileDialog1.Filter = "イメージファイル(*.bmp;*.jpg;*.png;*.gif)|*.bmp;*.jpg;*.png;*.gif";
+            }
 
             if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
@@ -226,9 +229,9 @@ namespace SubLcdUtility
                 }
                 try
                 {
-                    FileStream fs = File.OpenRead(openFileDialog1.FileName);
-                    // Reading through a stream avoids the lock that Image.FromFile keeps on the
-                    // file.
+                    MemoryStream fs = new MemoryStream(File.ReadAllBytes(openFileDialog1.FileName));
+                    // Reading the file into memory avoids the lock that Image.FromFile keeps on
+                    // the file.
                     System.Drawing.Image oIcon = System.Drawing.Image.FromStream(fs, false, false);
                     if (oIcon != null)
                     {
@@ -338,12 +341,14 @@ namespace SubLcdUtility
                     // numbering continues from the small one's.
                     int extID = 0;
 
+                    // Copies are made only for a newly chosen image, not for the stored copy.
+                    bool newIcon = label_iconpath.Text != appSetting_subform.appIcon;
                     appSetting_subform.appIcon = label_iconpath.Text;
-                    if (tabID == 2)//スタンプ
+                    if (tabID == 2 && newIcon)//スタンプ
                     {
                         try
                         {
-                            FileStream fs = File.OpenRead(label_iconpath.Text);
+                            MemoryStream fs = new MemoryStream(File.ReadAllBytes(label_iconpath.Text));
                             Image oIcon = Image.FromStream(fs, false, false);
                             // The stamp is saved as a 48x48 copy in the stamp folder. A name clash
                             // adds a numeric prefix: with "a.png" taken, "0a.png" is tried, then
@@ -372,10 +377,13 @@ namespace SubLcdUtility
                         }
                         catch
                         {
+                            System.Windows.Forms.MessageBox.Show("アイコンが作成できません。", "エラー", MessageBoxButtons.OK);
+                            this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                            return;
                         }
                         try
                         {
-                            FileStream fs = File.OpenRead(label_iconpath.Text);
+                            MemoryStream fs = new MemoryStream(File.ReadAllBytes(label_iconpath.Text));
                             Image oIcon = Image.FromStream(fs, false, false);
                             // The large copy is 96x96 and carries an "L_" prefix so it is kept
                             // apart from the small copy.
@@ -399,7 +407,12 @@ namespace SubLcdUtility
                             largeIcon.Dispose();
                             oIcon.Dispose();
                         }
-                        catch { }
+                        catch
+                        {
+                            System.Windows.Forms.MessageBox.Show("アイコンが作成できません。", "エラー", MessageBoxButtons.OK);
+                            this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                            return;
+                        }
                     }
                     appSetting_subform.appName = textBox_name.Text;
                     // Built-in entries keep their path as it is; user paths get quotes so a path
@@ -567,17 +580,18 @@ namespace SubLcdUtility
 
 			try
 			{
-				pictureBox_icon.Image.Dispose();
-			}
-			catch
-			{
-			}
-			try
-			{
-				FileStream fs = File.OpenRead(fileNames[0]);
+				MemoryStream fs = new MemoryStream(File.ReadAllBytes(fileNames[0]));
 				Image oIcon = Image.FromStream(fs, false, false);
 				if (oIcon !=null)
 				{
+					// The shown image is replaced only once the dropped file has loaded as one.
+					try
+					{
+						pictureBox_icon.Image.Dispose();
+					}
+					catch
+					{
+					}
 					pictureBox_icon.Image = SLSF_createThumbnail(oIcon, pictureBox_icon.Width, pictureBox_icon.Height);
 					oIcon.Dispose();
 					label_iconpath.Text = fileNames[0];
@@ -627,7 +641,7 @@ namespace SubLcdUtility
                 }
                 try
                 {
-                    FileStream fs = File.OpenRead(_setting.appIcon);
+                    MemoryStream fs = new MemoryStream(File.ReadAllBytes(_setting.appIcon));
                     Image oIcon = Image.FromStream(fs, false, false);
                     if (oIcon != null)
                     {

@@ -19,20 +19,28 @@ namespace SubLcdUtility
             // The returned HRESULT is not checked; if creation fails, _IShellItem is null and the
             // cast below throws.
             UnsafeNativeMethods.SHCreateItemFromParsingName(filename, IntPtr.Zero, shellitem_guid, out _IShellItem);
-            ((IShellItemImageFactory)_IShellItem).GetImage(new SIZE(X, Y), SIIGBF.SIIGBF_RESIZETOFIT, out phBmp);
-
-            Bitmap icon = Bitmap.FromHbitmap(phBmp);
-            icon.MakeTransparent();
-            if (CountTransparentPixel(icon) > icon.Width * icon.Height * 0.75)
+            try
             {
-                ((IShellItemImageFactory)_IShellItem).GetImage(new SIZE(48, 48), SIIGBF.SIIGBF_RESIZETOFIT, out phBmp);
-                icon = Bitmap.FromHbitmap(phBmp);
-                icon.MakeTransparent();
-            }
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(_IShellItem);
-            System.Runtime.InteropServices.Marshal.Release(phBmp);
+                ((IShellItemImageFactory)_IShellItem).GetImage(new SIZE(X, Y), SIIGBF.SIIGBF_RESIZETOFIT, out phBmp);
 
-            return icon;
+                Bitmap icon = Bitmap.FromHbitmap(phBmp);
+                icon.MakeTransparent();
+                if (CountTransparentPixel(icon) > icon.Width * icon.Height * 0.75)
+                {
+                    icon.Dispose();
+                    UnsafeNativeMethods.DeleteObject(phBmp);
+                    ((IShellItemImageFactory)_IShellItem).GetImage(new SIZE(48, 48), SIIGBF.SIIGBF_RESIZETOFIT, out phBmp);
+                    icon = Bitmap.FromHbitmap(phBmp);
+                    icon.MakeTransparent();
+                }
+                UnsafeNativeMethods.DeleteObject(phBmp);
+
+                return icon;
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(_IShellItem);
+            }
         }
         private static int CountTransparentPixel(Bitmap bmpsource)
         {

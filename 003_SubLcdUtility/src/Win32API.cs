@@ -28,7 +28,7 @@ namespace SubLcdUtility
 	}
 
 	/// <summary>
-	/// shell32 の呼び出し（VistaIcon のサムネイル作成）
+	/// shell32 と gdi32 の呼び出し（VistaIcon のサムネイル作成）
 	/// </summary>
 	internal static class UnsafeNativeMethods
 	{
@@ -38,5 +38,7 @@ namespace SubLcdUtility
 			[In] IntPtr pbc,
 			[In, MarshalAs(UnmanagedType.LPStruct)] Guid riid,
 			[Out, MarshalAs(UnmanagedType.Interface, IidParameterIndex = 2)] out IShellItem ppv);
+		[DllImport("gdi32.dll")]
+		public static extern bool DeleteObject(IntPtr hObject);
 	}
 }

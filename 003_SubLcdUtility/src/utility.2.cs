@@ -293,6 +293,7 @@ namespace SubLcdUtility
 			}
 			catch
 			{
+				if (regkey != null) regkey.Close();
 				//起動に必要なレジストリがなければ、デフォルト値を返す
 				_appSetting_get.appName = Setting.GetDefaultValue(_tabID, _appID, "AppName");
 				_appSetting_get.appPath = Setting.GetDefaultValue(_tabID, _appID, "AppPath");
@@ -377,7 +378,7 @@ namespace SubLcdUtility
 					{
 						try
 						{
-							FileStream fs = File.OpenRead(slsetting.wall_fileName);
+							MemoryStream fs = new MemoryStream(File.ReadAllBytes(slsetting.wall_fileName));
 							// Loading from a stream instead of a file name, with validation off,
 							// lets the picture be read without Image.FromFile holding the path.
 							oImage = Image.FromStream(fs, false, false);
@@ -498,7 +499,7 @@ namespace SubLcdUtility
 					{
 						try
 						{
-                            FileStream fs = System.IO.File.OpenRead(openFileDialog1.FileName);
+                            MemoryStream fs = new MemoryStream(System.IO.File.ReadAllBytes(openFileDialog1.FileName));
 							Image oImage = Image.FromStream(fs, false, false);
 							if(oImage != null)
 							{
@@ -849,7 +850,7 @@ namespace SubLcdUtility
 					//サンプル画像を表示する
 					try
 					{
-						FileStream fs = File.OpenRead(gadget[_gadget_selectedItem].imagePath);
+						MemoryStream fs = new MemoryStream(File.ReadAllBytes(gadget[_gadget_selectedItem].imagePath));
 						Image oImage = Image.FromStream(fs, false, false);
 
 						SL_createThumbnail_mix2(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
@@ -887,7 +888,7 @@ namespace SubLcdUtility
 						{
 							try
 							{
-								FileStream fs = File.OpenRead(jpgFiles[timer1_count]);
+								MemoryStream fs = new MemoryStream(File.ReadAllBytes(jpgFiles[timer1_count]));
 								Image oImage = Image.FromStream(fs, false, false);
 								SL_createThumbnail_mix2(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 								oImage.Dispose();
@@ -995,7 +996,7 @@ namespace SubLcdUtility
 							{
 								try
 								{
-									FileStream fs = File.OpenRead(jpgFiles[0]);
+									MemoryStream fs = new MemoryStream(File.ReadAllBytes(jpgFiles[0]));
 									Image oImage = Image.FromStream(fs, false, false);
 									SL_createThumbnail_mix2(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 										
@@ -1055,9 +1056,11 @@ namespace SubLcdUtility
 				}
 				else
 				{
-					// On Cancel the stored gadget is selected again. This raises the change
-					// handler, which restarts the preview.
+					// On Cancel the stored gadget is selected again. A different index raises the
+					// change handler, which restarts the preview; the same index raises nothing, so
+					// the slideshow stopped above starts again here.
 					comboBox_Gadget.SelectedIndex = slsetting.gadget_selectedItem;
+					timer1.Enabled = (comboBox_Gadget.SelectedIndex == (int)GadgetItems.SS);
 				}
 			}
 			catch
@@ -1095,7 +1098,7 @@ namespace SubLcdUtility
 						if(SL_GetJpegFiles(slsetting.ss_folderPath))
 						{
 							//取得しても、絶対数がいじられていれば、エラーの可能性大
-							if(File.Exists(jpgFiles[timer1_count]))
+							if(timer1_count < jpgFiles.Length && File.Exists(jpgFiles[timer1_count]))
 							{
 								SL_timer_show(jpgFiles[timer1_count]);
 							}
@@ -1149,7 +1152,7 @@ namespace SubLcdUtility
 			{
 				try
 				{
-					FileStream fs = System.IO.File.OpenRead(jpgFile);
+					MemoryStream fs = new MemoryStream(System.IO.File.ReadAllBytes(jpgFile));
 					Image oImage = Image.FromStream(fs, false, false);
 
 					if(oImage != null)

@@ -121,7 +121,7 @@ namespace SubLcdUtility
                             {
                                 if (SL_GetJpegFiles(slsetting.ss_folderPath))
                                 {
-                                    if (File.Exists(jpgFiles[timer1_count]))
+                                    if (timer1_count < jpgFiles.Length && File.Exists(jpgFiles[timer1_count]))
                                     {
                                         gadgetFile = jpgFiles[timer1_count];
                                     }
@@ -159,7 +159,7 @@ namespace SubLcdUtility
                 {
                     if (gadgetFile == slsetting.wall_fileName)
                     {
-                        FileStream stream = File.OpenRead(gadgetFile);
+                        MemoryStream stream = new MemoryStream(File.ReadAllBytes(gadgetFile));
                         wall_image = Image.FromStream(stream, false, false);
                     }
                     else
@@ -191,7 +191,7 @@ namespace SubLcdUtility
 
                         if (gadgetFile == slsetting.wall_fileName)
                         {
-                            FileStream stream = File.OpenRead(gadgetFile);
+                            MemoryStream stream = new MemoryStream(File.ReadAllBytes(gadgetFile));
                             wall_image = Image.FromStream(stream, false, false);
                         }
                         else
@@ -208,7 +208,7 @@ namespace SubLcdUtility
                     }
                     else
                     {
-                        FileStream stream = File.OpenRead(gadgetFile);
+                        MemoryStream stream = new MemoryStream(File.ReadAllBytes(gadgetFile));
                         wall_image = Image.FromStream(stream, false, false);
                     }
                 }
@@ -299,11 +299,11 @@ namespace SubLcdUtility
                         // the wallpaper thumbnail, whatever the thumbnail's content.
                         gChara.DrawImage(bmp2, Setting.CHARA_X, Setting.CHARA_Y, Setting.CHARA_W, Setting.CHARA_H);
                         img.Dispose();
+                        bmp2.Dispose();
                     }
                     pictureBox_chara.Image = bmpChara;
                     gChara.Dispose();
                     newImage.Dispose();
-                    bmp2.Dispose();
                     image_wall.Dispose();
                 }
                 else
@@ -344,18 +344,19 @@ namespace SubLcdUtility
             DateTime imgCreateTime = File.GetCreationTime(imgFile);
             try
             {
-                Bitmap b = new Bitmap(imgFile);
-                int[] ProID = b.PropertyIdList;
-                // 36867 is the EXIF DateTimeOriginal tag. If the image lacks it, IndexOf returns
-                // -1 and the indexer throws, so the file's creation time is returned instead.
-                int index = Array.IndexOf(ProID, 36867);
-                System.Drawing.Imaging.PropertyItem pro = b.PropertyItems[index];
-                // EXIF dates are 19 ASCII characters in the form "yyyy:MM:dd HH:mm:ss", with
-                // colons in the date part, so they cannot be parsed with a default DateTime
-                // format.
-                string s = System.Text.Encoding.ASCII.GetString(pro.Value, 0, 19);
-                imgCreateTime = DateTime.ParseExact(s, "yyyy:MM:dd HH:mm:ss", null);
-                b.Dispose();
+                using (Bitmap b = new Bitmap(imgFile))
+                {
+                    int[] ProID = b.PropertyIdList;
+                    // 36867 is the EXIF DateTimeOriginal tag. If the image lacks it, IndexOf returns
+                    // -1 and the indexer throws, so the file's creation time is returned instead.
+                    int index = Array.IndexOf(ProID, 36867);
+                    System.Drawing.Imaging.PropertyItem pro = b.PropertyItems[index];
+                    // EXIF dates are 19 ASCII characters in the form "yyyy:MM:dd HH:mm:ss", with
+                    // colons in the date part, so they cannot be parsed with a default DateTime
+                    // format.
+                    string s = System.Text.Encoding.ASCII.GetString(pro.Value, 0, 19);
+                    imgCreateTime = DateTime.ParseExact(s, "yyyy:MM:dd HH:mm:ss", null);
+                }
             }
             catch
             {

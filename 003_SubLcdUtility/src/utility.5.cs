@@ -91,6 +91,7 @@ namespace SubLcdUtility
                 }
                 catch
                 {
+                    if (rKey != null) rKey.Close();
                     // Same reads as above against the machine-wide key. If it also lacks the key
                     // or AppID, the outer catch supplies the defaults.
                     rKey = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_Setting_App);
@@ -497,7 +498,7 @@ namespace SubLcdUtility
                         {
                             try
                             {
-                                FileStream app_file = File.OpenRead(_appSettingList_set[i].appIcon);
+                                MemoryStream app_file = new MemoryStream(File.ReadAllBytes(_appSettingList_set[i].appIcon));
                                 img = Image.FromStream(app_file, false, false);
                             }
                             catch
@@ -507,7 +508,7 @@ namespace SubLcdUtility
 
                         if (img == null)
                         {
-                            FileStream app_file = File.OpenRead(Setting.GetThemeIcon(Setting.DEFAULT_appIconID, slsetting.theme_selectedItem));
+                            MemoryStream app_file = new MemoryStream(File.ReadAllBytes(Setting.GetThemeIcon(Setting.DEFAULT_appIconID, slsetting.theme_selectedItem)));
                             img = Image.FromStream(app_file, false, false);
                         }
 

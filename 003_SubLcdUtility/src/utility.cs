@@ -210,9 +210,9 @@ namespace SubLcdUtility
             SL_SetComboBox_chara(slsetting);
 
             Application.DoEvents();
-            // The rest of the loading runs on the background worker. The category combo boxes and
-            // button states below are set without waiting for it to finish.
-            backgroundWorker1.RunWorkerAsync();
+            // The rest of the loading fills the form's controls, so it runs here on the UI thread,
+            // before the category combo boxes and button states below are set.
+            backgroundWorker1_DoWork(backgroundWorker1, new DoWorkEventArgs(null));
 
             SL_SetComboBox_Category_Stamp();
             SL_SetComboBox_Category_Frame();
@@ -375,7 +375,9 @@ namespace SubLcdUtility
                 }
                 catch
                 {
-                    _appSettingList[i].appEnabled = Setting.APP_ENABLE;
+                    // An entry past the array's end or not loaded throws here too; the empty
+                    // catch below then skips it as well.
+                    try{_appSettingList[i].appEnabled = Setting.APP_ENABLE;}catch{}
                 }
 
                 try
@@ -578,9 +580,9 @@ namespace SubLcdUtility
         /// </summary>
         private void SL_GetRegistryKey(SLSetting _slsetting)
         {
+            Microsoft.Win32.RegistryKey rkey = null;
             try
             {
-                Microsoft.Win32.RegistryKey rkey = null;
                 try
                 {
                     rkey = Registry.CurrentUser.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
@@ -591,6 +593,7 @@ namespace SubLcdUtility
                 }
                 catch
                 {
+                    if (rkey != null) rkey.Close();
                     rkey = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
                     _slsetting.subLcd_Brightness = (int)rkey.GetValue(Setting.REG_SubLCDBrightness);
                     rkey.Close();
@@ -603,6 +606,7 @@ namespace SubLcdUtility
                 }
                 catch
                 {
+                    if (rkey != null) rkey.Close();
                     rkey = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
                     _slsetting.subLcd_Off_Tap = (int)rkey.GetValue(Setting.REG_SubLCDOFF_TAP);
                     rkey.Close();
@@ -637,6 +641,7 @@ namespace SubLcdUtility
                 } 
                 catch
                 {
+                    if (rkey != null) rkey.Close();
                     rkey = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
                     _slsetting.wall_fileName = (string)rkey.GetValue(Setting.REG_ImageFilePath);
                     _slsetting.ss_folderPath = (string)rkey.GetValue(Setting.REG_SlideShowPath);
@@ -657,6 +662,7 @@ namespace SubLcdUtility
             }
             catch
             {
+                if (rkey != null) rkey.Close();
                 try
                 {
                     // The default wallpaper in the config is a path relative to the utility
