@@ -540,6 +540,8 @@ namespace SLChrPad
             setCursorPos   = new SetCursorPos  (SetCursorPosition);
             showOverlayMsg = new ShowOverlayMsg(ShowOverlayMessage);
             clrOverlayMsg  = new ClrOverlayMsg (ClearOverlayMessage);
+            // The overlay timer's handler is attached once; each alert only restarts the timer.
+            m_tmrOverlayMsg.Tick += new EventHandler(tmrOverlayMsg_Tick);
 
             // 定数
             m_Buttons = new SLButtonInfo[NumberOfButtons];
@@ -3081,9 +3083,6 @@ namespace SLChrPad
                     }
 
                     m_tmrOverlayMsg.Interval = 2000;
-                    // The handler is attached once, however many alerts are shown.
-                    m_tmrOverlayMsg.Tick -= new EventHandler(tmrOverlayMsg_Tick);
-                    m_tmrOverlayMsg.Tick += new EventHandler(tmrOverlayMsg_Tick);
                     m_tmrOverlayMsg.Start();
 
                     return ret;
