@@ -71,7 +71,7 @@ namespace SLinstReg
         public const string SLMgr_WndClass = "SLMGR WndClass";
         #endregion
 
-        #region [Tab Numbers REG Define]
+        #region [Result Code Define]
         /// <summary>
         /// These are the exit codes returned to the calling installer.
         /// </summary>
@@ -95,7 +95,7 @@ namespace SLinstReg
 
         public const string REGKEY_SUBLCD_Installer = "Software\\SHARP\\SUBLCD";                   // SUBLCD Installer Directry
 
-        public static string SUBLCD_UTILITY_PATH = SLinstReg.Program.GetInstallPath();             // SUBLCD Installer InstallPath
+        public static string SUBLCD_UTILITY_PATH = GetInstallPath();             // SUBLCD Installer InstallPath
 
         public const string REG_SubLCDappPath = "InstallPath";
         public const string UTILITY_QUIT = "/quit";
@@ -128,9 +128,8 @@ namespace SLinstReg
         [STAThread]
         static int Main(string[] args)
         {
-            int reruArgs = Program.RESULT_OK;
             instargs = args;
-            //Invokelication Message Code SLMgr_WMString_Set
+            //Application Message Code SLMgr_WMString_Set
             SLMgr_Msg = RegisterWindowMessage(SLMgr_WMString_Set);
 
             //USB-Mgr utility Kill
@@ -146,8 +145,7 @@ namespace SLinstReg
 
             // The process exit code is one of the RESULT_ and _ERROR constants. It is RESULT_ERROR
             // when no arguments are given.
-            reruArgs = SL_installReg();
-            return reruArgs;
+            return SL_installReg();
         }
 
         #region [Function: SL_installReg]
@@ -169,7 +167,7 @@ namespace SLinstReg
                 if (instargs.Length != 0)
                 {
                     string flagCU="";
-                    int intParseFlg = 0;
+                    int tabID = 0;
                     if (instargs[0] == Program.FLAG_INSTALL)
                     {
                         //引数は６個、/CU指定の場合は７個
@@ -178,9 +176,9 @@ namespace SLinstReg
                             int ret1 = RESULT_ERROR;
                             try
                             {
-                                // A tab argument that does not parse leaves intParseFlg at 0,
+                                // A tab argument that does not parse leaves tabID at 0,
                                 // which selects the Home tab rather than reporting TABID_ERROR.
-                                intParseFlg = System.Convert.ToInt32(instargs[2]);
+                                tabID = System.Convert.ToInt32(instargs[2]);
                             }
                             catch
                             {
@@ -188,7 +186,7 @@ namespace SLinstReg
 
                             try
                             {
-                                // A sixth-position argument is optional. When it is absent, the
+                                // The seventh argument, /CU, is optional. When it is absent, the
                                 // exception leaves flagCU empty, and both hives are processed.
                                 flagCU = instargs[6];
                             }
@@ -201,13 +199,13 @@ namespace SLinstReg
                                 // Without /CU, the entry is written to the local machine hive
                                 // first. If that step fails, the current-user hive is not touched
                                 // and its error code is returned.
-                                ret1 = SL_InstallRegistryKeyApp(intParseFlg, Program.HKey_LOCALMACHINE, flagCU);
+                                ret1 = SL_InstallRegistryKeyApp(tabID, Program.HKey_LOCALMACHINE, flagCU);
                             }
                             // With /CU, the local machine step is skipped entirely and only the
                             // current-user hive is written.
                             if (ret1 == Program.RESULT_OK || flagCU == Program.FLAG_CU)
                             {
-                                int ret2 = SL_InstallRegistryKeyApp(intParseFlg, Program.HKey_CURRENTUSER, flagCU);
+                                int ret2 = SL_InstallRegistryKeyApp(tabID, Program.HKey_CURRENTUSER, flagCU);
                                 if (ret2 == Program.RESULT_OK)
                                 {
                                     result = Program.RESULT_OK;
@@ -233,7 +231,7 @@ namespace SLinstReg
                         {
                             // Uninstall arguments are: flag, tab number, executable path, and an
                             // optional /CU. An unparsable tab again falls back to 0 (Home).
-                            intParseFlg = System.Convert.ToInt32(instargs[1]);
+                            tabID = System.Convert.ToInt32(instargs[1]);
                         }
                         catch
                         {
@@ -250,11 +248,11 @@ namespace SLinstReg
                         // Uninstall follows the same hive order and the same /CU rule as install.
                         if (flagCU != Program.FLAG_CU) 
                         {
-                            ret1 = SL_UninstallRegistryKeyApp(intParseFlg, instargs[2], Program.HKey_LOCALMACHINE);
+                            ret1 = SL_UninstallRegistryKeyApp(tabID, instargs[2], Program.HKey_LOCALMACHINE);
                         }
                         if (ret1 == Program.RESULT_OK || flagCU == Program.FLAG_CU) 
                         {
-                            int ret2 = SL_UninstallRegistryKeyApp(intParseFlg, instargs[2], Program.HKey_CURRENTUSER);
+                            int ret2 = SL_UninstallRegistryKeyApp(tabID, instargs[2], Program.HKey_CURRENTUSER);
                             if (ret2 == Program.RESULT_OK)
                             {
                                 result = Program.RESULT_OK;
@@ -528,7 +526,7 @@ namespace SLinstReg
             {
                 regKey = Registry.CurrentUser.CreateSubKey(Regkey_SUBLCD_Setting_App_temp);
             }
-            else if (HKey == 0)
+            else if (HKey == Program.HKey_LOCALMACHINE)
             {
                 regKey = Registry.LocalMachine.CreateSubKey(Regkey_SUBLCD_Setting_App_temp);
             }
@@ -627,12 +625,12 @@ namespace SLinstReg
         /// APPファイルインストールレジストリ削除
         /// </summary>
         /// <param name="tabID"></param>
-        /// <param name="Regkey_Setting_App_uninstall"></param>
+        /// <param name="appPath"></param>
         /// <param name="HKey"></param>
-        private static int SL_UninstallRegistryKeyApp(int tabID, string Regkey_Setting_App_uninstall,int HKey)
+        private static int SL_UninstallRegistryKeyApp(int tabID, string appPath,int HKey)
         {
             string RegKeyName = "";
-            string Regkey_SUBLCD_Setting=""; ;
+            string Regkey_SUBLCD_Setting="";
             #region [TabIDからReg_Keyを求める]
 
             switch (tabID)
@@ -665,7 +663,7 @@ namespace SLinstReg
 
             // The path is quoted for the same exact-match comparison as on install. On uninstall
             // it comes from the third argument, not the fifth.
-            bool retFlag = SL_GetRegistryKeyAppListID(Regkey_SUBLCD_Setting, ('"' + instargs[2] + '"'), HKey, out RegKeyName);
+            bool retFlag = SL_GetRegistryKeyAppListID(Regkey_SUBLCD_Setting, ('"' + appPath + '"'), HKey, out RegKeyName);
 
             //RegKeyName=AppList下のＡｐｐ＊
             if (!string.IsNullOrEmpty(RegKeyName))
@@ -752,33 +750,33 @@ namespace SLinstReg
                     if (lastKeyName != RegKeyName)
                     {
                         //RegKeyName= *旧key名,lastKeyName=最終key名
-                        RegistryKey regKey2 = null;
-                        RegistryKey regKey3 = null;
+                        RegistryKey lastKey = null;
+                        RegistryKey movedKey = null;
                         if (HKey == Program.HKey_CURRENTUSER)
                         {
                             // The removed key is recreated empty under the old name, and the copy
                             // below fills it.
-                            regKey3 = Registry.CurrentUser.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + RegKeyName);
-                            regKey2 = Registry.CurrentUser.OpenSubKey(Regkey_SUBLCD_Setting + "\\" + lastKeyName);
+                            movedKey = Registry.CurrentUser.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + RegKeyName);
+                            lastKey = Registry.CurrentUser.OpenSubKey(Regkey_SUBLCD_Setting + "\\" + lastKeyName);
                         }
                         else if (HKey == Program.HKey_LOCALMACHINE)
                         {
-                            regKey3 = Registry.LocalMachine.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + RegKeyName);
-                            regKey2 = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_Setting + "\\" + lastKeyName);
+                            movedKey = Registry.LocalMachine.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + RegKeyName);
+                            lastKey = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_Setting + "\\" + lastKeyName);
                         }
 
-                        string[] lastKeyName_Data = regKey2.GetValueNames();
+                        string[] lastKeyName_Data = lastKey.GetValueNames();
                         foreach (string ItemName in lastKeyName_Data)
                         {
-                            Microsoft.Win32.RegistryValueKind vType = regKey2.GetValueKind(ItemName);
+                            Microsoft.Win32.RegistryValueKind vType = lastKey.GetValueKind(ItemName);
                             // Only DWORD and string values are carried over. Values of any other
                             // kind on the moved entry are dropped with the old key.
                             if (RegistryValueKind.DWord == vType)
                             {
                                 try
                                 {
-                                    int ItemSetInt = (int)regKey2.GetValue(ItemName);
-                                    regKey3.SetValue(ItemName, ItemSetInt, RegistryValueKind.DWord);
+                                    int ItemSetInt = (int)lastKey.GetValue(ItemName);
+                                    movedKey.SetValue(ItemName, ItemSetInt, RegistryValueKind.DWord);
                                 }
                                 catch
                                 {
@@ -788,8 +786,8 @@ namespace SLinstReg
                             {
                                 try
                                 {
-                                    string ItemSetString = (string)regKey2.GetValue(ItemName);
-                                    regKey3.SetValue(ItemName, ItemSetString, RegistryValueKind.String);
+                                    string ItemSetString = (string)lastKey.GetValue(ItemName);
+                                    movedKey.SetValue(ItemName, ItemSetString, RegistryValueKind.String);
                                 }
                                 catch
                                 {
@@ -797,8 +795,8 @@ namespace SLinstReg
                             }
                         }
 
-                        regKey2.Close();
-                        regKey3.Close();
+                        lastKey.Close();
+                        movedKey.Close();
                         if (HKey == Program.HKey_CURRENTUSER)
                         {
                             Registry.CurrentUser.DeleteSubKey(Regkey_SUBLCD_Setting + "\\" + lastKeyName);
@@ -822,34 +820,34 @@ namespace SLinstReg
 
                     string[] RegKeyNameTemp = regKey.GetSubKeyNames();
 
-                    RegistryKey regKey4 = null;
+                    RegistryKey appKey = null;
                     //RegKeyName=「上位Key名のApp*値を変更取得する
                     foreach (string regTemp in RegKeyNameTemp)
                     {
                         if (HKey == Program.HKey_CURRENTUSER)
                         {
-                            regKey4 = Registry.CurrentUser.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + regTemp);
+                            appKey = Registry.CurrentUser.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + regTemp);
                         }
                         else if (HKey == Program.HKey_LOCALMACHINE)
                         {
-                            regKey4 = Registry.LocalMachine.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + regTemp);
+                            appKey = Registry.LocalMachine.CreateSubKey(Regkey_SUBLCD_Setting + "\\" + regTemp);
                         }
 
                         // Each subkey is expected to hold AppID and AppOrder as DWORDs. A subkey
                         // without them throws out of this method.
-                        int appIDTemp = (int)regKey4.GetValue(REG_APPID);
+                        int appIDTemp = (int)appKey.GetValue(REG_APPID);
                         if (appID < appIDTemp)
                         {
                             appIDTemp--;
-                            regKey4.SetValue(REG_APPID, appIDTemp, RegistryValueKind.DWord);
+                            appKey.SetValue(REG_APPID, appIDTemp, RegistryValueKind.DWord);
                         }
-                        int appOrderTemp = (int)regKey4.GetValue(REG_APPORDER);
+                        int appOrderTemp = (int)appKey.GetValue(REG_APPORDER);
                         if (appOrder < appOrderTemp)
                         {
                             appOrderTemp--;
-                            regKey4.SetValue(REG_APPORDER, appOrderTemp, RegistryValueKind.DWord);
+                            appKey.SetValue(REG_APPORDER, appOrderTemp, RegistryValueKind.DWord);
                         }
-                        regKey4.Close();
+                        appKey.Close();
                     }
 
                     regKey.Close();
