@@ -671,11 +671,11 @@ namespace SLChrPad
             m_SelectedHalfWidthButton.image1 = new Point(318,660);
 
             // Initial state: Japanese selected, the other groups unselected.
-            m_Buttons[9]  = m_SelectedJapaneseButton;
-            m_Buttons[10] = m_UnselectedAlphabetButton;
-            m_Buttons[11] = m_UnselectedNumericButton;
-            m_Buttons[12] = m_UnselectedSymbolButton;
-            m_Buttons[13] = m_UnselectedHalfWidthButton;
+            m_Buttons[LanguageButtonIndex]  = m_SelectedJapaneseButton;
+            m_Buttons[AlphabetButtonIndex]  = m_UnselectedAlphabetButton;
+            m_Buttons[NumericButtonIndex]   = m_UnselectedNumericButton;
+            m_Buttons[SymbolButtonIndex]    = m_UnselectedSymbolButton;
+            m_Buttons[HalfWidthButtonIndex] = m_UnselectedHalfWidthButton;
 
             m_CanvasPosition[0].X = 156;
             m_CanvasPosition[1].X = 430;
@@ -689,7 +689,7 @@ namespace SLChrPad
             m_CanvasPosition[0].Height =
                 m_CanvasPosition[1].Height = 268;
 
-            for(int i=0; i<10;i++)
+            for(int i=0; i<MaxLengthOfSentence;i++)
             {
                 // Frames are 56 wide at a 62 pitch starting at x=67, e.g. frame 9 at 67+558 = 625;
                 // the store row uses the same pitch from x=0.
@@ -1140,7 +1140,7 @@ namespace SLChrPad
 
             int status = m_SPA.Acquire();
 
-            if(status != 0)
+            if(status != SLSPAWrapper.S_OK)
             {
                 string s;
                 s = Properties.Resources.ErrMsgSPAAcquireFailed;
@@ -1156,9 +1156,9 @@ namespace SLChrPad
             m_pbCandidates[3] = pictCandidate4;
             m_pbCandidates[4] = pictCandidate5;
 
-            for(int i=0; i<5; i++)
+            for(int i=0; i<MaxNumberOfCandidates; i++)
             {
-               for(int j=0; j<2; j++)
+               for(int j=0; j<NumberOfCanvas; j++)
                {
                     // Candidate bitmaps take the size of their buttons, 48x48.
                     m_bmCandidates[i,j] = new Bitmap(m_Buttons[TopCandidateButtonIndex+i].position.Width,
@@ -1708,7 +1708,7 @@ namespace SLChrPad
                                 ret = m_Recognizer.HWR_sHWRecog(m_Candidates,ref NumberOfCandidates, out ret2);
                                 // A failed re-recognition is only logged; candidates are still
                                 // drawn from whatever count the call returned.
-                                if(ret != 1 || ret2 != 0)
+                                if(ret != (Int16)SLRecognizer.HWR_RET.HWR_SUCCESS || ret2 != (Int16)SLRecognizer.HWR_FUNC_RET.SUCCESS)
                                 {
                                     logStr = "Recognition failed(" + ret2.ToString("x4") + ")";
                                     this.Invoke(addList,SLLogType.Error,logStr);
@@ -1736,7 +1736,7 @@ namespace SLChrPad
                                 Int16 ret;
                                 Int16 ret2;
                                 ret = m_Recognizer.HWR_sHWRecog(m_Candidates,ref NumberOfCandidates, out ret2);
-                                if(ret != 1 || ret2 != 0)
+                                if(ret != (Int16)SLRecognizer.HWR_RET.HWR_SUCCESS || ret2 != (Int16)SLRecognizer.HWR_FUNC_RET.SUCCESS)
                                 {
                                     logStr = "Recognition failed(" + ret2.ToString("x4") + ")";
                                     this.Invoke(addList,SLLogType.Error,logStr);
@@ -1764,7 +1764,7 @@ namespace SLChrPad
                                 Int16 ret;
                                 Int16 ret2;
                                 ret = m_Recognizer.HWR_sHWRecog(m_Candidates,ref NumberOfCandidates, out ret2);
-                                if(ret != 1 || ret2 != 0)
+                                if(ret != (Int16)SLRecognizer.HWR_RET.HWR_SUCCESS || ret2 != (Int16)SLRecognizer.HWR_FUNC_RET.SUCCESS)
                                 {
                                     logStr = "Recognition failed(" + ret2.ToString("x4") + ")";
                                     this.Invoke(addList,SLLogType.Error,logStr);
@@ -1792,7 +1792,7 @@ namespace SLChrPad
                                 Int16 ret;
                                 Int16 ret2;
                                 ret = m_Recognizer.HWR_sHWRecog(m_Candidates,ref NumberOfCandidates, out ret2);
-                                if(ret != 1 || ret2 != 0)
+                                if(ret != (Int16)SLRecognizer.HWR_RET.HWR_SUCCESS || ret2 != (Int16)SLRecognizer.HWR_FUNC_RET.SUCCESS)
                                 {
                                     logStr = "Recognition failed(" + ret2.ToString("x4") + ")";
                                     this.Invoke(addList,SLLogType.Error,logStr);
@@ -1822,7 +1822,7 @@ namespace SLChrPad
                                 Int16 ret;
                                 Int16 ret2;
                                 ret = m_Recognizer.HWR_sHWRecog(m_Candidates,ref NumberOfCandidates, out ret2);
-                                if(ret != 1 || ret2 != 0)
+                                if(ret != (Int16)SLRecognizer.HWR_RET.HWR_SUCCESS || ret2 != (Int16)SLRecognizer.HWR_FUNC_RET.SUCCESS)
                                 {
                                     logStr = "Recognition failed(" + ret2.ToString("x4") + ")";
                                     this.Invoke(addList,SLLogType.Error,logStr);
@@ -1852,7 +1852,7 @@ namespace SLChrPad
                                 Int16 ret;
                                 Int16 ret2;
                                 ret = m_Recognizer.HWR_sHWRecog(m_Candidates,ref NumberOfCandidates, out ret2);
-                                if(ret != 1 || ret2 != 0)
+                                if(ret != (Int16)SLRecognizer.HWR_RET.HWR_SUCCESS || ret2 != (Int16)SLRecognizer.HWR_FUNC_RET.SUCCESS)
                                 {
                                     logStr = "Recognition failed(" + ret2.ToString("x4") + ")";
                                     this.Invoke(addList,SLLogType.Error,logStr);
@@ -1893,7 +1893,7 @@ namespace SLChrPad
                         // 2:ストローク中
                         // 3:ストローク終了
 
-                        if ((eventType >= 1) && (eventType <= 3))
+                        if ((eventType >= SLSPAWrapper.INKING_STROKE_BEGIN) && (eventType <= SLSPAWrapper.INKING_STROKE_FINISH))
                         {
                             // Touching the other canvas commits or discards the character written
                             // on the previous one before starting a new character.
@@ -1931,14 +1931,14 @@ namespace SLChrPad
                             // ストロークを記録、
                             // ストローク完了時に認識文字を調べて表示を変える
 
-                            if(eventType == 1)
+                            if(eventType == SLSPAWrapper.INKING_STROKE_BEGIN)
                             {
                                 // Points are narrowed to Int16, which fits because they lie within
                                 // the 268x268 canvas.
                                 m_InkPoints.Add(new HWRPOINT((Int16)x,(Int16)y));
                                 logStr="StrokeBegin ("+x.ToString()+","+y.ToString()+")";
                             }
-                            else if(eventType == 2)
+                            else if(eventType == SLSPAWrapper.INKING_STROKE_MOVE)
                             {
                                 m_InkPoints.Add(new HWRPOINT((Int16)x,(Int16)y));
                                 logStr="StrokeMove  ("+x.ToString()+","+y.ToString()+")";
@@ -1950,7 +1950,7 @@ namespace SLChrPad
                             }
                             this.Invoke(addList,SLLogType.SPAComponentEvent,logStr);
 
-                            if(eventType == 3)
+                            if(eventType == SLSPAWrapper.INKING_STROKE_FINISH)
                             {
                                 // The finished stroke is handed to the recognizer, which
                                 // accumulates strokes until ClearStrokes, and recognition reruns
@@ -1965,7 +1965,7 @@ namespace SLChrPad
                                 Int16 ret;
                                 Int16 ret2;
                                 ret = m_Recognizer.HWR_sHWRecog(Candidates, ref NumberOfCandidates0, out ret2);
-                                if(ret != 1 || ret2 != 0)
+                                if(ret != (Int16)SLRecognizer.HWR_RET.HWR_SUCCESS || ret2 != (Int16)SLRecognizer.HWR_FUNC_RET.SUCCESS)
                                 {
                                     logStr = "Recognition failed(" + ret2.ToString("x4") + ")";
                                     this.Invoke(addList,SLLogType.Error,logStr);
@@ -2089,7 +2089,7 @@ namespace SLChrPad
                 }
                 logStr+= "done.";
                 Log(SLLogType.SPACall,logStr);
-                if(!UploadImage(new UInt32(),SLChrPadImagePath))
+                if(!UploadImage(BaseLayer,SLChrPadImagePath))
                 {
                     return false;
                 }
@@ -2143,7 +2143,7 @@ namespace SLChrPad
             {
                 logStr = "CreateComponent(" + i.ToString() + ") ";
 
-                if(!m_SPA.CreateComponent("inking"))
+                if(!m_SPA.CreateComponent(SLSPAWrapper.COMPONENTTYPE_INKING))
                 {
                     logStr+= "failed.";
                     Log(SLLogType.Error,logStr);
@@ -2396,8 +2396,8 @@ namespace SLChrPad
 
             // Button images are copied within layer 0 from the image regions uploaded from the
             // bitmap resource at setup.
-            srcLayer = 0;
-            dstLayer = 0;
+            srcLayer = BaseLayer;
+            dstLayer = BaseLayer;
 
             rect = m_Buttons[i].position;
 
@@ -2792,7 +2792,7 @@ namespace SLChrPad
                 // 67+62*9+56 = 681.
                 Rectangle rectSent = 
                     new Rectangle(m_SentenceFrame[0].X, m_SentenceFrame[0].Y,
-                             m_SentenceFrame[9].X - m_SentenceFrame[0].X + m_SentenceFrame[9].Width,
+                             m_SentenceFrame[MaxLengthOfSentence-1].X - m_SentenceFrame[0].X + m_SentenceFrame[MaxLengthOfSentence-1].Width,
                              m_SentenceFrame[0].Height);
 
                 if(!ClearImage(BaseLayer,FixedCandidateBack16,rectSent))
@@ -2802,7 +2802,7 @@ namespace SLChrPad
 
                 rectSent = 
                     new Rectangle(m_StoredSentenceFrame[0].X, m_StoredSentenceFrame[0].Y,
-                             m_StoredSentenceFrame[9].X - m_StoredSentenceFrame[0].X + m_StoredSentenceFrame[9].Width,
+                             m_StoredSentenceFrame[MaxLengthOfSentence-1].X - m_StoredSentenceFrame[0].X + m_StoredSentenceFrame[MaxLengthOfSentence-1].Width,
                              m_StoredSentenceFrame[0].Height);
 
                 // The hidden store row at y=720 is cleared too, so no stale tail can be restored

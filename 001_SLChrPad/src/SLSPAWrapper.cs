@@ -509,7 +509,7 @@ namespace SLChrPad
                 Trace.WriteLine("DeleteObject failed.");
             }
             // Inclusive end: dstX 10 with width 100 gives right edge 109.
-            RECT r = new RECT(dstX, dstY, (int)(dstX+width -1), (int)(dstY+height -1));
+            RECT r = new RECT(dstX, dstY, dstX+width -1, dstY+height -1);
             SPA_FM_InvalidateRect(m_hSPA, FrameOfLayer[layer], ref r);
 
             return true;
