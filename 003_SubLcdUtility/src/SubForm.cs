@@ -271,12 +271,12 @@ namespace SubLcdUtility
             if (MessageBox.Show("このアイコンの登録情報を削除します。\n一度削除した情報は元に戻せません。\nよろしいですか？", "登録削除の確認", MessageBoxButtons.OKCancel, MessageBoxIcon.None, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.OK)
             {
                 RegistryKey rKey = null;
-                // Deleting keeps the key: the name becomes "Deleted", the order 0xffff and the
+                // Deleting keeps the key: the name becomes Setting.APP_DELETED, the order 0xffff and the
                 // entry is disabled.
                 rKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Regkey_Setting_App_set);
                 try
                 {
-                    rKey.SetValue("AppName", "Deleted", RegistryValueKind.String);
+                    rKey.SetValue(Setting.REG_APPNAME, Setting.APP_DELETED, RegistryValueKind.String);
                 }
                 catch
                 {
@@ -284,14 +284,14 @@ namespace SubLcdUtility
 
                 try
                 {
-                    rKey.SetValue("AppOrder", 0xffff, RegistryValueKind.DWord);
+                    rKey.SetValue(Setting.REG_APPORDER, 0xffff, RegistryValueKind.DWord);
                 }
                 catch
                 {
                 }
                 try
                 {
-                    rKey.SetValue("AppEnabled", 0x00, RegistryValueKind.DWord);
+                    rKey.SetValue(Setting.REG_APPENABLED, 0x00, RegistryValueKind.DWord);
                 }
                 catch
                 {
@@ -304,7 +304,7 @@ namespace SubLcdUtility
                 {
                     // Tells the manager window to reload its list; if that window is missing the
                     // post fails, and the catch ignores it.
-                    IntPtr hWnd = (IntPtr)Win32API.FindWindow("SLMGR WndClass", null);
+                    IntPtr hWnd = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                     Win32API.PostMessage(hWnd, Setting.SLMgr_Msg, IntPtr.Zero, IntPtr.Zero);
                 }
                 catch
@@ -464,35 +464,35 @@ namespace SubLcdUtility
 
             try
             {
-                rKey.SetValue("AppID", _appSetting_set.appID, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPID, _appSetting_set.appID, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppOrder", _appSetting_set.appOrder, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPORDER, _appSetting_set.appOrder, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppEnabled", _appSetting_set.appEnabled, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPENABLED, _appSetting_set.appEnabled, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppName", _appSetting_set.appName, RegistryValueKind.String);
+                rKey.SetValue(Setting.REG_APPNAME, _appSetting_set.appName, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppPath", _appSetting_set.appPath, RegistryValueKind.String);
+                rKey.SetValue(Setting.REG_APPPATH, _appSetting_set.appPath, RegistryValueKind.String);
             }
             catch
             {
@@ -500,7 +500,7 @@ namespace SubLcdUtility
 
             try
             {
-                rKey.SetValue("AppIcon", _appSetting_set.appIcon, RegistryValueKind.String);
+                rKey.SetValue(Setting.REG_APPICON, _appSetting_set.appIcon, RegistryValueKind.String);
             }
             catch
             {
@@ -511,7 +511,7 @@ namespace SubLcdUtility
                 // replace an existing one.
                 if (!string.IsNullOrEmpty(_appSetting_set.appIconL))
                 {
-                    rKey.SetValue("AppIcon_L", _appSetting_set.appIconL, RegistryValueKind.String);
+                    rKey.SetValue(Setting.REG_APPICON_L, _appSetting_set.appIconL, RegistryValueKind.String);
                 }
             }
             catch
@@ -520,7 +520,7 @@ namespace SubLcdUtility
 
             try
             {
-                rKey.SetValue("AppCategory", _appSetting_set.appCategory, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPCATEGORY, _appSetting_set.appCategory, RegistryValueKind.DWord);
             }
             catch
 			{

@@ -14,7 +14,7 @@ namespace SubLcdUtility
         /// Fills the given entry from one registry key, trying the current user first, then the
         /// local machine, then built-in defaults. A missing key makes OpenSubKey return null, so
         /// GetValue throws and control drops to the next source. An entry that cannot be read
-        /// anywhere and has no default is marked by the name "Deleted".
+        /// anywhere and has no default is marked by the name Setting.APP_DELETED.
         /// </summary>
         void SL_GetRegistryKeyApp(String _Regkey_SUBLCD_Setting_App_temp, appSetting _appSetting_get, int _tabID, int _appID)
         {
@@ -35,53 +35,53 @@ namespace SubLcdUtility
                     // throws and the whole current-user key is abandoned for the local-machine
                     // one. Each optional value below keeps the entry's previous field when it is
                     // missing.
-                    _appSetting_get.appID = (Int32)rKey.GetValue("AppID");
+                    _appSetting_get.appID = (Int32)rKey.GetValue(Setting.REG_APPID);
 
                     try
                     {
-                        _appSetting_get.appName = (String)rKey.GetValue("AppName");
+                        _appSetting_get.appName = (String)rKey.GetValue(Setting.REG_APPNAME);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appPath = (String)rKey.GetValue("AppPath");
+                        _appSetting_get.appPath = (String)rKey.GetValue(Setting.REG_APPPATH);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appIcon = (String)rKey.GetValue("AppIcon");
+                        _appSetting_get.appIcon = (String)rKey.GetValue(Setting.REG_APPICON);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appOrder = (Int32)rKey.GetValue("AppOrder");
+                        _appSetting_get.appOrder = (Int32)rKey.GetValue(Setting.REG_APPORDER);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appEnabled = (Int32)rKey.GetValue("AppEnabled");
+                        _appSetting_get.appEnabled = (Int32)rKey.GetValue(Setting.REG_APPENABLED);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appCategory = (Int32)rKey.GetValue("AppCategory");
+                        _appSetting_get.appCategory = (Int32)rKey.GetValue(Setting.REG_APPCATEGORY);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appIconL = (String)rKey.GetValue("AppIcon_L");
+                        _appSetting_get.appIconL = (String)rKey.GetValue(Setting.REG_APPICON_L);
                     }
                     catch
                     {
@@ -96,53 +96,53 @@ namespace SubLcdUtility
                     // or AppID, the outer catch supplies the defaults.
                     rKey = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_Setting_App);
 
-                    _appSetting_get.appID = (Int32)rKey.GetValue("AppID");
+                    _appSetting_get.appID = (Int32)rKey.GetValue(Setting.REG_APPID);
 
                     try
                     {
-                        _appSetting_get.appName = (String)rKey.GetValue("AppName");
+                        _appSetting_get.appName = (String)rKey.GetValue(Setting.REG_APPNAME);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appPath = (String)rKey.GetValue("AppPath");
+                        _appSetting_get.appPath = (String)rKey.GetValue(Setting.REG_APPPATH);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appIcon = (String)rKey.GetValue("AppIcon");
+                        _appSetting_get.appIcon = (String)rKey.GetValue(Setting.REG_APPICON);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appOrder = (Int32)rKey.GetValue("AppOrder");
+                        _appSetting_get.appOrder = (Int32)rKey.GetValue(Setting.REG_APPORDER);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appEnabled = (Int32)rKey.GetValue("AppEnabled");
+                        _appSetting_get.appEnabled = (Int32)rKey.GetValue(Setting.REG_APPENABLED);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appCategory = (Int32)rKey.GetValue("AppCategory");
+                        _appSetting_get.appCategory = (Int32)rKey.GetValue(Setting.REG_APPCATEGORY);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        _appSetting_get.appIconL = (String)rKey.GetValue("AppIcon_L");
+                        _appSetting_get.appIconL = (String)rKey.GetValue(Setting.REG_APPICON_L);
                     }
                     catch
                     {
@@ -163,7 +163,7 @@ namespace SubLcdUtility
                     // list builders treat missing user slots.
                     if (String.IsNullOrEmpty(_appSetting_get.appName))
                     {
-                        _appSetting_get.appName = "Deleted";
+                        _appSetting_get.appName = Setting.APP_DELETED;
                     }
                     _appSetting_get.appPath = Setting.GetDefaultValue(_tabID, _appID, "AppPath");
                     _appSetting_get.appIcon = Setting.GetDefaultValue(_tabID, _appID, "AppIcon");
@@ -185,7 +185,7 @@ namespace SubLcdUtility
                 }
                 else
                 {
-                    _appSetting_get.appName = "Deleted";
+                    _appSetting_get.appName = Setting.APP_DELETED;
                 }
             }
         }
@@ -205,42 +205,42 @@ namespace SubLcdUtility
 
             try
             {
-                rKey.SetValue("AppID", _appSetting_set.appID, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPID, _appSetting_set.appID, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppOrder", _appSetting_set.appOrder, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPORDER, _appSetting_set.appOrder, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppEnabled", _appSetting_set.appEnabled, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPENABLED, _appSetting_set.appEnabled, RegistryValueKind.DWord);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppName", _appSetting_set.appName, RegistryValueKind.String);
+                rKey.SetValue(Setting.REG_APPNAME, _appSetting_set.appName, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppPath", _appSetting_set.appPath, RegistryValueKind.String);
+                rKey.SetValue(Setting.REG_APPPATH, _appSetting_set.appPath, RegistryValueKind.String);
             }
             catch
             {
             }
             try
             {
-                rKey.SetValue("AppCategory", _appSetting_set.appCategory, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_APPCATEGORY, _appSetting_set.appCategory, RegistryValueKind.DWord);
             }
             catch
             {
@@ -251,11 +251,11 @@ namespace SubLcdUtility
                 // entry always names an image file.
                 if (!String.IsNullOrEmpty(_appSetting_set.appIcon))
                 {
-                    rKey.SetValue("AppIcon", _appSetting_set.appIcon, RegistryValueKind.String);
+                    rKey.SetValue(Setting.REG_APPICON, _appSetting_set.appIcon, RegistryValueKind.String);
                 }
                 else
                 {
-                    rKey.SetValue("AppIcon", Setting.GetThemeIcon(Setting.DEFAULT_appIconID, slsetting.theme_selectedItem), RegistryValueKind.String);
+                    rKey.SetValue(Setting.REG_APPICON, Setting.GetThemeIcon(Setting.DEFAULT_appIconID, slsetting.theme_selectedItem), RegistryValueKind.String);
                 }
             }
             catch
@@ -267,7 +267,7 @@ namespace SubLcdUtility
                 // overwritten with an empty string.
                 if (!String.IsNullOrEmpty(_appSetting_set.appIconL))
                 {
-                    rKey.SetValue("AppIcon_L", _appSetting_set.appIconL, RegistryValueKind.String);
+                    rKey.SetValue(Setting.REG_APPICON_L, _appSetting_set.appIconL, RegistryValueKind.String);
                 }
             }
             catch
@@ -290,13 +290,13 @@ namespace SubLcdUtility
                 try
                 {
                     rKey = Registry.CurrentUser.OpenSubKey(_Regkey_SUBLCD_Setting_temp);
-                    _appListID_Count = (Int32)rKey.GetValue("AppListID_Count");
+                    _appListID_Count = (Int32)rKey.GetValue(Setting.REG_AppListID_Count);
                     rKey.Close();
                 }
                 catch
                 {
                     rKey = Registry.LocalMachine.OpenSubKey(_Regkey_SUBLCD_Setting_temp);
-                    _appListID_Count = (Int32)rKey.GetValue("AppListID_Count");
+                    _appListID_Count = (Int32)rKey.GetValue(Setting.REG_AppListID_Count);
                     rKey.Close();
                 }
             }
@@ -319,7 +319,7 @@ namespace SubLcdUtility
             rKey = Registry.CurrentUser.CreateSubKey(_Regkey_SUBLCD_Setting_temp);
             try
             {
-                rKey.SetValue("AppListID_Count", _appListID_Count, RegistryValueKind.DWord);
+                rKey.SetValue(Setting.REG_AppListID_Count, _appListID_Count, RegistryValueKind.DWord);
             }
             catch
             {
@@ -361,7 +361,7 @@ namespace SubLcdUtility
 
                     SL_GetRegistryKeyApp(_Regkey_SUBLCD_Setting_App_temp, _appSetting_get, _tabID, i);
 
-                    if (_appSetting_get.appName != "Deleted")
+                    if (_appSetting_get.appName != Setting.APP_DELETED)
                     {
                         _appSettingList[applistCount] = _appSetting_get;
                         applistCount++;
@@ -424,7 +424,7 @@ namespace SubLcdUtility
 
                     SL_GetRegistryKeyApp(_Regkey_SUBLCD_Setting_App_temp, _appSetting_get, _tabID, i);
 
-                    if (_appSetting_get.appName != "Deleted")
+                    if (_appSetting_get.appName != Setting.APP_DELETED)
                     {
                         applistCount++;
                     }
@@ -767,7 +767,7 @@ namespace SubLcdUtility
                             {
                                 rKey = Registry.CurrentUser.CreateSubKey(_Regkey_SUBLCD_Setting_App_temp);
 
-                                rKey.SetValue("AppOrder", _appSettingList[i].appOrder, RegistryValueKind.DWord);
+                                rKey.SetValue(Setting.REG_APPORDER, _appSettingList[i].appOrder, RegistryValueKind.DWord);
 
                                 rKey.Close();
                             }
@@ -809,7 +809,7 @@ namespace SubLcdUtility
                 // window is found, the handle is zero.
                 try
                 {
-                    IntPtr h = Win32API.FindWindow("SLMGR WndClass", null);
+                    IntPtr h = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                     Win32API.PostMessage(h, Setting.SLMgr_Msg, IntPtr.Zero, IntPtr.Zero);
                 }
                 catch
@@ -905,7 +905,7 @@ namespace SubLcdUtility
 
                         try
                         {
-                            IntPtr h = Win32API.FindWindow("SLMGR WndClass", null);
+                            IntPtr h = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                             Win32API.PostMessage(h, Setting.SLMgr_Msg, IntPtr.Zero, IntPtr.Zero);
                         }
                         catch
@@ -962,12 +962,12 @@ namespace SubLcdUtility
 
         private void button_left_Home_Click(object sender, EventArgs e)
         {
-            SL_button_left_pressed(homeSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Home", listView_Home, Home_imageList, 0);
+            SL_button_left_pressed(homeSettingList, Setting.REGKEY_SUBLCD_SETTING_HOME, listView_Home, Home_imageList, Setting.HOME_ID);
         }
 
         private void button_right_Home_Click(object sender, EventArgs e)
         {
-            SL_button_right_pressed(homeSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Home", listView_Home, Home_imageList, 0);
+            SL_button_right_pressed(homeSettingList, Setting.REGKEY_SUBLCD_SETTING_HOME, listView_Home, Home_imageList, Setting.HOME_ID);
         }
 
         /// <summary>
@@ -977,7 +977,7 @@ namespace SubLcdUtility
         private void button_setting_Home_Click(object sender, EventArgs e)
         {
             Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(homeSettingList, listView_Home, 0);
-            Int32 isclicked = SL_button_setting_pressed(homeSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Home", listView_Home, Home_imageList, 0, applistviewselectedItemNo);
+            Int32 isclicked = SL_button_setting_pressed(homeSettingList, Setting.REGKEY_SUBLCD_SETTING_HOME, listView_Home, Home_imageList, Setting.HOME_ID, applistviewselectedItemNo);
 
             if (isclicked == 2)
             {
@@ -989,7 +989,7 @@ namespace SubLcdUtility
 
         private void button_add_Home_Click(object sender, EventArgs e)
         {
-            SL_button_add_pressed(homeSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Home", listView_Home, Home_imageList, 0);
+            SL_button_add_pressed(homeSettingList, Setting.REGKEY_SUBLCD_SETTING_HOME, listView_Home, Home_imageList, Setting.HOME_ID);
             // After an add, the new last item is selected, so it cannot move right.
             button_right_Home.Enabled = false;
         }
@@ -1024,18 +1024,18 @@ namespace SubLcdUtility
 
         private void button_left_Jisho_Click(object sender, EventArgs e)
         {
-            SL_button_left_pressed(jishoSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Jisho", listView_Jisho, Jisho_imageList, 1);
+            SL_button_left_pressed(jishoSettingList, Setting.REGKEY_SUBLCD_SETTING_JISHO, listView_Jisho, Jisho_imageList, Setting.JISHO_ID);
         }
 
         private void button_right_Jisho_Click(object sender, EventArgs e)
         {
-            SL_button_right_pressed(jishoSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Jisho", listView_Jisho, Jisho_imageList, 1);
+            SL_button_right_pressed(jishoSettingList, Setting.REGKEY_SUBLCD_SETTING_JISHO, listView_Jisho, Jisho_imageList, Setting.JISHO_ID);
         }
 
         private void button_setting_Jisho_Click(object sender, EventArgs e)
         {
             Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(jishoSettingList, listView_Jisho, 1);
-            Int32 isclicked = SL_button_setting_pressed(jishoSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Jisho", listView_Jisho, Jisho_imageList, 1, applistviewselectedItemNo);
+            Int32 isclicked = SL_button_setting_pressed(jishoSettingList, Setting.REGKEY_SUBLCD_SETTING_JISHO, listView_Jisho, Jisho_imageList, Setting.JISHO_ID, applistviewselectedItemNo);
 
             if (isclicked == 2)
             {
@@ -1047,7 +1047,7 @@ namespace SubLcdUtility
 
         private void button_add_Jisho_Click(object sender, EventArgs e)
         {
-            SL_button_add_pressed(jishoSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Jisho", listView_Jisho, Jisho_imageList, 1);
+            SL_button_add_pressed(jishoSettingList, Setting.REGKEY_SUBLCD_SETTING_JISHO, listView_Jisho, Jisho_imageList, Setting.JISHO_ID);
             button_right_Jisho.Enabled = false;
         }
 
@@ -1119,7 +1119,7 @@ namespace SubLcdUtility
                 appid_string = appid_string + tempSettingList[applistviewselectedItemNo].appID;
             }
 
-            String Regkey_SUBLCD_Setting_App = "Software\\SHARP\\SUBLCD\\Settings\\Stamp" + appid_string;
+            String Regkey_SUBLCD_Setting_App = Setting.REGKEY_SUBLCD_SETTING_STAMP + appid_string;
 
             try
             {
@@ -1128,16 +1128,16 @@ namespace SubLcdUtility
                     listView_Stamp.Clear();
                     // Rebuild the full stamp list, then apply the current category filter again,
                     // so the view shows the filtered set and not every stamp.
-                    Int32 applistCount = SL_Get_applist("Software\\SHARP\\SUBLCD\\Settings\\Stamp", stampSettingList, 2);
+                    Int32 applistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_STAMP, stampSettingList, Setting.STAMP_ID);
                     SL_SetListView(stampSettingList, applistCount, listView_Stamp, Stamp_imageList, 2);
 
 
-                    SL_comboBox_category_itemselect(stampSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, 2);
+                    SL_comboBox_category_itemselect(stampSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, Setting.STAMP_ID);
 
                     button_setting_Stamp.Enabled = false;
                     try
                     {
-                        IntPtr h = Win32API.FindWindow("SLMGR WndClass", null);
+                        IntPtr h = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                         Win32API.PostMessage(h, Setting.SLMgr_Msg, IntPtr.Zero, IntPtr.Zero);
                     }
                     catch
@@ -1154,19 +1154,19 @@ namespace SubLcdUtility
         {
             // Reapply the category filter after adding, because the add rebuilt the view from the
             // unfiltered list.
-            SL_button_add_pressed(stampSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, 2);
-            SL_comboBox_category_itemselect(stampSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, 2);
+            SL_button_add_pressed(stampSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, Setting.STAMP_ID);
+            SL_comboBox_category_itemselect(stampSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, Setting.STAMP_ID);
         }
 
         private void button_left_Stamp_Click(object sender, EventArgs e)
         {
-            SL_button_left_pressed(tempSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, 2);
+            SL_button_left_pressed(tempSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, Setting.STAMP_ID);
             button_adopt.Enabled = true;
         }
 
         private void button_right_Stamp_Click(object sender, EventArgs e)
         {
-            SL_button_right_pressed(tempSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, 2);
+            SL_button_right_pressed(tempSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, Setting.STAMP_ID);
             button_adopt.Enabled = true;
         }
 
@@ -1193,7 +1193,7 @@ namespace SubLcdUtility
         {
             Int32 category_selectedItem = comboBox_Category_Stamp.SelectedIndex;
 
-            SL_comboBox_category_itemselect(stampSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, category_selectedItem, 2);
+            SL_comboBox_category_itemselect(stampSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, category_selectedItem, Setting.STAMP_ID);
         }
 
         /// <summary>

@@ -169,9 +169,9 @@ namespace SubLcdUtility
 					// again by the current category, so the deleted entry (order 65535, disabled)
 					// goes away.
 					this.listView_Frame.Clear();
-					int tempCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, 3);
+					int tempCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, Setting.FRAME_ID);
 					SL_SetListView(frameSettingList, tempCount, this.listView_Frame, this.Frame_imageList, 3);
-					SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, slsetting.category_frame_selectedItem,3);
+					SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, slsetting.category_frame_selectedItem,Setting.FRAME_ID);
 					button_setting_Frame.Enabled = (Boolean)false;
 				}
 			}
@@ -197,28 +197,28 @@ namespace SubLcdUtility
 		private void comboBox_Category_Frame_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			int _index = comboBox_Category_Frame.SelectedIndex;
-			SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, _index,3);
+			SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, _index,Setting.FRAME_ID);
 		}
 		//追加ボタン
 		private void button_add_Frame_Click(object sender, System.EventArgs e)
 		{
 			// After an add, the current category filter is applied again so the new item shows
 			// only if it matches.
-			SL_button_add_pressed(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, 3);
-			SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, slsetting.category_frame_selectedItem,3);
+			SL_button_add_pressed(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, Setting.FRAME_ID);
+			SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, slsetting.category_frame_selectedItem,Setting.FRAME_ID);
 		}
 
 		private void button_left_Frame_Click(object sender, System.EventArgs e)
 		{
 			// Frame moves work on the filtered temp list, and any reorder enables the apply
 			// button.
-			SL_button_left_pressed(tempSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList ,3);
+			SL_button_left_pressed(tempSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList ,Setting.FRAME_ID);
 			this.button_adopt.Enabled = true;
 		}
 
 		private void button_right_Frame_Click(object sender, System.EventArgs e)
 		{
-			SL_button_right_pressed(tempSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList ,3);
+			SL_button_right_pressed(tempSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList ,Setting.FRAME_ID);
 			this.button_adopt.Enabled = true;
 		}
 
@@ -257,12 +257,12 @@ namespace SubLcdUtility
 
 		private void button_left_game_Click(object sender, System.EventArgs e)
 		{
-			SL_button_left_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList ,4);
+			SL_button_left_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList ,Setting.GAME_ID);
 		}
 
 		private void button_right_game_Click(object sender, System.EventArgs e)
 		{
-			SL_button_right_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList ,4);
+			SL_button_right_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList ,Setting.GAME_ID);
 		}
 		//ゲーム情報ダイアログ
 		private void button_setting_game_Click(object sender, System.EventArgs e)
@@ -270,7 +270,7 @@ namespace SubLcdUtility
 			int selectedItem = SL_Get_listView_SelectedItem(gameSettingList, this.listView_Game ,4);
 
 			// A return value of 2 means the selection is gone, so all item buttons are disabled.
-			if(SL_button_setting_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList,4,selectedItem) == 2)
+			if(SL_button_setting_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList,Setting.GAME_ID,selectedItem) == 2)
 			{
 				this.button_setting_game.Enabled = (Boolean)false;
 				this.button_left_game.Enabled = (Boolean)false;
@@ -281,7 +281,7 @@ namespace SubLcdUtility
 
 		private void button_add_game_Click(object sender, System.EventArgs e)
 		{
-			SL_button_add_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList ,4);
+			SL_button_add_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList ,Setting.GAME_ID);
 			this.button_right_game.Enabled = (Boolean)false;
 		}
     }

@@ -97,15 +97,15 @@ namespace SubLcdUtility
 					RegistryKey regkey_CU = Registry.CurrentUser.CreateSubKey(Setting.REGKEY_SUBLCD_SETTING);
 					// Each value is written in its own try, so a failure on one does not stop the
 					// others from being written.
-					try{regkey_CU.SetValue("WallItem", slsetting.wall_selectedItem, RegistryValueKind.DWord);}catch{}
-					try{regkey_CU.SetValue("ThemeItem", slsetting.theme_selectedItem, RegistryValueKind.DWord);}catch{}
+					try{regkey_CU.SetValue(Setting.REG_WallItem, slsetting.wall_selectedItem, RegistryValueKind.DWord);}catch{}
+					try{regkey_CU.SetValue(Setting.REG_ThemeItem, slsetting.theme_selectedItem, RegistryValueKind.DWord);}catch{}
 					
 					//WP 非アシストモード	
-					if(GetWP_State() == 0)
+					if(GetWP_State() == Setting.WP_STATE_NONE_WP)
 					{
 						// CharaItem is written only when GetWP_State() returns 0. In any other
 						// state the stored character is left as it is.
-						try{regkey_CU.SetValue("CharaItem", slsetting.chara_selectedItem, RegistryValueKind.DWord);}catch{}
+						try{regkey_CU.SetValue(Setting.REG_CharaItem, slsetting.chara_selectedItem, RegistryValueKind.DWord);}catch{}
 					}
 					
 					// The key has to be closed before the wallpaper calls below. An exception
@@ -131,7 +131,7 @@ namespace SubLcdUtility
 					// The manager window is found by its class name and notified without waiting
 					// for a reply. If the window is not found, a zero handle is passed on and any
 					// failure is swallowed.
-					IntPtr parentHwnd = Win32API.FindWindow("SLMGR WndClass", null);
+					IntPtr parentHwnd = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
 					Win32API.PostMessage(parentHwnd, Setting.SLMgr_Msg, IntPtr.Zero, IntPtr.Zero);
 				}
 				catch
@@ -228,7 +228,7 @@ namespace SubLcdUtility
 					}
 					
 					//delete以外
-					if(appSetting_get.appName != "Deleted")
+					if(appSetting_get.appName != Setting.APP_DELETED)
 					{
 						// The caller's array must hold at least as many slots as there are
 						// registry entries. Otherwise the exception ends the loop, the per-tab
@@ -280,11 +280,11 @@ namespace SubLcdUtility
 				// A missing key leaves regkey null, and a missing value makes the (int) cast fail.
 				// Both land in the catch, which fills in every field from the defaults.
 				regkey = Registry.CurrentUser.OpenSubKey(Regkey_SUBLCD_Setting_App_temp);
-				_appSetting_get.appPath = (string)regkey.GetValue("AppPath");
-				_appSetting_get.appID = (int)regkey.GetValue("AppID");
-				_appSetting_get.appOrder = (int)regkey.GetValue("AppOrder");
-				_appSetting_get.appEnabled = (int)regkey.GetValue("AppEnabled");
-				_appSetting_get.appName = (string)regkey.GetValue("AppName");
+				_appSetting_get.appPath = (string)regkey.GetValue(Setting.REG_APPPATH);
+				_appSetting_get.appID = (int)regkey.GetValue(Setting.REG_APPID);
+				_appSetting_get.appOrder = (int)regkey.GetValue(Setting.REG_APPORDER);
+				_appSetting_get.appEnabled = (int)regkey.GetValue(Setting.REG_APPENABLED);
+				_appSetting_get.appName = (string)regkey.GetValue(Setting.REG_APPNAME);
 				//Category と AppType は使用しない
 				regkey.Close();
 
@@ -594,8 +594,8 @@ namespace SubLcdUtility
 				RegistryKey regkey1 = null;
 				// The install folder is used below to turn relative gadget paths into full paths.
 				// If it cannot be read, it stays "".
-				regkey1 = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}");
-				SLMGR_InstallDir = (string)regkey1.GetValue("InstallPath");
+				regkey1 = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_GADGET);
+				SLMGR_InstallDir = (string)regkey1.GetValue(Setting.REG_SubLCDappPath);
 				regkey1.Close();
 			}
 			catch
@@ -605,7 +605,7 @@ namespace SubLcdUtility
 			try
 			{
 				RegistryKey regkey_Plugin = null;
-				string Regkey_SUBLCD_SLMGR_Plugin_temp = Setting.REGKEY_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}\\Plugin";
+				string Regkey_SUBLCD_SLMGR_Plugin_temp = Setting.REGKEY_SUBLCD_GADGET + "\\Plugin";
 				regkey_Plugin = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_SLMGR_Plugin_temp);
 				// Plugin IDs are read from values named "1", "2", and so on, up to GADGET_NUM - 1.
 				for(int count = 1; count < (int)GadgetItems.GADGET_NUM; count++)
@@ -624,7 +624,7 @@ namespace SubLcdUtility
 				for(int count = 1; count < (int)GadgetItems.GADGET_NUM; count++)
 				{
 					RegistryKey regkey = null;
-                    string Regkey_SUBLCD_SLMGR_Settings = Setting.REGKEY_SUBLCD + "\\{00C8E8CB-ECCD-4CDF-B5E5-09B79AC292F5}\\Settings\\" + gadget[count].ID;
+                    string Regkey_SUBLCD_SLMGR_Settings = Setting.REGKEY_SUBLCD_GADGET + "\\Settings\\" + gadget[count].ID;
 					regkey = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_SLMGR_Settings);
 					
 					try

@@ -258,7 +258,7 @@ namespace SubLcdUtility
                     try
                     {
                         RegistryKey rk = null;
-                        string RegFolder = "Software\\SHARP\\SUBLCD\\Settings\\Chara";
+                        string RegFolder = Setting.REGKEY_SUBLCD_SETTING_CHARA;
                         rk = Registry.CurrentUser.OpenSubKey(RegFolder);
                         try
                         {
@@ -370,7 +370,7 @@ namespace SubLcdUtility
             {
                 try
                 {
-                    IntPtr wHnd = Win32API.FindWindow("SLMGR WndClass", null);
+                    IntPtr wHnd = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                     IntPtr param1 = new IntPtr((int)Setting.MAGType.TouchCalibration);
                     IntPtr param2 = new IntPtr((int)Setting.TouchType.Finger);
                     // Calibration itself runs in the manager process. The wParam selects the
@@ -390,7 +390,7 @@ namespace SubLcdUtility
             {
                 try
                 {
-                    IntPtr wHnd = Win32API.FindWindow("SLMGR WndClass", null);
+                    IntPtr wHnd = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                     IntPtr param1 = new IntPtr((int)Setting.MAGType.TouchCalibration);
                     IntPtr param2 = new IntPtr((int)Setting.TouchType.Pen);
                     Win32API.PostMessage(wHnd, Setting.SLMgr_Msg, param1, param2);
@@ -452,7 +452,7 @@ namespace SubLcdUtility
                     // Removing the whole Settings tree also drops every added icon, stamp and
                     // frame. A failure here, for example when the key is already absent, must not
                     // stop the rest of the reset.
-                    Registry.CurrentUser.DeleteSubKeyTree("Software\\SHARP\\SUBLCD\\Settings");
+                    Registry.CurrentUser.DeleteSubKeyTree(Setting.REGKEY_SUBLCD_SETTING);
                 }
                 catch { }
 
@@ -464,14 +464,14 @@ namespace SubLcdUtility
                     SL_GetRegistryKey(slsetting);
                     SL_SetRegistryKey(slsetting);
 
-                    int iHomeCount = SL_Get_applistCount("Software\\SHARP\\SUBLCD\\Settings\\Home", 0);
-                    SL_SetRegistryKeyAppListID_Count("Software\\SHARP\\SUBLCD\\Settings\\Home", iHomeCount);
+                    int iHomeCount = SL_Get_applistCount(Setting.REGKEY_SUBLCD_SETTING_HOME, Setting.HOME_ID);
+                    SL_SetRegistryKeyAppListID_Count(Setting.REGKEY_SUBLCD_SETTING_HOME, iHomeCount);
 
-                    int iJishoCount = SL_Get_applistCount("Software\\SHARP\\SUBLCD\\Settings\\Jisho", 1);
-                    SL_SetRegistryKeyAppListID_Count("Software\\SHARP\\SUBLCD\\Settings\\Jisho", iJishoCount);
+                    int iJishoCount = SL_Get_applistCount(Setting.REGKEY_SUBLCD_SETTING_JISHO, Setting.JISHO_ID);
+                    SL_SetRegistryKeyAppListID_Count(Setting.REGKEY_SUBLCD_SETTING_JISHO, iJishoCount);
 
-                    int iGameCount = SL_Get_applistCount("Software\\SHARP\\SUBLCD\\Settings\\Game", 4);
-                    SL_SetRegistryKeyAppListID_Count("Software\\SHARP\\SUBLCD\\Settings\\Game", iGameCount);
+                    int iGameCount = SL_Get_applistCount(Setting.REGKEY_SUBLCD_SETTING_GAME, Setting.GAME_ID);
+                    SL_SetRegistryKeyAppListID_Count(Setting.REGKEY_SUBLCD_SETTING_GAME, iGameCount);
 
                     SetWallpaper(Setting.wall_main[0]);
                 }
@@ -479,7 +479,7 @@ namespace SubLcdUtility
 
                 try
                 {
-                    IntPtr wHnd = Win32API.FindWindow("SLMGR WndClass", null);
+                    IntPtr wHnd = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                     IntPtr param1 = new IntPtr(0);
                     IntPtr param2 = new IntPtr(0);
                     // A message with wParam 0 and lParam 0 is posted so the manager picks up the
@@ -604,7 +604,7 @@ namespace SubLcdUtility
                 IntPtr param2;
                 try
                 {
-                    wHnd = Win32API.FindWindow("SLMGR WndClass", null);
+                    wHnd = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                     param1 = new IntPtr(0);
                     param2 = new IntPtr((int)Setting.MAG_Get_Type.Brightness);
                     // Asks the manager for the current brightness. The answer comes back
@@ -619,11 +619,11 @@ namespace SubLcdUtility
                 RegistryKey rk = null;
                 try
                 {
-                    rk = Registry.CurrentUser.OpenSubKey("Software\\SHARP\\SUBLCD\\Settings");
+                    rk = Registry.CurrentUser.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
                     // This read only tests whether the settings key and its GadgetItem value
                     // exist. A missing key, a missing value or a non-integer value throws, and the
                     // catch then writes a full set of settings from slsetting.
-                    int iCount = (int)rk.GetValue("GadgetItem");
+                    int iCount = (int)rk.GetValue(Setting.REG_GadgetItem);
                     rk.Close();
                 }
                 catch
@@ -638,29 +638,29 @@ namespace SubLcdUtility
                 SL_SetComboBox_wall(slsetting);
 
                 //アプリ HOME
-                homelistCount = SL_Get_applist("Software\\SHARP\\SUBLCD\\Settings\\Home", homeSettingList, 0);
+                homelistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_HOME, homeSettingList, Setting.HOME_ID);
                 SL_SetListView(homeSettingList, homelistCount, listView_Home, Home_imageList, 0);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Home", homeSettingList, listView_Home, 0);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_HOME, homeSettingList, listView_Home, Setting.HOME_ID);
 
                 //アプリ jisho
-                jisholistCount = SL_Get_applist("Software\\SHARP\\SUBLCD\\Settings\\Jisho", jishoSettingList, 1);
+                jisholistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_JISHO, jishoSettingList, Setting.JISHO_ID);
                 SL_SetListView(jishoSettingList, jisholistCount, listView_Jisho, Jisho_imageList, 1);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Jisho", jishoSettingList, listView_Jisho, 1);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_JISHO, jishoSettingList, listView_Jisho, Setting.JISHO_ID);
 
                 //アプリ game
-                gamelistCount = SL_Get_applist("Software\\SHARP\\SUBLCD\\Settings\\Game", gameSettingList, 4);
+                gamelistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_GAME, gameSettingList, Setting.GAME_ID);
                 SL_SetListView(gameSettingList, gamelistCount, listView_Game, Game_imageList, 4);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Game", gameSettingList, listView_Game, 4);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_GAME, gameSettingList, listView_Game, Setting.GAME_ID);
 
                 //アプリ スタンプ
-                stamplistCount = SL_Get_applist("Software\\SHARP\\SUBLCD\\Settings\\Stamp", stampSettingList, 2);
+                stamplistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_STAMP, stampSettingList, Setting.STAMP_ID);
                 SL_SetListView(stampSettingList, stamplistCount, listView_Stamp, Stamp_imageList, 2);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Stamp", stampSettingList, listView_Stamp, 2);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_STAMP, stampSettingList, listView_Stamp, Setting.STAMP_ID);
 
                 //フレーム
-                framelistCount = SL_Get_applist("Software\\SHARP\\SUBLCD\\Settings\\Frame", frameSettingList, 3);
+                framelistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, Setting.FRAME_ID);
                 SL_SetListView(frameSettingList, framelistCount, listView_Frame, Frame_imageList, 3);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Frame", frameSettingList, listView_Frame, 3);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, listView_Frame, Setting.FRAME_ID);
             }
             catch
             {
@@ -678,29 +678,29 @@ namespace SubLcdUtility
                 RegistryKey rk = null;
                 try
                 {
-                    rk = Registry.CurrentUser.OpenSubKey("Software\\SHARP\\SUBLCD");
-                    verSubLcd = (string)rk.GetValue("SubLcdVersion");
+                    rk = Registry.CurrentUser.OpenSubKey(Setting.REGKEY_SUBLCD);
+                    verSubLcd = (string)rk.GetValue(Setting.REG_SubLCDsysVersion);
                     rk.Close();
                     //ユーザ
                     if (verSubLcd == null)
                     {
-                        rk = Registry.LocalMachine.OpenSubKey("Software\\SHARP\\SUBLCD\\Settings");
-                        verSubLcd = (string)rk.GetValue("SubLcdVersion");
+                        rk = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
+                        verSubLcd = (string)rk.GetValue(Setting.REG_SubLCDsysVersion);
                         rk.Close();
                     }
                 }
                 catch
                 {
                     //マシン
-                    rk = Registry.LocalMachine.OpenSubKey("Software\\SHARP\\SUBLCD\\Settings");
-                    verSubLcd = (string)rk.GetValue("SubLcdVersion");
+                    rk = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD_SETTING);
+                    verSubLcd = (string)rk.GetValue(Setting.REG_SubLCDsysVersion);
                     rk.Close();
                 }
 
                 try
                 {
-                    rk = Registry.LocalMachine.OpenSubKey("Software\\SHARP\\SUBLCD");
-                    verSetting = (string)rk.GetValue("Version");
+                    rk = Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD);
+                    verSetting = (string)rk.GetValue(Setting.REG_SubLCDappVersion);
                     rk.Close();
                 }
                 catch { }
@@ -804,7 +804,7 @@ namespace SubLcdUtility
             try
             {
                 RegistryKey rk = null;
-                rk = Registry.CurrentUser.OpenSubKey("Software\\SHARP\\SUBLCD\\CtrlWP", true);
+                rk = Registry.CurrentUser.OpenSubKey(Setting.REGKEY_SUBLCD_WP, true);
                 if (rk != null)
                 {
                     s_state = (int)rk.GetValue("WP state");

@@ -175,20 +175,20 @@ namespace SubLcdUtility
             // The config file name is relative, so it is looked up in the current working
             // directory and not always next to the executable. Without it the form is never built,
             // and only the error message is shown.
-            FileInfo FLG1 = new FileInfo("SubLcdUtility.exe.config");
-            if (FLG1.Exists)
+            FileInfo configFile = new FileInfo("SubLcdUtility.exe.config");
+            if (configFile.Exists)
             {
-                Opening OP = new Opening(Setting.Splash);
-                OP.Show();
-                OP.Refresh();
+                Opening splash = new Opening(Setting.Splash);
+                splash.Show();
+                splash.Refresh();
                 // Lets the splash window paint before InitializeComponent and the registry load
                 // block the UI thread.
                 Application.DoEvents();
 
                 InitializeComponent();
                 SL_utility_load();
-                OP.Close();
-                OP.Dispose();
+                splash.Close();
+                splash.Dispose();
             }
             else
             {
@@ -283,7 +283,7 @@ namespace SubLcdUtility
                         // Gadget 3 is the slideshow. It is only kept when its folder exists, and
                         // timer1 then ticks every slideInterval seconds, for example 5 gives 5000
                         // ms.
-                        if (slsetting.gadget_selectedItem == 3)
+                        if (slsetting.gadget_selectedItem == (int)GadgetItems.SS)
                         {
                             if (Directory.Exists(slsetting.ss_folderPath))
                             {
@@ -301,7 +301,7 @@ namespace SubLcdUtility
                         {
                             comboBox_Gadget.SelectedIndex = slsetting.gadget_selectedItem;
                         }
-                        if (slsetting.chara_selectedItem != 0)
+                        if (slsetting.chara_selectedItem != (int)charaItems.Nothing)
                         {
                             // A missing or empty app setting gives an interval of 0 here. A
                             // non-numeric value throws, which the catch below handles by
@@ -326,12 +326,12 @@ namespace SubLcdUtility
                     case 7:
                         // The stamp and frame lists are rebuilt from the registry each time their
                         // tab is opened, using the saved category.
-                        SL_comboBox_category_itemselect(stampSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Stamp", listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, Setting.STAMP_ID);
+                        SL_comboBox_category_itemselect(stampSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, Setting.STAMP_ID);
                         button_left_Stamp.Enabled = false;
                         button_right_Stamp.Enabled = false;
                         break;
                     case 8:
-                        SL_comboBox_category_itemselect(frameSettingList, "Software\\SHARP\\SUBLCD\\Settings\\Frame", listView_Frame, Frame_imageList, slsetting.category_frame_selectedItem, Setting.FRAME_ID); 
+                        SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, listView_Frame, Frame_imageList, slsetting.category_frame_selectedItem, Setting.FRAME_ID); 
                         button_left_Frame.Enabled = false;
                         button_right_Frame.Enabled = false;
                         break;
@@ -424,11 +424,11 @@ namespace SubLcdUtility
                 slsetting.subLcd_ExMouse_MouseOff = Convert.ToInt32(checkBox_SubLcd_ExMouse_MouseOff.Checked);
                 slsetting.subLcd_IR_HidOff = Convert.ToInt32(checkBox_SubLcd_IR_HidOff.Checked);
                 SL_SetRegistryKey(slsetting);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Home", homeSettingList, listView_Home, Setting.HOME_ID);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Jisho", jishoSettingList, listView_Jisho, Setting.JISHO_ID);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Game", gameSettingList, listView_Game, Setting.GAME_ID);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Stamp", stampSettingList, listView_Stamp, Setting.STAMP_ID);
-                SL_setting_adopt_App("Software\\SHARP\\SUBLCD\\Settings\\Frame", frameSettingList, listView_Frame, Setting.FRAME_ID);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_HOME, homeSettingList, listView_Home, Setting.HOME_ID);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_JISHO, jishoSettingList, listView_Jisho, Setting.JISHO_ID);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_GAME, gameSettingList, listView_Game, Setting.GAME_ID);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_STAMP, stampSettingList, listView_Stamp, Setting.STAMP_ID);
+                SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, listView_Frame, Setting.FRAME_ID);
                 // Only when the theme was changed, and isn't the one that keeps the PC wallpaper,
                 // does the theme's main wallpaper become the file that cancel restores.
                 if (comboBox_theme.Text != (Setting.theme_name[Setting.THEME_WALLPAPER_PC]) && theme_change_flag == 1)
@@ -452,7 +452,7 @@ namespace SubLcdUtility
             {
                 // The display manager is found by its window class and told to reload its
                 // settings. PostMessage does not wait for the manager to handle the message.
-                IntPtr HWindow = Win32API.FindWindow("SLMGR WndClass", null);
+                IntPtr HWindow = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                 Win32API.PostMessage(HWindow, Setting.SLMgr_Msg, IntPtr.Zero, IntPtr.Zero);
             }
             catch
@@ -546,7 +546,7 @@ namespace SubLcdUtility
                 {
                     try
                     {
-                        IntPtr HWindow = Win32API.FindWindow("SLMGR WndClass", null);
+                        IntPtr HWindow = Win32API.FindWindow(Setting.SLMgr_WndClass, null);
                         Win32API.PostMessage(HWindow, Setting.SLMgr_Msg, IntPtr.Zero, IntPtr.Zero);
                     }
                     catch
@@ -668,7 +668,7 @@ namespace SubLcdUtility
                     // The default wallpaper in the config is a path relative to the utility
                     // folder. The slideshow folder is used exactly as written.
                     _slsetting.wall_fileName = Setting.SUBLCD_UTILITY_PATH + ConfigurationManager.AppSettings["wall_fileName"];
-                    _slsetting.ss_folderPath = (string)ConfigurationManager.AppSettings["ss_folderPath"];
+                    _slsetting.ss_folderPath = ConfigurationManager.AppSettings["ss_folderPath"];
                     _slsetting.wall_selectedItem = Convert.ToInt32(ConfigurationManager.AppSettings["wall_selectedItem"]);
                     _slsetting.gadget_selectedItem = Convert.ToInt32(ConfigurationManager.AppSettings["gadget_selectedItem"]);
                     _slsetting.theme_selectedItem = Convert.ToInt32(ConfigurationManager.AppSettings["theme_selectedItem"]);
