@@ -412,20 +412,14 @@ namespace SubLcdUtility
 
 		///<summary>壁紙の選択値: 5 はリストの「ファイル指定」, 255 は保存されたユーザー画像</summary>
 		public enum WallpaperType { NoWallPaper = 5, UserImage = 255 }
-		///<summary>ガジェットの選択値（GadgetItems と同じ並び）</summary>
-		public enum ClockGadgetType { Theme = 0, Slide = 1, Thumb = 2, Snapshot = 3 }
-		///<summary>ライト＋キャラクタの選択値（charaItems と同じ並び）</summary>
-		public enum CharaType { Standard = 0, Lights = 1, Cats = 2, Flowers = 3 }
 		///<summary>Windows の WallpaperStyle</summary>
-		public enum DeskopStyle { Stretch = 2 }
+		public enum DesktopStyle { Stretch = 2 }
 		///<summary>SLMgr_Msg の wParam: 要求の種類（0 は設定の再読込）</summary>
 		public enum MAGType { TouchCalibration = 1 }
 		///<summary>タッチ機能調整の lParam</summary>
 		public enum TouchType { Finger = 0, Pen = 1 }
 		///<summary>SLMgr_Msg_Get で取得する値の種類</summary>
 		public enum MAG_Get_Type { Brightness = SLMgr_BRIGHTNESS }
-		///<summary>CtrlWP の "WP state"</summary>
-		public enum WP_Satete { Remove = WP_STATE_NONE_WP }
 
 		/// <summary>
 		/// Never called; all members are static or const.
@@ -441,20 +435,20 @@ namespace SubLcdUtility
 			// leaves this default in place.
 			string installpath = "C:\\Program Files\\SHARP\\SubLCD";
 
-			Microsoft.Win32.RegistryKey Install_subky	= null;
+			Microsoft.Win32.RegistryKey Install_subkey	= null;
 			try
 			{
-				Install_subky = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD);
-				string value = (string)Install_subky.GetValue(Setting.REG_SubLCDappPath);
+				Install_subkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Setting.REGKEY_SUBLCD);
+				string value = (string)Install_subkey.GetValue(Setting.REG_SubLCDappPath);
 				// Removes the last character of the stored InstallPath, expected to be a trailing
 				// backslash, so callers can append paths that start with one. A null or empty
 				// value throws, and the default is kept.
 				installpath = value.Substring(0, value.Length-1);
-				Install_subky.Close();
+				Install_subkey.Close();
 			}
 			catch
 			{
-				if (Install_subky != null) Install_subky.Close();
+				if (Install_subkey != null) Install_subkey.Close();
 			}
 
 			return installpath;	

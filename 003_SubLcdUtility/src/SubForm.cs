@@ -126,7 +126,7 @@ namespace SubLcdUtility
                 
                 // Tab 2 is the stamp tab: the path box becomes a category choice and only PNG
                 // files are offered.
-                if (_tabID == 2)//スタンプ
+                if (_tabID == Setting.STAMP_ID)//スタンプ
                 {
                     label_path.Text = "　追加するカテゴリーを選択してください";
                     comboBox_Category.Visible = true;
@@ -160,7 +160,7 @@ namespace SubLcdUtility
                 {
                     del_button.Visible = false;
                     label_Del.Visible = false;
-                    if (_addFlag == 1 && _tabID != 2)//スタンプ
+                    if (_addFlag == 1 && _tabID != Setting.STAMP_ID)//スタンプ
                     {
                         add_button.Visible = true;
                         label_add.Visible = true;
@@ -213,7 +213,7 @@ namespace SubLcdUtility
             catch
             {
             }
-            if (tabID != 2)//スタンプは PNG のみ
+            if (tabID != Setting.STAMP_ID)//スタンプは PNG のみ
             {
                 openFileDialog1.Filter = "イメージファイル(*.bmp;*.jpg;*.png;*.gif)|*.bmp;*.jpg;*.png;*.gif";
             }
@@ -251,7 +251,7 @@ namespace SubLcdUtility
                 }
                 // Stamps with no name take the file name, cut to 20 characters to match
                 // textBox_name.MaxLength.
-                if (tabID == 2 && string.IsNullOrEmpty(textBox_name.Text))
+                if (tabID == Setting.STAMP_ID && string.IsNullOrEmpty(textBox_name.Text))
                 {
                     string filename = Path.GetFileNameWithoutExtension(openFileDialog1.FileName);
                     if (filename.Length > 20)
@@ -321,14 +321,14 @@ namespace SubLcdUtility
             try
             {
                 ///エラーチェック
-                if (tabID != 2 && tabID != 3 && appSetting_subform.appID >= Setting.DEFAULT_LIST_NUM[tabID] && !textBox_path.Text.StartsWith("\"") && !File.Exists(textBox_path.Text) && !textBox_path.Text.StartsWith("http://"))//スタンプ
+                if (tabID != Setting.STAMP_ID && tabID != Setting.FRAME_ID && appSetting_subform.appID >= Setting.DEFAULT_LIST_NUM[tabID] && !textBox_path.Text.StartsWith("\"") && !File.Exists(textBox_path.Text) && !textBox_path.Text.StartsWith("http://"))//スタンプ
                 {
                     System.Windows.Forms.MessageBox.Show("指定されたファイルは存在しません。", "エラー", MessageBoxButtons.OK);
                     // The button's DialogResult is OK, so it is set to Cancel here to tell the
                     // caller nothing was saved.
                     this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 }
-                else if (tabID == 2 && label_iconpath.Text == "")//スタンプ
+                else if (tabID == Setting.STAMP_ID && label_iconpath.Text == "")//スタンプ
                 {
                     System.Windows.Forms.MessageBox.Show("スタンプ画像が指定されていません。", "エラー", MessageBoxButtons.OK);
                     this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
@@ -344,7 +344,7 @@ namespace SubLcdUtility
                     // Copies are made only for a newly chosen image, not for the stored copy.
                     bool newIcon = label_iconpath.Text != appSetting_subform.appIcon;
                     appSetting_subform.appIcon = label_iconpath.Text;
-                    if (tabID == 2 && newIcon)//スタンプ
+                    if (tabID == Setting.STAMP_ID && newIcon)//スタンプ
                     {
                         try
                         {
@@ -596,7 +596,7 @@ namespace SubLcdUtility
 					oIcon.Dispose();
 					label_iconpath.Text = fileNames[0];
 					label_iconpath.Visible = true;
-					if (tabID == 2 && string.IsNullOrEmpty(textBox_name.Text))
+					if (tabID == Setting.STAMP_ID && string.IsNullOrEmpty(textBox_name.Text))
 					{
 						string filename = Path.GetFileNameWithoutExtension(fileNames[0]);
 						if (filename.Length>20)
@@ -613,7 +613,7 @@ namespace SubLcdUtility
 			}
 			catch
 			{
-				if (tabID != 2 && appSetting_subform.appID >= Setting.DEFAULT_LIST_NUM[tabID])//スタンプ
+				if (tabID != Setting.STAMP_ID && appSetting_subform.appID >= Setting.DEFAULT_LIST_NUM[tabID])//スタンプ
 				{
 					textBox_path.Text = fileNames[0];
 				}

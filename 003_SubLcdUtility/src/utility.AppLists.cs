@@ -477,7 +477,7 @@ namespace SubLcdUtility
                 // Outside the stamp and frame tabs, orders are renumbered 0..n-1 to close gaps
                 // left by deletions. Stamp and frame lists here can be a category-filtered subset,
                 // so renumbering would give them orders that clash with entries that are hidden.
-                if (_tabID != 2 && _tabID != 3)
+                if (_tabID != Setting.STAMP_ID && _tabID != Setting.FRAME_ID)
                 {
                     for (Int32 i = 0; i < _applistCount; i++)
                     {
@@ -514,7 +514,7 @@ namespace SubLcdUtility
 
                         // The image list holds a thumbnail scaled to its own cell size. The
                         // full-size source image is disposed right after.
-                        Image tmpbmp = SL_createThumbnail2(img, _imageList.ImageSize.Width, _imageList.ImageSize.Height);
+                        Image tmpbmp = SL_createThumbnail_centered(img, _imageList.ImageSize.Width, _imageList.ImageSize.Height);
 
                         // Replace the image in place when index i already exists; otherwise the
                         // indexer throws and the image is appended instead. This keeps image i
@@ -834,11 +834,11 @@ namespace SubLcdUtility
             {
                 Int32 applistCount = SL_Get_applistCount(_Regkey_SUBLCD_Setting_temp, _tabID);
 
-                if ((_tabID != 2) && (applistCount == 50))//ホームアプリは上限が50
+                if ((_tabID != Setting.STAMP_ID) && (applistCount == Setting.MAX_LISTNUM))//ホームアプリは上限が50
                 {
                     MessageBox.Show("これ以上のアイテムの追加登録はできません。\n不要なアイテムを削除してください。", "エラー", MessageBoxButtons.OK);
                 }
-                else if ((_tabID == 2) && (applistCount == 300))//スタンプは上限が300
+                else if ((_tabID == Setting.STAMP_ID) && (applistCount == Setting.MAX_LISTNUM_STAMP))//スタンプは上限が300
                 {
                     MessageBox.Show("これ以上のスタンプの追加登録はできません。\n不要なスタンプを削除してください。", "エラー", MessageBoxButtons.OK);
                 }
@@ -929,7 +929,7 @@ namespace SubLcdUtility
         {
             try
             {
-                Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(homeSettingList, listView_Home, 0);
+                Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(homeSettingList, listView_Home, Setting.HOME_ID);
 
                 if (applistviewselectedItemNo != -1)
                 {
@@ -976,7 +976,7 @@ namespace SubLcdUtility
         /// </summary>
         private void button_setting_Home_Click(object sender, EventArgs e)
         {
-            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(homeSettingList, listView_Home, 0);
+            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(homeSettingList, listView_Home, Setting.HOME_ID);
             Int32 isclicked = SL_button_setting_pressed(homeSettingList, Setting.REGKEY_SUBLCD_SETTING_HOME, listView_Home, Home_imageList, Setting.HOME_ID, applistviewselectedItemNo);
 
             if (isclicked == 2)
@@ -996,7 +996,7 @@ namespace SubLcdUtility
 
         private void listView_Jisho_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(jishoSettingList, listView_Jisho, 1);
+            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(jishoSettingList, listView_Jisho, Setting.JISHO_ID);
 
             if (applistviewselectedItemNo != -1)
             {
@@ -1034,7 +1034,7 @@ namespace SubLcdUtility
 
         private void button_setting_Jisho_Click(object sender, EventArgs e)
         {
-            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(jishoSettingList, listView_Jisho, 1);
+            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(jishoSettingList, listView_Jisho, Setting.JISHO_ID);
             Int32 isclicked = SL_button_setting_pressed(jishoSettingList, Setting.REGKEY_SUBLCD_SETTING_JISHO, listView_Jisho, Jisho_imageList, Setting.JISHO_ID, applistviewselectedItemNo);
 
             if (isclicked == 2)
@@ -1059,7 +1059,7 @@ namespace SubLcdUtility
         {
             try
             {
-                Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(tempSettingList, listView_Stamp, 2);
+                Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(tempSettingList, listView_Stamp, Setting.STAMP_ID);
 
                 if (applistviewselectedItemNo != -1)
                 {
@@ -1107,7 +1107,7 @@ namespace SubLcdUtility
         /// </summary>
         private void button_delete_Stamp_Click(object sender, EventArgs e)
         {
-            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(tempSettingList, listView_Stamp, 2);
+            Int32 applistviewselectedItemNo = SL_Get_listView_SelectedItem(tempSettingList, listView_Stamp, Setting.STAMP_ID);
 
             String appid_string = "\\App";
             if (tempSettingList[applistviewselectedItemNo].appID < 10)
@@ -1129,7 +1129,7 @@ namespace SubLcdUtility
                     // Rebuild the full stamp list, then apply the current category filter again,
                     // so the view shows the filtered set and not every stamp.
                     Int32 applistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_STAMP, stampSettingList, Setting.STAMP_ID);
-                    SL_SetListView(stampSettingList, applistCount, listView_Stamp, Stamp_imageList, 2);
+                    SL_SetListView(stampSettingList, applistCount, listView_Stamp, Stamp_imageList, Setting.STAMP_ID);
 
 
                     SL_comboBox_category_itemselect(stampSettingList, Setting.REGKEY_SUBLCD_SETTING_STAMP, listView_Stamp, Stamp_imageList, slsetting.category_stamp_selectedItem, Setting.STAMP_ID);
@@ -1209,12 +1209,12 @@ namespace SubLcdUtility
 
                          // Maps stamps to counter 0 and frames to counter 1 in Cat_listCount. Any
                          // other tab also uses counter 0.
-                         if (_tabID == 2)
+                         if (_tabID == Setting.STAMP_ID)
                 {
                     temp_tabID = 0;
                 }
 
-                         else if (_tabID == 3)
+                         else if (_tabID == Setting.FRAME_ID)
                 {
                     temp_tabID = 1;
                 }
@@ -1280,14 +1280,14 @@ namespace SubLcdUtility
 
             // Remember the category for later adds and refreshes. The buttons are disabled because
             // the rebuilt view has no selection.
-            if (_tabID == 2)
+            if (_tabID == Setting.STAMP_ID)
             {
                 slsetting.category_stamp_selectedItem = _category_selectedItem;
                 button_setting_Stamp.Enabled = false;
                 button_left_Stamp.Enabled = false;
                 button_right_Stamp.Enabled = false;
             }
-            else if (_tabID == 3)
+            else if (_tabID == Setting.FRAME_ID)
             {
                 slsetting.category_frame_selectedItem = _category_selectedItem;
                 button_setting_Frame.Enabled = false;

@@ -80,21 +80,21 @@ namespace SubLcdUtility
 			{
 				result = true;
 
-				Microsoft.Win32.RegistryKey subky = null;
+				Microsoft.Win32.RegistryKey subkey = null;
 				
 				// CreateSubKey opens the key, creating it if absent, so the writes below always
 				// have a target.
-				subky = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(_Regkey_SUBLCD_Setting_temp);
-				try{subky.SetValue(Setting.REG_APPNAME, Setting.APP_DELETED, Microsoft.Win32.RegistryValueKind.String);}catch{}
-				try{subky.SetValue(Setting.REG_APPORDER, Setting.DELETED_ORDER, Microsoft.Win32.RegistryValueKind.DWord);}catch{}
-				try{subky.SetValue(Setting.REG_APPENABLED, Setting.APP_DISABLED, Microsoft.Win32.RegistryValueKind.DWord);}catch{}
+				subkey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(_Regkey_SUBLCD_Setting_temp);
+				try{subkey.SetValue(Setting.REG_APPNAME, Setting.APP_DELETED, Microsoft.Win32.RegistryValueKind.String);}catch{}
+				try{subkey.SetValue(Setting.REG_APPORDER, Setting.DELETED_ORDER, Microsoft.Win32.RegistryValueKind.DWord);}catch{}
+				try{subkey.SetValue(Setting.REG_APPENABLED, Setting.APP_DISABLED, Microsoft.Win32.RegistryValueKind.DWord);}catch{}
 
 				// Icon files are read back from the entry and deleted after the flags are written;
 				// a missing or locked file is ignored.
-				try{File.Delete((string)subky.GetValue(Setting.REG_APPICON     ));}catch{}
-				try{File.Delete((string)subky.GetValue(Setting.REG_APPICON_L   ));}catch{}
+				try{File.Delete((string)subkey.GetValue(Setting.REG_APPICON     ));}catch{}
+				try{File.Delete((string)subkey.GetValue(Setting.REG_APPICON_L   ));}catch{}
 				
-				subky.Close();
+				subkey.Close();
 			}
 
 			return result;
@@ -109,7 +109,7 @@ namespace SubLcdUtility
 			{
 				// Indexes tempSettingList, the category-filtered list, not frameSettingList, so
 				// positions match what the list view shows.
-				int tempCount = SL_Get_listView_SelectedItem(tempSettingList, this.listView_Frame, 3);
+				int tempCount = SL_Get_listView_SelectedItem(tempSettingList, this.listView_Frame, Setting.FRAME_ID);
 				if(tempCount != Setting.ITEM_NOT_SELECTED)
 				{
 					//フレーム設定削除表示処理用
@@ -149,7 +149,7 @@ namespace SubLcdUtility
 		{
 			try
 			{
-				int listviewID = SL_Get_listView_SelectedItem(frameSettingList, this.listView_Frame, 3);
+				int listviewID = SL_Get_listView_SelectedItem(frameSettingList, this.listView_Frame, Setting.FRAME_ID);
 				string _Regkey_SUBLCD_Setting_Frame = "\\App";
 				// Builds the subkey name App plus a two-digit ID, for example App07, matching the
 				// padding in GetDefaultValue. The index comes from frameSettingList but is read
@@ -170,7 +170,7 @@ namespace SubLcdUtility
 					// goes away.
 					this.listView_Frame.Clear();
 					int tempCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, Setting.FRAME_ID);
-					SL_SetListView(frameSettingList, tempCount, this.listView_Frame, this.Frame_imageList, 3);
+					SL_SetListView(frameSettingList, tempCount, this.listView_Frame, this.Frame_imageList, Setting.FRAME_ID);
 					SL_comboBox_category_itemselect(frameSettingList, Setting.REGKEY_SUBLCD_SETTING_FRAME, this.listView_Frame, this.Frame_imageList, slsetting.category_frame_selectedItem,Setting.FRAME_ID);
 					button_setting_Frame.Enabled = (Boolean)false;
 				}
@@ -229,7 +229,7 @@ namespace SubLcdUtility
 		{
 			try
 			{
-				int tempCount = SL_Get_listView_SelectedItem(gameSettingList, this.listView_Game, 4);
+				int tempCount = SL_Get_listView_SelectedItem(gameSettingList, this.listView_Game, Setting.GAME_ID);
 				if(tempCount != Setting.ITEM_NOT_SELECTED)
 				{
 					this.button_setting_game.Enabled = (Boolean)true;
@@ -267,7 +267,7 @@ namespace SubLcdUtility
 		//ゲーム情報ダイアログ
 		private void button_setting_game_Click(object sender, System.EventArgs e)
 		{
-			int selectedItem = SL_Get_listView_SelectedItem(gameSettingList, this.listView_Game ,4);
+			int selectedItem = SL_Get_listView_SelectedItem(gameSettingList, this.listView_Game ,Setting.GAME_ID);
 
 			// A return value of 2 means the selection is gone, so all item buttons are disabled.
 			if(SL_button_setting_pressed(gameSettingList, Setting.REGKEY_SUBLCD_SETTING_GAME, this.listView_Game, this.Game_imageList,Setting.GAME_ID,selectedItem) == 2)

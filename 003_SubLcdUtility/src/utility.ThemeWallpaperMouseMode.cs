@@ -853,7 +853,7 @@ namespace SubLcdUtility
 						MemoryStream fs = new MemoryStream(File.ReadAllBytes(gadget[_gadget_selectedItem].imagePath));
 						Image oImage = Image.FromStream(fs, false, false);
 
-						SL_createThumbnail_mix2(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
+						SL_createThumbnail_mixChara(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 						oImage.Dispose();
 					}
 					catch
@@ -890,7 +890,7 @@ namespace SubLcdUtility
 							{
 								MemoryStream fs = new MemoryStream(File.ReadAllBytes(jpgFiles[timer1_count]));
 								Image oImage = Image.FromStream(fs, false, false);
-								SL_createThumbnail_mix2(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
+								SL_createThumbnail_mixChara(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 								oImage.Dispose();
 									
 								// The up-down value is in seconds, and the timer works in
@@ -998,7 +998,7 @@ namespace SubLcdUtility
 								{
 									MemoryStream fs = new MemoryStream(File.ReadAllBytes(jpgFiles[0]));
 									Image oImage = Image.FromStream(fs, false, false);
-									SL_createThumbnail_mix2(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
+									SL_createThumbnail_mixChara(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 										
 									oImage.Dispose();
 									// The slideshow starts again from the first file of the new
@@ -1157,7 +1157,7 @@ namespace SubLcdUtility
 
 					if(oImage != null)
 					{
-						SL_createThumbnail_mix2(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 1);
+						SL_createThumbnail_mixChara(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 1);
 						oImage.Dispose();
 					}
 				}

@@ -36,7 +36,7 @@ namespace SubLcdUtility
             return newImage;
         }
 
-        public Image SL_createThumbnail2(Image image, int w, int h)
+        public Image SL_createThumbnail_centered(Image image, int w, int h)
         {
             Bitmap newImage = new Bitmap(w, h);
             try
@@ -63,11 +63,11 @@ namespace SubLcdUtility
             try
             {
                 string gadgetFile = null;
-                // Picks the image used as the preview background for the selected clock gadget.
+                // Picks the image used as the preview background for the selected gadget.
                 // Any null or missing path falls through to the wallpaper fallback below.
                 switch (slsetting.gadget_selectedItem)
                 {
-                    case (int)Setting.ClockGadgetType.Theme:
+                    case (int)GadgetItems.Nothing:
                         // For a user image or no wallpaper, the user's file is used while it
                         // exists; otherwise the theme's own wallpaper is shown. Other wallpaper
                         // choices index wall_fileNames directly.
@@ -87,7 +87,7 @@ namespace SubLcdUtility
                             gadgetFile = Setting.wall_fileNames[slsetting.wall_selectedItem];
                         }
                         break;
-                    case (int)Setting.ClockGadgetType.Slide:
+                    case (int)GadgetItems.Watch:
                         if (gadget[slsetting.gadget_selectedItem].imagePath != null)
                         {
                             gadgetFile = gadget[slsetting.gadget_selectedItem].imagePath;
@@ -97,7 +97,7 @@ namespace SubLcdUtility
                             gadgetFile = null;
                         }
                         break;
-                    case (int)Setting.ClockGadgetType.Thumb:
+                    case (int)GadgetItems.Calender:
                         if (gadget[slsetting.gadget_selectedItem].imagePath != null)
                         {
                             gadgetFile = gadget[slsetting.gadget_selectedItem].imagePath;
@@ -107,7 +107,7 @@ namespace SubLcdUtility
                             gadgetFile = null;
                         }
                         break;
-                    case (int)Setting.ClockGadgetType.Snapshot:
+                    case (int)GadgetItems.SS:
                         if (Directory.Exists(slsetting.ss_folderPath))
                         {
                             // timer1_count indexes the snapshot list. If that file has vanished,
@@ -155,7 +155,7 @@ namespace SubLcdUtility
                 }
 
                 Image wall_image = null;
-                if (slsetting.gadget_selectedItem == (int)Setting.ClockGadgetType.Theme)
+                if (slsetting.gadget_selectedItem == (int)GadgetItems.Nothing)
                 {
                     if (gadgetFile == slsetting.wall_fileName)
                     {
@@ -215,7 +215,7 @@ namespace SubLcdUtility
 
                 if (wall_image != null)
                 {
-                    SL_createThumbnail_mix2(wall_image, w, h, 2);
+                    SL_createThumbnail_mixChara(wall_image, w, h, 2);
                     wall_image.Dispose();
                 }
                 else
@@ -229,7 +229,7 @@ namespace SubLcdUtility
             catch { }
         }
 
-        public void SL_createThumbnail_mix2(Image image_wall, int w, int h, int timerNo)
+        public void SL_createThumbnail_mixChara(Image image_wall, int w, int h, int timerNo)
         {
             string charaFile = "";
             if (timerNo == 2)
@@ -243,15 +243,15 @@ namespace SubLcdUtility
 
             switch (slsetting.chara_selectedItem)
             {
-                case (int)Setting.CharaType.Standard:
+                case (int)charaItems.Nothing:
                     break;
-                case (int)Setting.CharaType.Lights:
+                case (int)charaItems.Light:
                     charaFile = Setting.chara_lights[timer2_count];
                     break;
-                case (int)Setting.CharaType.Cats:
+                case (int)charaItems.Cat:
                     charaFile = Setting.chara_cats[timer2_count];
                     break;
-                case (int)Setting.CharaType.Flowers:
+                case (int)charaItems.Flower:
                     charaFile = Setting.chara_flowers[timer2_count];
                     break;
                 default:
@@ -552,7 +552,7 @@ namespace SubLcdUtility
                     int wallpaperStyleMod = Convert.ToInt32(rk.GetValue("WallpaperStyle"));
                     // The style is taken from WallpaperStyle only when it equals Stretch.
                     // Otherwise the TileWallpaper value is used as the style.
-                    if (wallpaperStyleMod == (int)Setting.DeskopStyle.Stretch)
+                    if (wallpaperStyleMod == (int)Setting.DesktopStyle.Stretch)
                     {
                         wallpaperStyle = wallpaperStyleMod;
                     }
@@ -639,27 +639,27 @@ namespace SubLcdUtility
 
                 //アプリ HOME
                 homelistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_HOME, homeSettingList, Setting.HOME_ID);
-                SL_SetListView(homeSettingList, homelistCount, listView_Home, Home_imageList, 0);
+                SL_SetListView(homeSettingList, homelistCount, listView_Home, Home_imageList, Setting.HOME_ID);
                 SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_HOME, homeSettingList, listView_Home, Setting.HOME_ID);
 
                 //アプリ jisho
                 jisholistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_JISHO, jishoSettingList, Setting.JISHO_ID);
-                SL_SetListView(jishoSettingList, jisholistCount, listView_Jisho, Jisho_imageList, 1);
+                SL_SetListView(jishoSettingList, jisholistCount, listView_Jisho, Jisho_imageList, Setting.JISHO_ID);
                 SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_JISHO, jishoSettingList, listView_Jisho, Setting.JISHO_ID);
 
                 //アプリ game
                 gamelistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_GAME, gameSettingList, Setting.GAME_ID);
-                SL_SetListView(gameSettingList, gamelistCount, listView_Game, Game_imageList, 4);
+                SL_SetListView(gameSettingList, gamelistCount, listView_Game, Game_imageList, Setting.GAME_ID);
                 SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_GAME, gameSettingList, listView_Game, Setting.GAME_ID);
 
                 //アプリ スタンプ
                 stamplistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_STAMP, stampSettingList, Setting.STAMP_ID);
-                SL_SetListView(stampSettingList, stamplistCount, listView_Stamp, Stamp_imageList, 2);
+                SL_SetListView(stampSettingList, stamplistCount, listView_Stamp, Stamp_imageList, Setting.STAMP_ID);
                 SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_STAMP, stampSettingList, listView_Stamp, Setting.STAMP_ID);
 
                 //フレーム
                 framelistCount = SL_Get_applist(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, Setting.FRAME_ID);
-                SL_SetListView(frameSettingList, framelistCount, listView_Frame, Frame_imageList, 3);
+                SL_SetListView(frameSettingList, framelistCount, listView_Frame, Frame_imageList, Setting.FRAME_ID);
                 SL_setting_adopt_App(Setting.REGKEY_SUBLCD_SETTING_FRAME, frameSettingList, listView_Frame, Setting.FRAME_ID);
             }
             catch
@@ -797,9 +797,9 @@ namespace SubLcdUtility
 
         public static int GetWP_State()
         {
-            // Remove is the result when the CtrlWP key is absent or its value cannot be read as an
+            // WP_STATE_NONE_WP is the result when the CtrlWP key is absent or its value cannot be read as an
             // int.
-            int s_state = (int)Setting.WP_Satete.Remove;
+            int s_state = Setting.WP_STATE_NONE_WP;
 
             try
             {

@@ -490,9 +490,9 @@ namespace SubLcdUtility
         {
             // These are captured before the restore, so the display manager is only notified
             // further down if the restore really changed the wallpaper, character or gadget.
-            int org_walllitem_temp = slsetting.wall_selectedItem;
-            int org_charallitem_temp = slsetting.chara_selectedItem;
-            int org_gadgetlitem_temp = slsetting.gadget_selectedItem;
+            int prev_wallitem = slsetting.wall_selectedItem;
+            int prev_charaitem = slsetting.chara_selectedItem;
+            int prev_gadgetitem = slsetting.gadget_selectedItem;
             if (comboBox_theme.Text != (Setting.theme_name[Setting.THEME_WALLPAPER_PC]) && theme_change_flag == 1)
             {
                 try
@@ -542,7 +542,7 @@ namespace SubLcdUtility
                 catch
                 {
                 }
-                if (org_walllitem_temp != org_wallitem || org_charallitem_temp != org_charaitem || org_gadgetlitem_temp != org_gadgetitem)
+                if (prev_wallitem != org_wallitem || prev_charaitem != org_charaitem || prev_gadgetitem != org_gadgetitem)
                 {
                     try
                     {
