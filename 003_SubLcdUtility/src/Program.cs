@@ -68,9 +68,8 @@ namespace SubLcdUtility
 			{
 				if(args.Length > 0 && args[0] == QUIT_COMMAND)
 				{
-					ret = true;
 					target.Kill();
-					return ret;
+					return true;
 				}
 				if(Win32API.IsIconic(target.MainWindowHandle))
 					Win32API.ShowWindowAsync(target.MainWindowHandle, Win32API.ShowWindowEnum.SW_RESTORE);

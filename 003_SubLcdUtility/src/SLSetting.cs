@@ -10,10 +10,8 @@ namespace SubLcdUtility
 		///<summary>テーマの情報</summary>
 		public int theme_selectedItem	= 0;
 		///<summary>壁紙の情報</summary>
-		public int wall_selectedItem	= 0;///<summary>壁紙ファイル名</summary>
-		/// <summary>
-		/// Holds the wallpaper file name, kept next to its selection index.
-		/// </summary>
+		public int wall_selectedItem	= 0;
+		///<summary>壁紙ファイル名</summary>
 		public string wall_fileName		= "";
 		///<summary>アプリケーションのガジェット</summary>
 		public int gadget_selectedItem	= 0;

@@ -411,7 +411,7 @@ namespace SubLcdUtility
 		}
 
 		///<summary>壁紙の選択値: 5 はリストの「ファイル指定」, 255 は保存されたユーザー画像</summary>
-		public enum WallpaperType { NoWallPaper = 5, UserImage = 255 }
+		public enum WallpaperType { UserFileItem = 5, UserImage = 255 }
 		///<summary>Windows の WallpaperStyle</summary>
 		public enum DesktopStyle { Stretch = 2 }
 		///<summary>SLMgr_Msg の wParam: 要求の種類（0 は設定の再読込）</summary>
@@ -458,8 +458,6 @@ namespace SubLcdUtility
 
 	///<summary>ガジェットのリスト項目（0 は「なし」）</summary>
 	public enum GadgetItems { Nothing, Watch, Calender, SS, GADGET_NUM }
-	///<summary>タブの ID（Setting.HOME_ID などと同じ値）</summary>
-	public enum TabItems { Home = Setting.HOME_ID, Jishokko = Setting.JISHO_ID, Stamp = Setting.STAMP_ID, Frame = Setting.FRAME_ID, Game = Setting.GAME_ID }
 	///<summary>ライト＋キャラクタのリスト項目（0 は「なし」）</summary>
 	public enum charaItems { Nothing, Light, Cat, Flower }
 

@@ -372,19 +372,19 @@ namespace SubLcdUtility
                 // decide whether "move right" is allowed.
                 switch (_tabID)
                 {
-                    case 0:
+                    case Setting.HOME_ID:
                         homelistCount = applistCount;
                         break;
-                    case 1:
+                    case Setting.JISHO_ID:
                         jisholistCount = applistCount;
                         break;
-                    case 2:
+                    case Setting.STAMP_ID:
                         stamplistCount = applistCount;
                         break;
-                    case 3:
+                    case Setting.FRAME_ID:
                         framelistCount = applistCount;
                         break;
-                    case 4:
+                    case Setting.GAME_ID:
                         gamelistCount = applistCount;
                         break;
                 }
@@ -432,19 +432,19 @@ namespace SubLcdUtility
 
                 switch (_tabID)
                 {
-                    case 0:
+                    case Setting.HOME_ID:
                         homelistCount = applistCount;
                         break;
-                    case 1:
+                    case Setting.JISHO_ID:
                         jisholistCount = applistCount;
                         break;
-                    case 2:
+                    case Setting.STAMP_ID:
                         stamplistCount = applistCount;
                         break;
-                    case 3:
+                    case Setting.FRAME_ID:
                         framelistCount = applistCount;
                         break;
-                    case 4:
+                    case Setting.GAME_ID:
                         gamelistCount = applistCount;
                         break;
                 }
@@ -862,7 +862,7 @@ namespace SubLcdUtility
 
                     _appSetting_get.appID = _appListID_Count;
                     _appSetting_get.appOrder = _appListID_Count;
-                    _appSetting_get.appEnabled = 1;
+                    _appSetting_get.appEnabled = Setting.APP_ENABLE;
 
                     SubForm subform = new SubForm(_appSetting_get, Regkey_SUBLCD_Setting_App, _tabID, option, slsetting.theme_selectedItem, slsetting.category_stamp_selectedItem);
 
@@ -877,19 +877,19 @@ namespace SubLcdUtility
 
                         switch (_tabID)
                         {
-                            case 0:
+                            case Setting.HOME_ID:
                                 homelistCount = applistCount;
                                 break;
-                            case 1:
+                            case Setting.JISHO_ID:
                                 jisholistCount = applistCount;
                                 break;
-                            case 2:
+                            case Setting.STAMP_ID:
                                 stamplistCount = applistCount;
                                 break;
-                            case 3:
+                            case Setting.FRAME_ID:
                                 framelistCount = applistCount;
                                 break;
-                            case 4:
+                            case Setting.GAME_ID:
                                 gamelistCount = applistCount;
                                 break;
                         }

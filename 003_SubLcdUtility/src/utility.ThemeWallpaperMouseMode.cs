@@ -70,19 +70,19 @@ namespace SubLcdUtility
 						// the new index in slsetting.chara_selectedItem before the next line reads
 						// it.
 						case 0:
-							comboBox_chara.SelectedIndex = 1;
+							comboBox_chara.SelectedIndex = (int)charaItems.Light;
 							break;
 						case 1:
-							comboBox_chara.SelectedIndex = 2;
+							comboBox_chara.SelectedIndex = (int)charaItems.Cat;
 							break;
 						case 2:
-							comboBox_chara.SelectedIndex = 3;
+							comboBox_chara.SelectedIndex = (int)charaItems.Flower;
 							break;
 						case 3:
-							comboBox_chara.SelectedIndex = 0;
+							comboBox_chara.SelectedIndex = (int)charaItems.Nothing;
 							break;
 						case 4:
-							comboBox_chara.SelectedIndex = 0;
+							comboBox_chara.SelectedIndex = (int)charaItems.Nothing;
 							break;
 					}
 					// This is still needed when the character index is unchanged, because then no
@@ -91,7 +91,7 @@ namespace SubLcdUtility
 					SL_comboBox_chara_itemselect(slsetting.chara_selectedItem);
 					
 					//アイコン
-					SL_themeselect_reflesh(Setting.REGKEY_SUBLCD_SETTING_HOME,homeSettingList, listView_Home, Home_imageList, slsetting.theme_selectedItem, (int)TabItems.Home);
+					SL_themeselect_reflesh(Setting.REGKEY_SUBLCD_SETTING_HOME,homeSettingList, listView_Home, Home_imageList, slsetting.theme_selectedItem, Setting.HOME_ID);
 
 					//壁紙反映、キャラクター反映
 					RegistryKey regkey_CU = Registry.CurrentUser.CreateSubKey(Setting.REGKEY_SUBLCD_SETTING);
@@ -242,23 +242,23 @@ namespace SubLcdUtility
 				// registry entries.
 				switch(_tabID)
 				{
-					case (int)TabItems.Home:
+					case Setting.HOME_ID:
 						homelistCount = applistEnabledCount;
 						break;
 
-					case (int)TabItems.Jishokko:
+					case Setting.JISHO_ID:
 						jisholistCount = applistEnabledCount;
 						break;
 
-					case (int)TabItems.Stamp:
+					case Setting.STAMP_ID:
 						stamplistCount = applistEnabledCount;
 						break;
 
-					case (int)TabItems.Frame:
+					case Setting.FRAME_ID:
 						framelistCount = applistEnabledCount;
 						break;
 
-					case (int)TabItems.Game:
+					case Setting.GAME_ID:
 						gamelistCount = applistEnabledCount;
 						break;
 				}
@@ -321,9 +321,9 @@ namespace SubLcdUtility
 				comboBox_wall.Items.Add(ConfigurationManager.AppSettings["LISTITEM_WALL_FILENAME"]);
 				
 				//カスタム壁紙は変更
-				if(_slsetting.wall_selectedItem == 255)
+				if(_slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage)
 				{
-					_slsetting.wall_selectedItem = 5;
+					_slsetting.wall_selectedItem = (int)Setting.WallpaperType.UserFileItem;
 				}
 				// Setting SelectedIndex raises comboBox_wall_SelectedIndexChanged, which draws the
 				// first preview.
@@ -368,7 +368,7 @@ namespace SubLcdUtility
 			try
 			{
 				// Both 5 (the list index) and 255 (the stored value) mean the custom wallpaper.
-				if(_wall_selectedItem == 255 || _wall_selectedItem == 5)
+				if(_wall_selectedItem == (int)Setting.WallpaperType.UserImage || _wall_selectedItem == (int)Setting.WallpaperType.UserFileItem)
 				{
 					image_button.Enabled = true;
 					
@@ -390,7 +390,7 @@ namespace SubLcdUtility
 								// The selection becomes 255 only after the custom file has loaded.
 								// If it does not load, the theme's own wallpaper is shown and the
 								// stored selection is left unchanged.
-								slsetting.wall_selectedItem = 255;
+								slsetting.wall_selectedItem = (int)Setting.WallpaperType.UserImage;
 								label_filename.Text = slsetting.wall_fileName;
 								label_filename.Enabled = true;
 							}
@@ -507,7 +507,7 @@ namespace SubLcdUtility
 
 								slsetting.wall_fileName = openFileDialog1.FileName;
 								label_filename.Text = slsetting.wall_fileName;
-								slsetting.wall_selectedItem = 255;
+								slsetting.wall_selectedItem = (int)Setting.WallpaperType.UserImage;
 								// The character preview is drawn on top of the wallpaper, so it is
 								// rebuilt once the new file is accepted.
 								SL_comboBox_chara_itemselect(slsetting.chara_selectedItem);
@@ -516,7 +516,7 @@ namespace SubLcdUtility
 							else
 							{
 								//現在選択されている項目に合わせる
-								if(slsetting.wall_selectedItem == 255)
+								if(slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage)
 								{
 									// If a custom file was already active and the new one fails,
 									// the list falls back to the first theme wallpaper, not to
@@ -534,7 +534,7 @@ namespace SubLcdUtility
 						catch
 						{
 							//現在選択されている項目に合わせる
-							if(slsetting.wall_selectedItem == 255)
+							if(slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage)
 							{
 								comboBox_wall.SelectedIndex = 0;
 							}
@@ -549,7 +549,7 @@ namespace SubLcdUtility
 					else
 					{
 						//現在選択されている項目に合わせる
-						if(slsetting.wall_selectedItem == 255)
+						if(slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage)
 						{
 							comboBox_wall.SelectedIndex = 0;
 						}
@@ -564,11 +564,11 @@ namespace SubLcdUtility
 				else
 				{
 					//現在選択されている項目に合わせる
-					if(slsetting.wall_selectedItem == 255)
+					if(slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage)
 					{
 						// On Cancel the list goes back to what is stored, and a stored 255 maps
 						// back to list item 5.
-						comboBox_wall.SelectedIndex = 5;
+						comboBox_wall.SelectedIndex = (int)Setting.WallpaperType.UserFileItem;
 					}
 					else
 					{

@@ -71,7 +71,7 @@ namespace SubLcdUtility
                         // For a user image or no wallpaper, the user's file is used while it
                         // exists; otherwise the theme's own wallpaper is shown. Other wallpaper
                         // choices index wall_fileNames directly.
-                        if (slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage || slsetting.wall_selectedItem == (int)Setting.WallpaperType.NoWallPaper)
+                        if (slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage || slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserFileItem)
                         {
                             if (File.Exists(slsetting.wall_fileName))
                             {
@@ -173,7 +173,7 @@ namespace SubLcdUtility
                     // the timers are stopped, since there is nothing to animate.
                     if (gadgetFile == null || !File.Exists(gadgetFile))
                     {
-                        if (slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage || slsetting.wall_selectedItem == (int)Setting.WallpaperType.NoWallPaper)
+                        if (slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage || slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserFileItem)
                         {
                             if (File.Exists(slsetting.wall_fileName))
                             {

@@ -240,7 +240,7 @@ namespace SubLcdUtility
                         // 255 and 5 both mean a user-chosen image. When that image path is empty
                         // or the file is gone, the theme's own index is shown in the wallpaper
                         // combo box instead.
-                        if ((slsetting.wall_selectedItem == 255) || (slsetting.wall_selectedItem == 5))
+                        if ((slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserImage) || (slsetting.wall_selectedItem == (int)Setting.WallpaperType.UserFileItem))
                         {
                             if ((string.IsNullOrEmpty(slsetting.wall_fileName) || (!(File.Exists(slsetting.wall_fileName)))))
                             {
@@ -251,12 +251,12 @@ namespace SubLcdUtility
                         // Either test below is true for every value, so this block runs even when
                         // the earlier check stored no fallback, unless that check broke out of the
                         // switch.
-                        if ((slsetting.wall_selectedItem != 255) || (slsetting.wall_selectedItem != 5))
+                        if ((slsetting.wall_selectedItem != (int)Setting.WallpaperType.UserImage) || (slsetting.wall_selectedItem != (int)Setting.WallpaperType.UserFileItem))
                         {
                             // Index 5 stands for the user's own file in slsetting.wall_fileName;
                             // any other index picks from Setting.wall_fileNames. If the chosen
                             // file is gone, the combo box falls back to the saved item.
-                            if ((comboBox_wall.SelectedIndex == 5 && !(File.Exists(slsetting.wall_fileName))) || (comboBox_wall.SelectedIndex != 5 && !(File.Exists(Setting.wall_fileNames[comboBox_wall.SelectedIndex]))))
+                            if ((comboBox_wall.SelectedIndex == (int)Setting.WallpaperType.UserFileItem && !(File.Exists(slsetting.wall_fileName))) || (comboBox_wall.SelectedIndex != (int)Setting.WallpaperType.UserFileItem && !(File.Exists(Setting.wall_fileNames[comboBox_wall.SelectedIndex]))))
                             {
                                 try
                                 {
