@@ -338,7 +338,7 @@ namespace SLinstReg
                 // The executable path is wrapped in double quotes because entries store AppPath
                 // quoted, and the lookup compares the stored string exactly. An unquoted path
                 // would never match, and a duplicate entry would be added.
-                bool appNewFlag = SL_GetRegistryKeyAppListID(Regkey_SUBLCD_Setting_temp, ('"' + instargs[4] + '"'), HKey, out RegKeyName);
+                bool addedByHelper = SL_GetRegistryKeyAppListID(Regkey_SUBLCD_Setting_temp, ('"' + instargs[4] + '"'), HKey, out RegKeyName);
                 //RegKeyName=AppList下のＡｐｐ＊
                 if (!string.IsNullOrEmpty(RegKeyName))
                 {
@@ -347,7 +347,7 @@ namespace SLinstReg
                     // helper added the entry earlier, so only its visible fields are refreshed in
                     // place. A match with AppAddition 0 returns false and falls through to adding
                     // a new entry.
-                    if (appNewFlag==true)
+                    if (addedByHelper==true)
                     {
                         #region [appリストを登録されました。]
                         //現在から一応既存ファイルを存在すれば、登録者として、更新を行なうだけ、
@@ -663,7 +663,7 @@ namespace SLinstReg
 
             // The path is quoted for the same exact-match comparison as on install. On uninstall
             // it comes from the third argument, not the fifth.
-            bool retFlag = SL_GetRegistryKeyAppListID(Regkey_SUBLCD_Setting, ('"' + appPath + '"'), HKey, out RegKeyName);
+            bool addedByHelper = SL_GetRegistryKeyAppListID(Regkey_SUBLCD_Setting, ('"' + appPath + '"'), HKey, out RegKeyName);
 
             //RegKeyName=AppList下のＡｐｐ＊
             if (!string.IsNullOrEmpty(RegKeyName))
@@ -671,7 +671,7 @@ namespace SLinstReg
                 // Removal happens only when the matched entry has a nonzero AppAddition. Entries
                 // with AppAddition 0, and paths that are not found at all, are left alone and
                 // still report RESULT_OK.
-                if (retFlag == true)
+                if (addedByHelper == true)
                 {
                     //registry key name established app* , then delete appID and appAddition
                     RegistryKey regKey = null;
