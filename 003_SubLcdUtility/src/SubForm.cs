@@ -144,7 +144,7 @@ namespace SubLcdUtility
                         comboBox_Category.SelectedIndex = 0;
                     }
 
-                    openFileDialog1.Filter = "イメージファイル(*.png)|*.png";
+                    openFileDialog1.Filter = Setting.STAMPICON_DIALOG_FILTER;
                     textBox_path.Visible = false;													//スタンプ
                     button_Path.Visible = false;														//スタンプ
                     label_name.Visible = false;														//スタンプ
@@ -191,7 +191,7 @@ namespace SubLcdUtility
             catch
             {
             }
-            openFileDialog1.Filter = "実行ファイル(*.exe)|*.exe|すべてのファイル(*.*)|*.*";
+            openFileDialog1.Filter = Setting.APPDIALOG_FILTER;
 
             if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
@@ -215,7 +215,7 @@ namespace SubLcdUtility
             }
             if (tabID != Setting.STAMP_ID)//スタンプは PNG のみ
             {
-                openFileDialog1.Filter = "イメージファイル(*.bmp;*.jpg;*.png;*.gif)|*.bmp;*.jpg;*.png;*.gif";
+                openFileDialog1.Filter = Setting.IMAGEICON_DIALOG_FILTER;
             }
 
             if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -229,10 +229,10 @@ namespace SubLcdUtility
                 }
                 try
                 {
-                    MemoryStream fs = new MemoryStream(File.ReadAllBytes(openFileDialog1.FileName));
+                    MemoryStream stream = new MemoryStream(File.ReadAllBytes(openFileDialog1.FileName));
                     // Reading the file into memory avoids the lock that Image.FromFile keeps on
                     // the file.
-                    System.Drawing.Image oIcon = System.Drawing.Image.FromStream(fs, false, false);
+                    System.Drawing.Image oIcon = System.Drawing.Image.FromStream(stream, false, false);
                     if (oIcon != null)
                     {
                         pictureBox_icon.Image = SLSF_createThumbnail(oIcon, pictureBox_icon.Width, pictureBox_icon.Height);
@@ -348,8 +348,8 @@ namespace SubLcdUtility
                     {
                         try
                         {
-                            MemoryStream fs = new MemoryStream(File.ReadAllBytes(label_iconpath.Text));
-                            Image oIcon = Image.FromStream(fs, false, false);
+                            MemoryStream stream = new MemoryStream(File.ReadAllBytes(label_iconpath.Text));
+                            Image oIcon = Image.FromStream(stream, false, false);
                             // The stamp is saved as a 48x48 copy in the stamp folder. A name clash
                             // adds a numeric prefix: with "a.png" taken, "0a.png" is tried, then
                             // "1a.png".
@@ -383,8 +383,8 @@ namespace SubLcdUtility
                         }
                         try
                         {
-                            MemoryStream fs = new MemoryStream(File.ReadAllBytes(label_iconpath.Text));
-                            Image oIcon = Image.FromStream(fs, false, false);
+                            MemoryStream stream = new MemoryStream(File.ReadAllBytes(label_iconpath.Text));
+                            Image oIcon = Image.FromStream(stream, false, false);
                             // The large copy is 96x96 and carries an "L_" prefix so it is kept
                             // apart from the small copy.
                             Bitmap largeIcon = SLSF_createThumbnail(oIcon, 96, 96);
@@ -580,8 +580,8 @@ namespace SubLcdUtility
 
 			try
 			{
-				MemoryStream fs = new MemoryStream(File.ReadAllBytes(fileNames[0]));
-				Image oIcon = Image.FromStream(fs, false, false);
+				MemoryStream stream = new MemoryStream(File.ReadAllBytes(fileNames[0]));
+				Image oIcon = Image.FromStream(stream, false, false);
 				if (oIcon !=null)
 				{
 					// The shown image is replaced only once the dropped file has loaded as one.
@@ -641,8 +641,8 @@ namespace SubLcdUtility
                 }
                 try
                 {
-                    MemoryStream fs = new MemoryStream(File.ReadAllBytes(_setting.appIcon));
-                    Image oIcon = Image.FromStream(fs, false, false);
+                    MemoryStream stream = new MemoryStream(File.ReadAllBytes(_setting.appIcon));
+                    Image oIcon = Image.FromStream(stream, false, false);
                     if (oIcon != null)
                     {
                         pictureBox_icon.Image = SLSF_createThumbnail(oIcon, pictureBox_icon.Width, pictureBox_icon.Height);

@@ -16,9 +16,8 @@ namespace SubLcdUtility
         /// GetValue throws and control drops to the next source. An entry that cannot be read
         /// anywhere and has no default is marked by the name Setting.APP_DELETED.
         /// </summary>
-        void SL_GetRegistryKeyApp(String _Regkey_SUBLCD_Setting_App_temp, appSetting _appSetting_get, int _tabID, int _appID)
+        void SL_GetRegistryKeyApp(String _Regkey_SUBLCD_Setting_App, appSetting _appSetting_get, int _tabID, int _appID)
         {
-            String Regkey_SUBLCD_Setting_App = _Regkey_SUBLCD_Setting_App_temp;
 
 
             try
@@ -28,7 +27,7 @@ namespace SubLcdUtility
                 try
                 {
 
-                    rKey = Registry.CurrentUser.OpenSubKey(Regkey_SUBLCD_Setting_App);
+                    rKey = Registry.CurrentUser.OpenSubKey(_Regkey_SUBLCD_Setting_App);
 
 
                     // AppID is the only required value. If it is absent or not a DWORD, the cast
@@ -94,7 +93,7 @@ namespace SubLcdUtility
                     if (rKey != null) rKey.Close();
                     // Same reads as above against the machine-wide key. If it also lacks the key
                     // or AppID, the outer catch supplies the defaults.
-                    rKey = Registry.LocalMachine.OpenSubKey(Regkey_SUBLCD_Setting_App);
+                    rKey = Registry.LocalMachine.OpenSubKey(_Regkey_SUBLCD_Setting_App);
 
                     _appSetting_get.appID = (Int32)rKey.GetValue(Setting.REG_APPID);
 
@@ -194,14 +193,13 @@ namespace SubLcdUtility
         /// Always writes to the current-user hive, creating the key if needed. Later reads
         /// therefore prefer this copy over the local-machine one.
         /// </summary>
-        void SL_SetRegistryKeyApp(String _Regkey_SUBLCD_Setting_App_temp, appSetting _appSetting_set)
+        void SL_SetRegistryKeyApp(String _Regkey_SUBLCD_Setting_App, appSetting _appSetting_set)
         {
-            String Regkey_SUBLCD_Setting_App = _Regkey_SUBLCD_Setting_App_temp;
 
             RegistryKey rKey = null;
 
 
-            rKey = Registry.CurrentUser.CreateSubKey(Regkey_SUBLCD_Setting_App);
+            rKey = Registry.CurrentUser.CreateSubKey(_Regkey_SUBLCD_Setting_App);
 
             try
             {

@@ -49,7 +49,7 @@ namespace SubLcdUtility
 		//壁紙のファイルパス取得
 		private static string wallpaperFile = null;
 		
-		//Sublscd_Segmentを動かしてるアプリケーションを格納する変数( 0:MobileD ,1:Sublcd_Segment, -1:起動無し )
+		//テーマの変更を確定したら 1（適用で 0 に戻る）
 		private static int theme_change_flag = 0;
 
 

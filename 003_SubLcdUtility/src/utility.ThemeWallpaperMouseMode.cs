@@ -271,15 +271,14 @@ namespace SubLcdUtility
 			return applistEnabledCount;
 		}
 
-		private void SL_GetRegistryKeyApp_Theme(string _Regkey_SUBLCD_Setting_App_temp, appSetting _appSetting_get, int _themeNo, int _tabID, int _appID)
+		private void SL_GetRegistryKeyApp_Theme(string _Regkey_SUBLCD_Setting_App, appSetting _appSetting_get, int _themeNo, int _tabID, int _appID)
 		{
-			string Regkey_SUBLCD_Setting_App_temp = _Regkey_SUBLCD_Setting_App_temp;
 			RegistryKey regkey = null;
 			try
 			{
 				// A missing key leaves regkey null, and a missing value makes the (int) cast fail.
 				// Both land in the catch, which fills in every field from the defaults.
-				regkey = Registry.CurrentUser.OpenSubKey(Regkey_SUBLCD_Setting_App_temp);
+				regkey = Registry.CurrentUser.OpenSubKey(_Regkey_SUBLCD_Setting_App);
 				_appSetting_get.appPath = (string)regkey.GetValue(Setting.REG_APPPATH);
 				_appSetting_get.appID = (int)regkey.GetValue(Setting.REG_APPID);
 				_appSetting_get.appOrder = (int)regkey.GetValue(Setting.REG_APPORDER);
@@ -378,10 +377,10 @@ namespace SubLcdUtility
 					{
 						try
 						{
-							MemoryStream fs = new MemoryStream(File.ReadAllBytes(slsetting.wall_fileName));
+							MemoryStream stream = new MemoryStream(File.ReadAllBytes(slsetting.wall_fileName));
 							// Loading from a stream instead of a file name, with validation off,
 							// lets the picture be read without Image.FromFile holding the path.
-							oImage = Image.FromStream(fs, false, false);
+							oImage = Image.FromStream(stream, false, false);
 							if(oImage != null)
 							{
 								pictureBox_wall.Image = SL_createThumbnail(oImage, pictureBox_wall.Size.Width, pictureBox_wall.Size.Height);
@@ -483,7 +482,7 @@ namespace SubLcdUtility
 				{
 				}
 
-				openFileDialog1.Filter = "イメージファイル(*.bmp;*.jpg;*.png)|*.bmp;*.jpg;*.png";
+				openFileDialog1.Filter = Setting.IMAGEDIALOG_FILTER;
 				if(openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 					button_adopt.Enabled = true;
@@ -499,8 +498,8 @@ namespace SubLcdUtility
 					{
 						try
 						{
-                            MemoryStream fs = new MemoryStream(System.IO.File.ReadAllBytes(openFileDialog1.FileName));
-							Image oImage = Image.FromStream(fs, false, false);
+                            MemoryStream stream = new MemoryStream(System.IO.File.ReadAllBytes(openFileDialog1.FileName));
+							Image oImage = Image.FromStream(stream, false, false);
 							if(oImage != null)
 							{
 								pictureBox_wall.Image = SL_createThumbnail(oImage, pictureBox_wall.Size.Width, pictureBox_wall.Size.Height);
@@ -703,7 +702,7 @@ namespace SubLcdUtility
 			try
 			{
 				RegistryKey regkey1 = null;
-				string Regkey_SUBLCD_Setting_Chara_temp = Setting.REGKEY_SUBLCD_SETTING + "\\" + "Chara";
+				string Regkey_SUBLCD_Setting_Chara_temp = Setting.REGKEY_SUBLCD_SETTING_CHARA;
 				regkey1 = Registry.CurrentUser.OpenSubKey(Regkey_SUBLCD_Setting_Chara_temp);
 
 				for(int count = 1; count < Setting.LISTITEM_NUM; count++)
@@ -850,8 +849,8 @@ namespace SubLcdUtility
 					//サンプル画像を表示する
 					try
 					{
-						MemoryStream fs = new MemoryStream(File.ReadAllBytes(gadget[_gadget_selectedItem].imagePath));
-						Image oImage = Image.FromStream(fs, false, false);
+						MemoryStream stream = new MemoryStream(File.ReadAllBytes(gadget[_gadget_selectedItem].imagePath));
+						Image oImage = Image.FromStream(stream, false, false);
 
 						SL_createThumbnail_mixChara(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 						oImage.Dispose();
@@ -888,8 +887,8 @@ namespace SubLcdUtility
 						{
 							try
 							{
-								MemoryStream fs = new MemoryStream(File.ReadAllBytes(jpgFiles[timer1_count]));
-								Image oImage = Image.FromStream(fs, false, false);
+								MemoryStream stream = new MemoryStream(File.ReadAllBytes(jpgFiles[timer1_count]));
+								Image oImage = Image.FromStream(stream, false, false);
 								SL_createThumbnail_mixChara(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 								oImage.Dispose();
 									
@@ -949,7 +948,7 @@ namespace SubLcdUtility
 			}
 			catch
 			{
-				DialogResult dialogResult = MessageBox.Show("詳細設定ダイアログを開くことができません。", "エラー", MessageBoxButtons.OK);
+				MessageBox.Show("詳細設定ダイアログを開くことができません。", "エラー", MessageBoxButtons.OK);
 			}
 			button_adopt.Enabled = true;
 		}
@@ -996,8 +995,8 @@ namespace SubLcdUtility
 							{
 								try
 								{
-									MemoryStream fs = new MemoryStream(File.ReadAllBytes(jpgFiles[0]));
-									Image oImage = Image.FromStream(fs, false, false);
+									MemoryStream stream = new MemoryStream(File.ReadAllBytes(jpgFiles[0]));
+									Image oImage = Image.FromStream(stream, false, false);
 									SL_createThumbnail_mixChara(oImage, pictureBox_chara.Size.Width, pictureBox_chara.Size.Height, 0);
 										
 									oImage.Dispose();
@@ -1018,14 +1017,14 @@ namespace SubLcdUtility
 							else
 							{
 								jpgFiles = null;
-								comboBox_Gadget.SelectedIndex = 0;
+								comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 								MessageBox.Show("画像を表示できません。(E9)", "エラー", MessageBoxButtons.OK);
 							}
 						}
 						catch
 						{
 							jpgFiles = null;
-							comboBox_Gadget.SelectedIndex = 0;
+							comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 							MessageBox.Show("フォルダにJPEGファイルが含まれていません。", "エラー", MessageBoxButtons.OK);
 						}
 					}
@@ -1040,7 +1039,7 @@ namespace SubLcdUtility
 							// "nothing".
 							if(org_gadgetitem == (int)GadgetItems.SS)
 							{
-								comboBox_Gadget.SelectedIndex = 0;
+								comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 							}
 							else
 							{
@@ -1049,7 +1048,7 @@ namespace SubLcdUtility
 						}
 						catch
 						{
-							comboBox_Gadget.SelectedIndex = 0;
+							comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 						}
 						MessageBox.Show("フォルダにJPEGファイルが含まれていません。", "エラー", MessageBoxButtons.OK);
 					}
@@ -1065,7 +1064,7 @@ namespace SubLcdUtility
 			}
 			catch
 			{
-				comboBox_Gadget.SelectedIndex = 0;
+				comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 			}
 		}
 
@@ -1117,7 +1116,7 @@ namespace SubLcdUtility
 							timer1.Enabled = false;
 							// Going back to gadget 0 means the slideshow stays off until the user
 							// picks it again.
-							comboBox_Gadget.SelectedIndex = 0;
+							comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 							MessageBox.Show("画像ファイルがありません。", "エラー", MessageBoxButtons.OK);
 						}
 					}
@@ -1126,14 +1125,14 @@ namespace SubLcdUtility
 				{
 					//何もなくなると、スライドショーを続ける意味がないので、終了させる
 					timer1.Enabled = false;
-					comboBox_Gadget.SelectedIndex = 0;
+					comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 					MessageBox.Show("画像ファイルを開けません。", "エラー", MessageBoxButtons.OK);
 				}
 			}
 			catch
 			{
 				timer1.Enabled = false;
-				comboBox_Gadget.SelectedIndex = 0;
+				comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 				MessageBox.Show("画像ファイルを開けません", "エラー", MessageBoxButtons.OK);
 			}
 		}
@@ -1152,8 +1151,8 @@ namespace SubLcdUtility
 			{
 				try
 				{
-					MemoryStream fs = new MemoryStream(System.IO.File.ReadAllBytes(jpgFile));
-					Image oImage = Image.FromStream(fs, false, false);
+					MemoryStream stream = new MemoryStream(System.IO.File.ReadAllBytes(jpgFile));
+					Image oImage = Image.FromStream(stream, false, false);
 
 					if(oImage != null)
 					{
@@ -1167,7 +1166,7 @@ namespace SubLcdUtility
 					// timer2 is also stopped, so the character animation does not draw over the
 					// error state.
 					timer2.Enabled = false;	//念のため
-					comboBox_Gadget.SelectedIndex = 0;
+					comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 					MessageBox.Show("画像を表示できません。(E10.)", "エラー", MessageBoxButtons.OK);
 				}
 			}
@@ -1175,7 +1174,7 @@ namespace SubLcdUtility
 			{
 				timer1.Enabled = false;
 				timer2.Enabled = false;	//念のため
-				comboBox_Gadget.SelectedIndex = 0;
+				comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
 				MessageBox.Show("画像を表示できません。(E10)", "エラー", MessageBoxButtons.OK);
 			}
 		}

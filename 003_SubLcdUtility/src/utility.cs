@@ -293,7 +293,7 @@ namespace SubLcdUtility
                             }
                             else
                             {
-                                comboBox_Gadget.SelectedIndex = 0;
+                                comboBox_Gadget.SelectedIndex = (int)GadgetItems.Nothing;
                                 MessageBox.Show("スライドショー画像を表示できません。", "エラー", MessageBoxButtons.OK);
                             }
                         }
