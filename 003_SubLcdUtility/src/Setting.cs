@@ -250,8 +250,7 @@ namespace SubLcdUtility
 			string key = "Home_AppIcon" + _appID + "_theme" + _themeNo;
 			// A missing key gives null, and concatenating null gives SUBLCD_UTILITY_PATH alone,
 			// with no exception.
-			string def = SUBLCD_UTILITY_PATH + ConfigurationManager.AppSettings[key];
-			return def;
+			return SUBLCD_UTILITY_PATH + ConfigurationManager.AppSettings[key];
 		}
 
 		/// <summary>
@@ -370,7 +369,7 @@ namespace SubLcdUtility
 
 				// Tabs 2 and 3 are stamp and frame. Only their icon items are relative to the
 				// install path; all other items are taken as stored.
-				if((_Tab == 2)||(_Tab == 3))
+				if((_Tab == STAMP_ID)||(_Tab == FRAME_ID))
 				{
 					if(_item == REG_APPICON || _item == REG_APPICON_L)
 					{

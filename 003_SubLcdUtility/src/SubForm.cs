@@ -271,7 +271,7 @@ namespace SubLcdUtility
             if (MessageBox.Show("このアイコンの登録情報を削除します。\n一度削除した情報は元に戻せません。\nよろしいですか？", "登録削除の確認", MessageBoxButtons.OKCancel, MessageBoxIcon.None, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.OK)
             {
                 RegistryKey rKey = null;
-                // Deleting keeps the key: the name becomes Setting.APP_DELETED, the order 0xffff and the
+                // Deleting keeps the key: the name becomes "Deleted", the order 0xffff and the
                 // entry is disabled.
                 rKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Regkey_Setting_App_set);
                 try
@@ -284,14 +284,14 @@ namespace SubLcdUtility
 
                 try
                 {
-                    rKey.SetValue(Setting.REG_APPORDER, 0xffff, RegistryValueKind.DWord);
+                    rKey.SetValue(Setting.REG_APPORDER, Setting.DELETED_ORDER, RegistryValueKind.DWord);
                 }
                 catch
                 {
                 }
                 try
                 {
-                    rKey.SetValue(Setting.REG_APPENABLED, 0x00, RegistryValueKind.DWord);
+                    rKey.SetValue(Setting.REG_APPENABLED, Setting.APP_DISABLED, RegistryValueKind.DWord);
                 }
                 catch
                 {
@@ -353,7 +353,7 @@ namespace SubLcdUtility
                             // The stamp is saved as a 48x48 copy in the stamp folder. A name clash
                             // adds a numeric prefix: with "a.png" taken, "0a.png" is tried, then
                             // "1a.png".
-                            Bitmap smallIcon = SLSF_createThumbnail(oIcon, 48, 48);
+                            Bitmap smallIcon = SLSF_createThumbnail(oIcon, Setting.STAMP_WIDTH, Setting.STAMP_HEIGHT);
                             string smallpath = Path.GetFileName(label_iconpath.Text);
                             string file_newpath = Setting.SUBLCD_UTILITY_STAMP_PATH + smallpath;
                             while (File.Exists(file_newpath))
@@ -387,7 +387,7 @@ namespace SubLcdUtility
                             Image oIcon = Image.FromStream(stream, false, false);
                             // The large copy is 96x96 and carries an "L_" prefix so it is kept
                             // apart from the small copy.
-                            Bitmap largeIcon = SLSF_createThumbnail(oIcon, 96, 96);
+                            Bitmap largeIcon = SLSF_createThumbnail(oIcon, Setting.STAMP_WIDTH_L, Setting.STAMP_HEIGHT_L);
                             string largepath = "L_" + Path.GetFileName(label_iconpath.Text);
                             string file_newpath = Setting.SUBLCD_UTILITY_STAMP_PATH + largepath;
                             while (File.Exists(file_newpath))
@@ -457,10 +457,8 @@ namespace SubLcdUtility
         {
             // Each value is written in its own try, so one failure does not stop the others from
             // being saved.
-            string _regkey = _Regkey_SUBLCD_Setting_App_temp;
-
             RegistryKey rKey = null;
-            rKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(_regkey);
+            rKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(_Regkey_SUBLCD_Setting_App_temp);
 
             try
             {

@@ -14,7 +14,7 @@ namespace SubLcdUtility
         /// Fills the given entry from one registry key, trying the current user first, then the
         /// local machine, then built-in defaults. A missing key makes OpenSubKey return null, so
         /// GetValue throws and control drops to the next source. An entry that cannot be read
-        /// anywhere and has no default is marked by the name Setting.APP_DELETED.
+        /// anywhere and has no default is marked by the name "Deleted".
         /// </summary>
         void SL_GetRegistryKeyApp(String _Regkey_SUBLCD_Setting_App, appSetting _appSetting_get, int _tabID, int _appID)
         {

@@ -525,10 +525,10 @@ namespace SubLcdUtility
 
             try
             {
-                // The flag value 3 combines SPIF_UPDATEINIFILE and SPIF_SENDCHANGE, so the change
-                // is saved and broadcast. Passing null makes the system reread the wallpaper path
+                // SPIF_UPDATEINIFILE and SPIF_SENDWININICHANGE together save and broadcast the
+                // change. Passing null makes the system reread the wallpaper path
                 // stored in the registry just above.
-                SystemParametersInfo(SPI_SETDESKWALLPAPER, 0, null, 3);
+                SystemParametersInfo(SPI_SETDESKWALLPAPER, 0, null, SPIF_UPDATEINIFILE | SPIF_SENDWININICHANGE);
                 ret = true;
             }
             catch
@@ -597,8 +597,8 @@ namespace SubLcdUtility
                 // The message ids must be registered before anything is posted or compared in
                 // WndProc. Both this tool and the manager register the same strings, so they get
                 // the same id for the session.
-                Setting.SLMgr_Msg = Win32API.RegisterWindowMessage("SHARP_SUBLCD_SETTING_CHANGE_MSG");
-                Setting.SLMgr_Msg_Get = Win32API.RegisterWindowMessage("SHARP_SUBLCD_GET_PARAMATER_MSG");
+                Setting.SLMgr_Msg = Win32API.RegisterWindowMessage(Setting.SLMgr_WMString_Set);
+                Setting.SLMgr_Msg_Get = Win32API.RegisterWindowMessage(Setting.SLMgr_WMString_Get);
                 IntPtr wHnd;
                 IntPtr param1;
                 IntPtr param2;
