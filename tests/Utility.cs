@@ -66,9 +66,9 @@ namespace Tests
                 var asm = Assembly.LoadFrom(Path.Combine(Environment.CurrentDirectory, args[1]));
                 Form form = (Form)Activator.CreateInstance(asm.GetType(args[2]));
                 form.Show();
-                // Loaded: the utility's lists are read, the pad has set up the presented device.
+                // Loaded: the utility reads its settings in its constructor; the pad has set up the
+                // presented device.
                 if (args[1] == "SLChrPad.exe") Pump(() => Field<bool>(form, "SPAValid"));
-                else Pump(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy);
                 string[] name = args[0].Split('.');
                 typeof(Utility).Assembly.GetType("Tests." + name[0]).GetMethod(name[1]).Invoke(null, new object[] { form });
                 Console.Out.Flush();

@@ -157,7 +157,6 @@ namespace SubLcdUtility
 			this.label20 = new System.Windows.Forms.Label();
 			this.timer1 = new System.Windows.Forms.Timer(this.components);
 			this.button_default = new System.Windows.Forms.Button();
-			this.backgroundWorker1 = new System.ComponentModel.BackgroundWorker();
 			this.timer2 = new System.Windows.Forms.Timer(this.components);
 			this.tabControl1.SuspendLayout();
 			this.tab_option.SuspendLayout();
@@ -1668,10 +1667,6 @@ namespace SubLcdUtility
 			this.button_default.Text = "初期値に戻す";
 			this.button_default.UseVisualStyleBackColor = true;
 			this.button_default.Click += new System.EventHandler(this.button_default_Click);
-			// 
-			// backgroundWorker1
-			// 
-			this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker1_DoWork);
 			// 
 			// timer2
 			// 

@@ -569,7 +569,7 @@ namespace SubLcdUtility
             }
         }
 
-        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        private void SL_utility_load_controls()
         {
             try
             {

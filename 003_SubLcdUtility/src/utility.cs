@@ -160,7 +160,6 @@ namespace SubLcdUtility
         private Button button_right_Frame;
         private Button button_left_Frame;
         private Button button_default;
-        private BackgroundWorker backgroundWorker1;
         private Timer timer2;
         private Button button_TouchCalibration;
         private Button button_PenCalibration;
@@ -210,9 +209,9 @@ namespace SubLcdUtility
             SL_SetComboBox_chara(slsetting);
 
             Application.DoEvents();
-            // The rest of the loading fills the form's controls, so it runs here on the UI thread,
-            // before the category combo boxes and button states below are set.
-            backgroundWorker1_DoWork(backgroundWorker1, new DoWorkEventArgs(null));
+            // The rest of the loading fills the form's controls before the category combo boxes
+            // and button states below are set.
+            SL_utility_load_controls();
 
             SL_SetComboBox_Category_Stamp();
             SL_SetComboBox_Category_Frame();
